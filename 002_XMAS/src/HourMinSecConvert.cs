@@ -1,0 +1,80 @@
+using System;
+
+namespace XMAS
+{
+	/// <summary>
+	/// Converts between seconds and hour:minute:second text.
+	/// </summary>
+	public class HourMinSecConvert
+	{
+		/// <summary>
+		/// Instantiates a new HourMinSecConvert.
+		/// </summary>
+		public HourMinSecConvert()
+		{
+		}
+
+		public static String ConvertToHMS(double seconds)
+		{
+			int millisec,sec,min,temp;
+			String retVal,hour,minute,second;
+			retVal = ""; second = ""; minute = ""; hour = "";
+
+			// The fraction is rounded to hundredths. For example, 3725.5 gives 50, and the result
+			// is "01:02:05.50".
+			millisec = (int)(Math.Round((seconds - Math.Floor(seconds)),2) * 100);
+			if (seconds < 60)
+				sec = (int)Math.Floor(seconds);
+			else
+				sec = (int)Math.Floor(seconds) % 60;
+
+			if (seconds/60.0 < 60)
+				min = (int)Math.Floor(seconds/60.0);
+			else
+				min = (int)Math.Floor(seconds/60.0) % 60;
+
+			if(sec < 10)
+				second = "0" + sec;
+			else
+				second = second + sec;
+
+			if(min < 10)
+				minute = "0" + min;
+			else
+				minute = minute + min;
+
+			if(millisec < 10)
+				retVal = "0" + millisec;
+			else
+				retVal = retVal + millisec;
+
+			temp = (int)Math.Floor(seconds/3600.0);
+			hour = "0" + temp;
+
+			String s = hour + ":" + minute + ":" + second + "." + retVal;
+
+			return s;
+		}
+
+		/// <summary>
+		/// Expects at least three colon-separated fields and parses them with the current culture.
+		/// For example, "01:02:05.50" gives 3600 + 120 + 5.5 = 3725.5.
+		/// </summary>
+		public static double ConvertToSeconds(String hmss)
+		{
+			
+			char token = ':';
+			String stuff = hmss;
+			String[] values;
+			values = stuff.Split(token);
+			String hour = values[0];
+			String min = values[1];
+			String sec = values[2];
+
+			double retValue;
+
+			retValue = (Convert.ToDouble(hour) * 3600) + (Convert.ToDouble(min) * 60) + Convert.ToDouble(sec);
+			return retValue;
+		}
+	}
+}
