@@ -21,7 +21,6 @@ namespace MSVidCtlLib
         void EndOfMedia([In, MarshalAs(UnmanagedType.Interface)] MSVidVideoPlaybackDevice lpd);
     }
 
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public delegate void IMSVidPlaybackEvent_EndOfMediaEventHandler([In, MarshalAs(UnmanagedType.Interface)] MSVidVideoPlaybackDevice lpd);
 
@@ -30,15 +29,12 @@ namespace MSVidCtlLib
     /// converts to any of them, but an instance of one cannot be assigned to another.
     /// </summary>
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void IMSVidPlaybackEvent_EndOfMediaEventHandler_2([In, MarshalAs(UnmanagedType.Interface)] MSVidVideoPlaybackDevice lpd);
 
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public delegate void IMSVidPlaybackEvent_EndOfMediaEventHandler_3([In, MarshalAs(UnmanagedType.Interface)] MSVidVideoPlaybackDevice lpd);
 
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void IMSVidPlaybackEvent_EndOfMediaEventHandler_4([In, MarshalAs(UnmanagedType.Interface)] MSVidVideoPlaybackDevice lpd);
 
     [Guid("7F5000A6-A440-47CA-8ACC-C0E75531A2C2")]
@@ -266,10 +262,8 @@ namespace MSVidCtlLib
     }
 
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void IMSVidStreamBufferSinkEvent2_EncryptionOffEventHandler();
 
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public delegate void IMSVidStreamBufferSinkEvent2_EncryptionOnEventHandler();
 }

@@ -889,7 +889,7 @@ namespace XMAS
 				Clip c = new Clip( clipId, resourceId, title, comment, posStart, posEnd, 0, date );
 										
 				ctrlClip.Clip = c;
-				ctrlClip.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler( this.Link_Clicked );
+				ctrlClip.LinkClicked = new System.Windows.Forms.LinkLabelLinkClickedEventHandler( this.Link_Clicked );
 				ctrlClip.Width = pnlClips.Width - 100;
 				pnlClips.Controls.Add( ctrlClip );
 

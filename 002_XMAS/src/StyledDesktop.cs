@@ -30,6 +30,7 @@ namespace XMAS
         private TD.Eyefinder.NavigationPane navigationPane9;
         private TD.Eyefinder.NavigationPane navigationPane2;
         private TD.SandBar.MenuButtonItem menuButtonItem12;
+        private TD.SandBar.MenuButtonItem optionsMenu;
         private TD.Eyefinder.NavigationPane dvdPane;
         private TD.Eyefinder.NavigationPane videoPane;
         private TD.Eyefinder.NavigationPane textPane;
@@ -116,6 +117,7 @@ namespace XMAS
             this.viewDiscussionsMenu = new TD.SandBar.MenuButtonItem();
             this.searchMenu = new TD.SandBar.MenuButtonItem();
             this.exitMenu = new TD.SandBar.MenuButtonItem();
+            this.optionsMenu = new TD.SandBar.MenuButtonItem();
             this.adminMenu = new TD.SandBar.MenuBarItem();
             this.menuButtonItem1 = new TD.SandBar.MenuButtonItem();
             this.menuButtonItem2 = new TD.SandBar.MenuButtonItem();
@@ -247,6 +249,7 @@ namespace XMAS
                                                                                   this.newEssayMenu,
                                                                                   this.viewDiscussionsMenu,
                                                                                   this.searchMenu,
+                                                                                  this.optionsMenu,
                                                                                   this.exitMenu});
             this.startMenu.Tag = null;
             this.startMenu.Text = "&File";
@@ -279,6 +282,15 @@ namespace XMAS
             this.searchMenu.Text = "Search";
             this.searchMenu.Visible = false;
             this.searchMenu.Activate += new TD.SandBar.MenuButtonItem.ActivateEventHandler(this.menuButtonItem10_Activate);
+            // 
+            // optionsMenu
+            // 
+            this.optionsMenu.BeginGroup = true;
+            this.optionsMenu.Icon = null;
+            this.optionsMenu.Shortcut = System.Windows.Forms.Shortcut.None;
+            this.optionsMenu.Tag = null;
+            this.optionsMenu.Text = "Options...";
+            this.optionsMenu.Activate += new TD.SandBar.MenuButtonItem.ActivateEventHandler(this.optionsMenu_Activate);
             // 
             // exitMenu
             // 

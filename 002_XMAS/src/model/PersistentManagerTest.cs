@@ -26,7 +26,7 @@ namespace XMAS.model {
 			testResource.Text = "some text";
 			
 			// The result is not asserted. The test passes as long as insert does not throw.
-			int insertResult = PersistentManager.manager.insert(testResource, null);
+			PersistentManager.manager.insert(testResource, null);
 		}
 		
 		[Test]
@@ -39,7 +39,7 @@ namespace XMAS.model {
 			testUser.LastName = "lastName";
 			testUser.Email = "email@test.example";
 			
-			int result = PersistentManager.manager.insert(testUser, null);
+			PersistentManager.manager.insert(testUser, null);
 		}
 		
 		/// <summary>
@@ -59,7 +59,7 @@ namespace XMAS.model {
 			testDir.Name = "my dir";
 			testDir.User = testUser;
 			
-			int result = PersistentManager.manager.insert(testDir, null);
+			PersistentManager.manager.insert(testDir, null);
 		}
 		
 		/// <summary>
@@ -104,7 +104,7 @@ namespace XMAS.model {
 			testClip.End = "46";
 			testClip.Resource = testResource;
 			
-			int insertResult = PersistentManager.manager.insert(testClip, null);
+			PersistentManager.manager.insert(testClip, null);
 			
 		}
 		#endregion
@@ -152,10 +152,10 @@ namespace XMAS.model {
 			testClip.Resource = testResource;
 			
 			// The returned int is kept but never compared with anything.
-			int insertResult = PersistentManager.manager.insert(testClip, null);
+			PersistentManager.manager.insert(testClip, null);
 			
 			testClip.Comment = "Changed does update work??";
-			int result = PersistentManager.manager.update(testClip, null);
+			PersistentManager.manager.update(testClip, null);
 		}
 		
 		
@@ -172,11 +172,11 @@ namespace XMAS.model {
 			testUser.LastName = "lastName";
 			testUser.Email = "email@test.example";
 			
-			int result = PersistentManager.manager.insert(testUser, null);
+			PersistentManager.manager.insert(testUser, null);
 			
 			//change userName
 			testUser.UserName = "update YEAH";
-			result = PersistentManager.manager.update(testUser, null);
+			PersistentManager.manager.update(testUser, null);
 		}
 		
 		[Test]
@@ -194,10 +194,10 @@ namespace XMAS.model {
 			
 			// The directory is inserted with the name "i will be deleted" and then renamed before
 			// update.
-			int result = PersistentManager.manager.insert(testDir, null);
+			PersistentManager.manager.insert(testDir, null);
 			
 			testDir.Name = "update YEAH";
-			result = PersistentManager.manager.update(testDir, null);
+			PersistentManager.manager.update(testDir, null);
 		}
 		
 		[Test]
@@ -212,10 +212,10 @@ namespace XMAS.model {
 			testResource.Year = "2000";
 			testResource.Text = "some text";
 			
-			int insertResult = PersistentManager.manager.insert(testResource, null);
+			PersistentManager.manager.insert(testResource, null);
 			
 			testResource.Comment = "changed does update work??";
-			int result = PersistentManager.manager.update(testResource, null);
+			PersistentManager.manager.update(testResource, null);
 		}
 		
 		/// <summary>
@@ -242,10 +242,10 @@ namespace XMAS.model {
 			testEssay.Directory = testDir;
 			testEssay.User = testUser;
 			
-			int result = PersistentManager.manager.insert(testEssay, null);
+			PersistentManager.manager.insert(testEssay, null);
 			
 			testEssay.Name = "update YEAH";
-			result = PersistentManager.manager.update(testEssay, null);
+			PersistentManager.manager.update(testEssay, null);
 		}
 		#endregion
 		
@@ -266,9 +266,9 @@ namespace XMAS.model {
 			testResource.Year = "2000";
 			testResource.Text = "some text";
 			
-			int insertResult = PersistentManager.manager.insert(testResource, null);
+			PersistentManager.manager.insert(testResource, null);
 			
-			int deleteResult = PersistentManager.manager.delete(testResource, null);
+			PersistentManager.manager.delete(testResource, null);
 		}
 		
 		/// <summary>
@@ -284,9 +284,9 @@ namespace XMAS.model {
 			testUser.LastName = "lastName";
 			testUser.Email = "email@test.example";
 			
-			int insertResult = PersistentManager.manager.insert(testUser, null);
+			PersistentManager.manager.insert(testUser, null);
 			Console.WriteLine("Inserted User test delete");
-			int deleteResult = PersistentManager.manager.delete(testUser, null);
+			PersistentManager.manager.delete(testUser, null);
 		}
 
 		[Test]
@@ -302,9 +302,9 @@ namespace XMAS.model {
 			testDir.Name = "i will be deleted";
 			testDir.User = testUser;
 			
-			int insertResult = PersistentManager.manager.insert(testDir, null);
+			PersistentManager.manager.insert(testDir, null);
 			
-			int deleteResult = PersistentManager.manager.delete(testDir, null);
+			PersistentManager.manager.delete(testDir, null);
 		}
 
 		[Test]
@@ -331,7 +331,7 @@ namespace XMAS.model {
 			// appears in the test output.
 			try
 			{
-				int insertResult = PersistentManager.manager.insert(testEssay, null);
+				PersistentManager.manager.insert(testEssay, null);
 			}
 			catch(Exception e)
 			{
@@ -341,7 +341,7 @@ namespace XMAS.model {
 				throw e;
 			}
 			Console.WriteLine("Inserted Essay");
-			int deleteResult = PersistentManager.manager.delete(testEssay, null);
+			PersistentManager.manager.delete(testEssay, null);
 		}
 		#endregion
 		/// <summary>
@@ -370,7 +370,7 @@ namespace XMAS.model {
 			testEssay.Text = "HI";
 			try
 			{
-				int insertResult = PersistentManager.manager.insert(testEssay, null);
+				PersistentManager.manager.insert(testEssay, null);
 			}
 			catch(Exception e)
 			{
