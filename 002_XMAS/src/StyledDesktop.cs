@@ -1143,7 +1143,7 @@ namespace XMAS
 
         private void helpMenuContact_Activate(object sender, System.EventArgs e)
         {
-            Process.Start ("http://feedback.example/comments.html");
+            Process.Start ("xdg-open", "http://feedback.example/comments.html");
         }
 
         private void adminMenuGroups_Activate(object sender, System.EventArgs e)
