@@ -565,10 +565,9 @@ namespace XMAS
 				availableUsers.Clear();
 				MessageBox.Show(this, "An error occured while communicating with the database.  Please try again.", 
 					"Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-				// The error path closes and disposes the form, but still returns the empty list to
+				// The error path closes the form, but still returns the empty list to
 				// the caller.
 				this.Close();
-				this.Dispose();
 			}
 			finally
 			{
@@ -612,7 +611,6 @@ namespace XMAS
 				MessageBox.Show(this, "An error occured while communicating with the database.  Please try again.", 
 					"Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				this.Close();
-				this.Dispose();
 			}
 			finally
 			{
@@ -742,7 +740,6 @@ namespace XMAS
 				MessageBox.Show(this, "An error occured while communicating with the database.  Please try again.", 
 					"Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				this.Close();
-				this.Dispose();
 			}
 			finally
 			{
@@ -757,7 +754,6 @@ namespace XMAS
 		private void btnCancel_Click(object sender, System.EventArgs e)
 		{
 			this.Close();
-			this.Dispose();
 		}
 
 		/// <summary>
@@ -788,7 +784,6 @@ namespace XMAS
 			// The form closes whether or not the save succeeded. The save methods catch their own
 			// errors and show them before returning.
 			this.Close();
-			this.Dispose();
 
 		}
 

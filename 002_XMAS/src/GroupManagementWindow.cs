@@ -142,7 +142,7 @@ namespace XMAS
 			this.btnDelete.Size = new System.Drawing.Size(88, 24);
 			this.btnDelete.TabIndex = 32;
 			this.btnDelete.Text = "Delete";
-			this.toolTip1.SetToolTip(this.btnDelete, "Add a new Group");
+			this.toolTip1.SetToolTip(this.btnDelete, "Delete the selected Group");
 			this.btnDelete.Click += new System.EventHandler(this.btnDelete_Click);
 			// 
 			// GroupManagementWindow
