@@ -143,7 +143,7 @@ namespace XMAS.Images
                 // keeps it inside that range.
                 string strSub = strText.Substring(0, iInsert);
                 if (strSub.Length == 0)
-                    Caret.SetCaretPos(rect.X, rect.Y);
+                    Caret.SetCaretPos(editor.toWorldCoordinate(rect.X), editor.toWorldCoordinate(rect.Y));
                 else
                 {
                     StringFormat format = StringFormat.GenericTypographic;

@@ -97,7 +97,7 @@ namespace XMAS.Images
                 // The drag points are cleared once the rectangle is fixed in rect.
                 start = end = Point.Empty;
                 bSel = false;
-                bRect = true;
+                bRect = rect.Width > 0 && rect.Height > 0;
                 timer.Enabled = true;
                 editor.Invalidate();
                 editor.update();

@@ -339,7 +339,8 @@ namespace XMAS.Images
             ZoomFactor=1.0;
             
             sEditor.Revert();
-            Size=toWorldCoordinate(sEditor.EditedImage.Size);
+            if(sEditor.EditedImage!=null)
+                Size=toWorldCoordinate(sEditor.EditedImage.Size);
             
 
             if(uiHandler!=null)
