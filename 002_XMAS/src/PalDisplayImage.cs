@@ -350,17 +350,6 @@ namespace XMAS
 				imageEditor.Size = imageEditor.toWorldCoordinate(imageEditor.EditedImage.Size);
 		}
 
-		/// <summary>
-		/// While the editor has the focus a typed character belongs to the annotation, not to a
-		/// menu mnemonic of the desktop.
-		/// </summary>
-		protected override bool ProcessDialogChar(char charCode)
-		{
-			if (imageEditor.Focused)
-				return false;
-			return base.ProcessDialogChar(charCode);
-		}
-
 		private void imageEditor_UpdateUI(object sender, System.EventArgs e)
 		{
 			updateButtons();

@@ -333,6 +333,14 @@ namespace TD.SandBar
 			GripStyle = ToolStripGripStyle.Hidden;
 		}
 
+		/// <summary>
+		/// Access keys answer only with Alt held, so typed letters stay with the focused control.
+		/// </summary>
+		protected override bool ProcessMnemonic(char charCode)
+		{
+			return (Control.ModifierKeys & Keys.Alt) == Keys.Alt && base.ProcessMnemonic(charCode);
+		}
+
 		public ToolbarItemCollection Buttons
 		{
 			get { return buttons; }
