@@ -1381,7 +1381,7 @@ namespace XMAS
 				return;
 			}
 
-			if (this.tbxDVDTitle.Text.Trim() == "" || isTitleValid(this.tbxDVDTitle.Text, Resource.ResourceType.Text) == false)
+			if (this.tbxDVDTitle.Text.Trim() == "" || (this.tbxDVDTitle.Text.Trim() != rdvd.Title && isTitleValid(this.tbxDVDTitle.Text, Resource.ResourceType.DVD) == false))
 			{
 				System.Windows.Forms.MessageBox.Show(this, 
 					"Invalid title.  " + 
@@ -2550,8 +2550,8 @@ namespace XMAS
 		{
 			if(e.KeyCode == Keys.Enter)
 			{
-				// Enter in the file-name box adds the text as a new resource through btnAdd_Click.
-				btnAdd_Click(sender, e);
+				// Enter in the file-name box loads the file, as Browse does.
+				this.doLoadText();
 			}
 		}
 
@@ -2685,67 +2685,55 @@ namespace XMAS
 			
 			// Moving groups only changes the list boxes. The database is updated when the resource
 			// is added or saved.
-			foreach(Int32 index in cmbGroupNamesDVD.SelectedIndices)
+			foreach(Group g in new ArrayList(cmbGroupNamesDVD.SelectedItems))
 			{
-				Group g = cmbGroupNamesDVD.Items[index] as Group;
-
 				cmbIncludedGroupsDVD.Items.Add(g);
-				cmbGroupNamesDVD.Items.RemoveAt(index);
+				cmbGroupNamesDVD.Items.Remove(g);
 			}
 		}
 
 		private void btnDVDToG_Click(object sender, System.EventArgs e)
 		{
-			foreach(Int32 index in cmbIncludedGroupsDVD.SelectedIndices)
+			foreach(Group g in new ArrayList(cmbIncludedGroupsDVD.SelectedItems))
 			{
-				Group g = cmbIncludedGroupsDVD.Items[index] as Group;
-
 				cmbGroupNamesDVD.Items.Add(g);
-				cmbIncludedGroupsDVD.Items.RemoveAt(index);
+				cmbIncludedGroupsDVD.Items.Remove(g);
 			}
 		}
 
 		private void btnTextToIG_Click(object sender, System.EventArgs e)
 		{
-			foreach(Int32 index in cmbGroupNamesText.SelectedIndices)
+			foreach(Group g in new ArrayList(cmbGroupNamesText.SelectedItems))
 			{
-				Group g = cmbGroupNamesText.Items[index] as Group;
-
 				cmbIncludedGroupsText.Items.Add(g);
-				cmbGroupNamesText.Items.RemoveAt(index);
+				cmbGroupNamesText.Items.Remove(g);
 			}
 		}
 
 		private void btnTextToG_Click(object sender, System.EventArgs e)
 		{
-			foreach(Int32 index in cmbIncludedGroupsText.SelectedIndices)
+			foreach(Group g in new ArrayList(cmbIncludedGroupsText.SelectedItems))
 			{
-				Group g = cmbIncludedGroupsText.Items[index] as Group;
-
 				cmbGroupNamesText.Items.Add(g);
-				cmbIncludedGroupsText.Items.RemoveAt(index);
+				cmbIncludedGroupsText.Items.Remove(g);
 			}
 		}
 
 		private void btnImagesToIG_Click(object sender, System.EventArgs e)
 		{
-			foreach(Int32 index in cmbGroupNamesImages.SelectedIndices)
+			foreach(Group g in new ArrayList(cmbGroupNamesImages.SelectedItems))
 			{
-				Group g = cmbGroupNamesImages.Items[index] as Group;
-
 				lbxIncludedGroupsImages.Items.Add(g);
-				cmbGroupNamesImages.Items.RemoveAt(index);
+				cmbGroupNamesImages.Items.Remove(g);
 			}
 		}
 
 		private void btnImagesToG_Click(object sender, System.EventArgs e)
 		{
-			foreach(Int32 index in lbxIncludedGroupsImages.SelectedIndices)
+			foreach(Group g in new ArrayList(lbxIncludedGroupsImages.SelectedItems))
 			{
-				Group g = lbxIncludedGroupsImages.Items[index] as Group;
-
 				cmbGroupNamesImages.Items.Add(g);
-				lbxIncludedGroupsImages.Items.RemoveAt(index);
+				lbxIncludedGroupsImages.Items.Remove(g);
 			}
 		}
 
