@@ -58,6 +58,7 @@ namespace XMAS
 				// White marks a live message. The tick resets to Color.Empty, so the label takes
 				// its parent's background again.
 				lblMessage.BackColor = Color.White;
+				tmrFlash.Interval = intTime;
 				tmrFlash.Start();
 			}
 		}
@@ -113,7 +114,7 @@ namespace XMAS
 		{
 			lblMessage.Text = "";
 			lblMessage.BackColor = Color.Empty;
-			// One tick only: the message clears once, about a second after the last Text set.
+			// One tick only: the message clears once, DisplayTime after the last Text set.
 			tmrFlash.Stop();
 		}
 
