@@ -297,9 +297,8 @@ namespace XMAS
                 if(r != LoadedResource)
                 {
                     bool secondChance = false;
-                    // The loop ends only on a disc match (secondChance) or on Cancel. Retry calls
-                    // LoadData again with the same resource, adding one stack level per Retry.
-                    // When that call returns, this loop checks the disc once more.
+                    // The loop ends only on a disc match (secondChance) or on Cancel. Retry goes
+                    // round the loop, which checks the disc once more.
                     while(!secondChance)
                     {
                         try
@@ -317,7 +316,6 @@ namespace XMAS
                                     this.EnableButtons(false);
                                     break;
                                 }
-                                else LoadData(r);
                             }
                             else
                             {
@@ -337,7 +335,7 @@ namespace XMAS
                             {
                                 ClearLoadedResource();
                                 break;
-                            } else LoadData(r);
+                            }
                         }
                     }
                 }
@@ -1713,6 +1711,10 @@ namespace XMAS
         private void PalDisplayDVD_Load(object sender, System.EventArgs e)
         {
             usrLogin = UserInfo.getCurrentUser();
+            // Under Mono, a disc prompt shown before the first Show leaves the group box above the
+            // DVD buttons; moving them back and forth restacks the controls.
+            panel3.SendToBack();
+            panel3.BringToFront();
             ArrayList list = ResourceCache.GetResources(Resource.ResourceType.DVD, false);
 
             listView1.SmallImageList = FileUtility.GetImageList16();
