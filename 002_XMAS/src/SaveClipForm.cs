@@ -347,8 +347,12 @@ namespace XMAS
                     }
                     this.DialogResult = DialogResult.OK;
 
-                    FileUtility.ViewClip(clip);
-                    FileUtility.ClipPanel.refreshList(true);
+                    // A failed insert gives no clip, and nothing is shown.
+                    if (clip != null)
+                    {
+                        FileUtility.ViewClip(clip);
+                        FileUtility.ClipPanel.refreshList(true);
+                    }
                 }
                 else
                 {
