@@ -72,8 +72,7 @@ namespace XMAS.Tests
 			Exec("INSERT INTO Users (UserName, Password) VALUES (@n, 'pw')", "@n", name);
 			user = User.Verify(name, "pw");
 			UserInfo.getInstance().CurrentUser = user;
-			if (FileUtility.ClipPanel == null)
-				FileUtility.ClipPanel = new ClipPanel();
+			FileUtility.ClipPanel = new ClipPanel();
 			ClipCache.GetClips(user, true);
 		}
 
