@@ -104,12 +104,15 @@ namespace XMAS
 			{
 				MessageBox.Show(this, "Please enter a title for the essay.", "Save Essay As",
 					MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				titleBox.Focus();
 				return;
 			}
 			if (FileUtility.EssayExists(title))
 			{
 				MessageBox.Show(this, String.Format("You already have an essay titled \"{0}\".", title),
 					"Save Essay As", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				titleBox.Focus();
+				titleBox.SelectAll();
 				return;
 			}
 			// The caller stores the editor's text right after this.

@@ -661,7 +661,8 @@ namespace onlyconnect
 
 		private void box_SelectionChanged(object sender, EventArgs e)
 		{
-			if (!rendering) OnUpdateUI();
+			// While a typed change waits for Sync, Sync raises UpdateUI.
+			if (!rendering && !changePending) OnUpdateUI();
 		}
 
 		private void box_KeyPress(object sender, KeyPressEventArgs e)
