@@ -1,6 +1,4 @@
 using System;
-using System.Configuration;
-using System.Reflection;
 using System.Windows.Forms;
 using AxMSWEBDVDLib;
 using MSWEBDVDLib;
@@ -19,28 +17,6 @@ namespace XMAS.Tests
 		Resource dvd;
 		string disc;
 
-		/// <summary>
-		/// Runs SQL through the program's SQL Server replacement (a test may not name its types).
-		/// </summary>
-		static object Sql(string sql, params object[] values)
-		{
-			Assembly xmas = typeof(FileUtility).Assembly;
-			object conn = Activator.CreateInstance(xmas.GetType("System.Data.SqlClient.SqlConnection"), ConfigurationManager.AppSettings["dbConn"]);
-			object cmd = Activator.CreateInstance(xmas.GetType("System.Data.SqlClient.SqlCommand"), sql, conn);
-			object parameters = cmd.GetType().GetProperty("Parameters").GetValue(cmd, null);
-			for (int i = 0; i < values.Length; i++)
-				parameters.GetType().GetMethod("Add", new Type[] { typeof(string), typeof(object) }).Invoke(parameters, new object[] { "@p" + i, values[i] });
-			conn.GetType().GetMethod("Open").Invoke(conn, null);
-			try
-			{
-				return cmd.GetType().GetMethod("ExecuteScalar").Invoke(cmd, null);
-			}
-			finally
-			{
-				conn.GetType().GetMethod("Close").Invoke(conn, null);
-			}
-		}
-
 		static string Unique(string prefix)
 		{
 			return prefix + Guid.NewGuid().ToString("N").Substring(0, 12);
@@ -49,10 +25,10 @@ namespace XMAS.Tests
 		[OneTimeSetUp]
 		public void MakeUserAndDisc()
 		{
-			user = new User(Convert.ToInt32(Sql("INSERT INTO Users (UserName, Password) VALUES (@p0, 'pw') SELECT @@IDENTITY AS 'id'", Unique("dvd"))));
+			user = new User(DatabaseTests.Insert("INSERT INTO Users (UserName, Password) VALUES (@p0, 'pw')", Unique("dvd")));
 			disc = Unique("DISC-");
-			int rid = Convert.ToInt32(Sql("INSERT INTO Resources (Type, Title) VALUES ('dvd', @p0) SELECT @@IDENTITY AS 'id'", Unique("Film ")));
-			Sql("INSERT INTO ResourcesDVD (ResourceID, DVDUniqueID, Director) VALUES (@p0, @p1, 'Someone')", rid, disc);
+			int rid = DatabaseTests.Insert("INSERT INTO Resources (Type, Title) VALUES ('dvd', @p0)", Unique("Film "));
+			DatabaseTests.Sql("INSERT INTO ResourcesDVD (ResourceID, DVDUniqueID, Director) VALUES (@p0, @p1, 'Someone')", rid, disc);
 			dvd = new Resource(rid);
 			Environment.SetEnvironmentVariable("XMAS_DVD_DISC", disc);
 		}
@@ -155,7 +131,7 @@ namespace XMAS.Tests
 				form.Show();
 				FindButton(form, "Save").PerformClick();
 
-				Assert.AreEqual(1, Convert.ToInt32(Sql("SELECT COUNT(*) FROM Clips WHERE Title = @p0 AND Comment = 'first meeting' AND PositionStart = '1,00:00:01:00' AND PositionEnd = '1,00:00:03:15' AND ResourceID = @p1 AND UserID = @p2", title, dvd.ID, user.ID)));
+				Assert.AreEqual(1, Convert.ToInt32(DatabaseTests.Sql("SELECT COUNT(*) FROM Clips WHERE Title = @p0 AND Comment = 'first meeting' AND PositionStart = '1,00:00:01:00' AND PositionEnd = '1,00:00:03:15' AND ResourceID = @p1 AND UserID = @p2", title, dvd.ID, user.ID)));
 				Assert.IsNotNull(FindNode(((TreeView)Find(panel, typeof(TreeView))).Nodes, title), "My Clips lists the new clip");
 				PalDisplayDVD viewer = null;
 				foreach (Form f in Application.OpenForms)
@@ -178,7 +154,7 @@ namespace XMAS.Tests
 			Form host = Host(panel);
 			FileUtility.ClipPanel = panel;
 			string title = Unique("Refused");
-			Sql("CREATE TRIGGER refuse_" + title + " BEFORE INSERT ON Clips WHEN NEW.Title = '" + title + "' BEGIN SELECT RAISE(ABORT, 'refused'); END");
+			DatabaseTests.Sql("CREATE TRIGGER refuse_" + title + " BEFORE INSERT ON Clips WHEN NEW.Title = '" + title + "' BEGIN SELECT RAISE(ABORT, 'refused'); END");
 			SaveClipForm form = new SaveClipForm();
 			form.Resource = dvd;
 			form.Start = "1,00:00:01:00";
@@ -189,13 +165,13 @@ namespace XMAS.Tests
 				form.Show();
 				FindButton(form, "Save").PerformClick();
 
-				Assert.AreEqual(0, Convert.ToInt32(Sql("SELECT COUNT(*) FROM Clips WHERE Title = @p0", title)));
+				Assert.AreEqual(0, Convert.ToInt32(DatabaseTests.Sql("SELECT COUNT(*) FROM Clips WHERE Title = @p0", title)));
 				foreach (Form f in Application.OpenForms)
 					Assert.IsFalse(f is PalDisplayDVD, "no viewer opens for a clip that was not stored");
 			}
 			finally
 			{
-				Sql("DROP TRIGGER refuse_" + title);
+				DatabaseTests.Sql("DROP TRIGGER refuse_" + title);
 				CloseViewers();
 				form.Close();
 				host.Close();
@@ -220,14 +196,14 @@ namespace XMAS.Tests
 				Clip clip = (Clip)node.Tag;
 
 				Rename(tree, node, second.ToUpper());
-				Assert.AreEqual(first, Convert.ToString(Sql("SELECT Title FROM Clips WHERE ClipID = @p0", clip.ID)), "a title in use is refused");
+				Assert.AreEqual(first, Convert.ToString(DatabaseTests.Sql("SELECT Title FROM Clips WHERE ClipID = @p0", clip.ID)), "a title in use is refused");
 
 				string renamed = Unique("Renamed ");
 				Rename(tree, node, renamed);
-				Assert.AreEqual(renamed, Convert.ToString(Sql("SELECT Title FROM Clips WHERE ClipID = @p0", clip.ID)));
+				Assert.AreEqual(renamed, Convert.ToString(DatabaseTests.Sql("SELECT Title FROM Clips WHERE ClipID = @p0", clip.ID)));
 
 				FileUtility.removeClip(clip);
-				Assert.AreEqual(0, Convert.ToInt32(Sql("SELECT COUNT(*) FROM Clips WHERE ClipID = @p0", clip.ID)));
+				Assert.AreEqual(0, Convert.ToInt32(DatabaseTests.Sql("SELECT COUNT(*) FROM Clips WHERE ClipID = @p0", clip.ID)));
 				Assert.IsNull(FindNode(tree.Nodes, renamed));
 				Assert.IsFalse(ClipCache.GetClips(user, false).Contains(clip));
 			}

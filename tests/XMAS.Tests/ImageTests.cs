@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
@@ -25,30 +24,6 @@ namespace XMAS.Tests
 		User user;
 
 		/// <summary>
-		/// Runs SQL through the program's SQL Server replacement (its SqlClient types clash by
-		/// name with System.Data's here, so they are reached by reflection).
-		/// </summary>
-		static object Exec(string sql, params object[] nameValues)
-		{
-			Assembly xmas = typeof(User).Assembly;
-			object conn = Activator.CreateInstance(xmas.GetType("System.Data.SqlClient.SqlConnection"), ConfigurationManager.AppSettings["dbConn"]);
-			object cmd = Activator.CreateInstance(xmas.GetType("System.Data.SqlClient.SqlCommand"), sql, conn);
-			object parameters = cmd.GetType().GetProperty("Parameters").GetValue(cmd, null);
-			MethodInfo add = parameters.GetType().GetMethod("Add", new Type[] {typeof(string), typeof(object)});
-			for (int i = 0; i < nameValues.Length; i += 2)
-				add.Invoke(parameters, new object[] {nameValues[i], nameValues[i + 1]});
-			conn.GetType().GetMethod("Open").Invoke(conn, null);
-			try
-			{
-				return cmd.GetType().GetMethod("ExecuteScalar").Invoke(cmd, null);
-			}
-			finally
-			{
-				conn.GetType().GetMethod("Close").Invoke(conn, null);
-			}
-		}
-
-		/// <summary>
 		/// A white 40x30 PNG with one blue pixel at (0,0), as an image resource of its own, and a
 		/// user of its own logged in, whose clip list is loaded as at log-in.
 		/// </summary>
@@ -64,12 +39,12 @@ namespace XMAS.Tests
 				b.SetPixel(0, 0, Mark);
 				b.Save(png, ImageFormat.Png);
 			}
-			Exec("INSERT INTO Resources (Type, Title) VALUES ('image', @t)", "@t", name);
-			int rid = Convert.ToInt32(Exec("SELECT ResourceID FROM Resources WHERE Title = @t", "@t", name));
-			Exec("INSERT INTO ResourcesImage (ResourceID, url) VALUES (@r, @u)", "@r", rid, "@u", png);
+			DatabaseTests.Sql("INSERT INTO Resources (Type, Title) VALUES ('image', @p0)", name);
+			int rid = Convert.ToInt32(DatabaseTests.Sql("SELECT ResourceID FROM Resources WHERE Title = @p0", name));
+			DatabaseTests.Sql("INSERT INTO ResourcesImage (ResourceID, url) VALUES (@p0, @p1)", rid, png);
 			res = new Resource(rid);
 
-			Exec("INSERT INTO Users (UserName, Password) VALUES (@n, 'pw')", "@n", name);
+			DatabaseTests.Sql("INSERT INTO Users (UserName, Password) VALUES (@p0, 'pw')", name);
 			user = User.Verify(name, "pw");
 			UserInfo.getInstance().CurrentUser = user;
 			FileUtility.ClipPanel = new ClipPanel();
@@ -255,11 +230,11 @@ namespace XMAS.Tests
 			Press(s, "bttnSave");
 
 			Assert.AreEqual(DialogResult.OK, s.DialogResult);
-			Assert.AreEqual(res.ID, Convert.ToInt32(Exec("SELECT ResourceID FROM Clips WHERE Title = @t", "@t", title)));
-			Assert.AreEqual("turned", Exec("SELECT Comment FROM Clips WHERE Title = @t", "@t", title));
-			Assert.AreEqual("no end", Exec("SELECT PositionEnd FROM Clips WHERE Title = @t", "@t", title));
-			object dataId = Exec("SELECT PositionStart FROM Clips WHERE Title = @t", "@t", title);
-			Assert.AreEqual(desc, Exec("SELECT ClipData FROM ClipImageData WHERE ID = @id", "@id", Convert.ToInt32(dataId)));
+			Assert.AreEqual(res.ID, Convert.ToInt32(DatabaseTests.Sql("SELECT ResourceID FROM Clips WHERE Title = @p0", title)));
+			Assert.AreEqual("turned", DatabaseTests.Sql("SELECT Comment FROM Clips WHERE Title = @p0", title));
+			Assert.AreEqual("no end", DatabaseTests.Sql("SELECT PositionEnd FROM Clips WHERE Title = @p0", title));
+			object dataId = DatabaseTests.Sql("SELECT PositionStart FROM Clips WHERE Title = @p0", title);
+			Assert.AreEqual(desc, DatabaseTests.Sql("SELECT ClipData FROM ClipImageData WHERE ID = @p0", Convert.ToInt32(dataId)));
 			TreeView myClips = (TreeView)Find(FileUtility.ClipPanel, "clipTree");
 			Assert.AreEqual(title, myClips.Nodes[0].Nodes[0].Text, "My Clips lists it");
 		}

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
-using System.Configuration;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using NUnit.Framework;
 
@@ -18,37 +16,13 @@ namespace XMAS.Tests
 		int userId;
 
 		/// <summary>
-		/// Runs SQL through the program's SQL Server replacement (its SqlClient types clash by
-		/// name with System.Data's here, so they are reached by reflection).
-		/// </summary>
-		static object Exec(string sql, params object[] nameValues)
-		{
-			Assembly xmas = typeof(User).Assembly;
-			object conn = Activator.CreateInstance(xmas.GetType("System.Data.SqlClient.SqlConnection"), ConfigurationManager.AppSettings["dbConn"]);
-			object cmd = Activator.CreateInstance(xmas.GetType("System.Data.SqlClient.SqlCommand"), sql, conn);
-			object parameters = cmd.GetType().GetProperty("Parameters").GetValue(cmd, null);
-			MethodInfo add = parameters.GetType().GetMethod("Add", new Type[] {typeof(string), typeof(object)});
-			for (int i = 0; i < nameValues.Length; i += 2)
-				add.Invoke(parameters, new object[] {nameValues[i], nameValues[i + 1]});
-			conn.GetType().GetMethod("Open").Invoke(conn, null);
-			try
-			{
-				return cmd.GetType().GetMethod("ExecuteScalar").Invoke(cmd, null);
-			}
-			finally
-			{
-				conn.GetType().GetMethod("Close").Invoke(conn, null);
-			}
-		}
-
-		/// <summary>
 		/// A Resources row with a title of its own; returns its id.
 		/// </summary>
 		static int NewResource(string type)
 		{
 			string title = "prefs" + Guid.NewGuid().ToString("N");
-			Exec("INSERT INTO Resources (Type, Title) VALUES (@t, @title)", "@t", type, "@title", title);
-			return Convert.ToInt32(Exec("SELECT ResourceID FROM Resources WHERE Title = @title", "@title", title));
+			DatabaseTests.Sql("INSERT INTO Resources (Type, Title) VALUES (@p0, @p1)", type, title);
+			return Convert.ToInt32(DatabaseTests.Sql("SELECT ResourceID FROM Resources WHERE Title = @p0", title));
 		}
 
 		static Control Find(Control parent, string name)
@@ -63,9 +37,9 @@ namespace XMAS.Tests
 		public void LogIn()
 		{
 			string name = "prefs" + Guid.NewGuid().ToString("N");
-			Exec("INSERT INTO Users (UserName, Password) VALUES (@n, 'pw')", "@n", name);
-			userId = Convert.ToInt32(Exec("SELECT UserID FROM Users WHERE UserName = @n", "@n", name));
-			Exec("INSERT INTO UserHomePages (UserID, HomePage) VALUES (@u, NULL)", "@u", userId);
+			DatabaseTests.Sql("INSERT INTO Users (UserName, Password) VALUES (@p0, 'pw')", name);
+			userId = Convert.ToInt32(DatabaseTests.Sql("SELECT UserID FROM Users WHERE UserName = @p0", name));
+			DatabaseTests.Sql("INSERT INTO UserHomePages (UserID, HomePage) VALUES (@p0, NULL)", userId);
 			UserInfo.getInstance().CurrentUser = User.Verify(name, "pw");
 		}
 
@@ -107,7 +81,7 @@ namespace XMAS.Tests
 			Assert.AreEqual("False", UserInfo.getInstance().GetPreference("resource"));
 			Assert.AreEqual("True", UserInfo.getInstance().GetPreference("newessay"));
 			Assert.AreEqual("http://home.example/prefs",
-				Exec("SELECT HomePage FROM UserHomePages WHERE UserID = @u", "@u", userId));
+				DatabaseTests.Sql("SELECT HomePage FROM UserHomePages WHERE UserID = @p0", userId));
 
 			dlg = Open();
 			Assert.IsTrue(((CheckBox)Find(dlg, "chbMyStuff")).Checked);
@@ -119,7 +93,7 @@ namespace XMAS.Tests
 			Press(dlg, "btnOK");
 
 			Assert.AreEqual("False", UserInfo.getInstance().GetPreference("mystuff"));
-			Assert.AreEqual(4L, Exec("SELECT COUNT(*) FROM UserPreferences WHERE userid = @u", "@u", userId));
+			Assert.AreEqual(4L, DatabaseTests.Sql("SELECT COUNT(*) FROM UserPreferences WHERE userid = @p0", userId));
 		}
 
 		/// <summary>
@@ -134,8 +108,8 @@ namespace XMAS.Tests
 			Press(dlg, "btnCancel");
 
 			Assert.AreEqual(DialogResult.Cancel, dlg.DialogResult);
-			Assert.AreEqual(0L, Exec("SELECT COUNT(*) FROM UserPreferences WHERE userid = @u", "@u", userId));
-			Assert.AreEqual(DBNull.Value, Exec("SELECT HomePage FROM UserHomePages WHERE UserID = @u", "@u", userId));
+			Assert.AreEqual(0L, DatabaseTests.Sql("SELECT COUNT(*) FROM UserPreferences WHERE userid = @p0", userId));
+			Assert.AreEqual(DBNull.Value, DatabaseTests.Sql("SELECT HomePage FROM UserHomePages WHERE UserID = @p0", userId));
 		}
 
 		/// <summary>
@@ -165,7 +139,7 @@ namespace XMAS.Tests
 			File.WriteAllText(file, "<p>prefs page</p>");
 			string url = new Uri(file).AbsoluteUri;
 			int rid = NewResource("url");
-			Exec("INSERT INTO ResourcesURL (ResourceID, Title, Comment, URL) VALUES (@r, 'Prefs URL page', '', @url)", "@r", rid, "@url", url);
+			DatabaseTests.Sql("INSERT INTO ResourcesURL (ResourceID, Title, Comment, URL) VALUES (@p0, 'Prefs URL page', '', @p1)", rid, url);
 
 			PalDisplayURL viewer = new PalDisplayURL();
 			viewer.LoadData(new Resource(rid));
@@ -175,7 +149,7 @@ namespace XMAS.Tests
 			Assert.AreEqual("<p>prefs page</p>", PageText(viewer));
 			viewer.Close();
 
-			Exec("UPDATE UserHomePages SET HomePage = @h WHERE UserID = @u", "@h", url + ".missing", "@u", userId);
+			DatabaseTests.Sql("UPDATE UserHomePages SET HomePage = @p0 WHERE UserID = @p1", url + ".missing", userId);
 			viewer = new PalDisplayURL();
 			viewer.Show();
 			Assert.AreEqual(url + ".missing", Find(viewer, "tbxAddress").Text);
@@ -192,8 +166,8 @@ namespace XMAS.Tests
 		public void VideoViewerShowsTheDetailsAndTheClipTimes()
 		{
 			int rid = NewResource("video");
-			Exec("INSERT INTO ResourcesVideo (ResourceID, Title, Director, Cast, Location) VALUES (@r, 'Prefs Film', 'A Director', 'B Actor', '/media/prefs.avi')", "@r", rid);
-			Exec("INSERT INTO Clips (ResourceID, Title, Comment, PositionStart, PositionEnd, UserID, Perms) VALUES (@r, 'Prefs scene', '', '65.5', '3725.25', @u, 'private')", "@r", rid, "@u", userId);
+			DatabaseTests.Sql("INSERT INTO ResourcesVideo (ResourceID, Title, Director, Cast, Location) VALUES (@p0, 'Prefs Film', 'A Director', 'B Actor', '/media/prefs.avi')", rid);
+			DatabaseTests.Sql("INSERT INTO Clips (ResourceID, Title, Comment, PositionStart, PositionEnd, UserID, Perms) VALUES (@p0, 'Prefs scene', '', '65.5', '3725.25', @p1, 'private')", rid, userId);
 
 			PalDisplayVideo viewer = new PalDisplayVideo();
 			viewer.LoadData(new Resource(rid));

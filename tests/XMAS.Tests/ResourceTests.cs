@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Configuration;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -16,31 +15,6 @@ namespace XMAS.Tests
 	[TestFixture]
 	public class ResourceTests
 	{
-		private static object Sql(string sql, params object[] values)
-		{
-			// The program's SQL client, by reflection: System.Data holds types of the same names.
-			Assembly xmas = typeof(Resource).Assembly;
-			object cn = Activator.CreateInstance(xmas.GetType("System.Data.SqlClient.SqlConnection"), ConfigurationManager.AppSettings["dbConn"]);
-			object cmd = Activator.CreateInstance(xmas.GetType("System.Data.SqlClient.SqlCommand"), sql, cn);
-			object parameters = cmd.GetType().GetProperty("Parameters").GetValue(cmd, null);
-			for (int i = 0; i < values.Length; i++)
-				parameters.GetType().GetMethod("Add", new Type[] {typeof(string), typeof(object)}).Invoke(parameters, new object[] {"@p" + i, values[i]});
-			cn.GetType().GetMethod("Open").Invoke(cn, null);
-			try
-			{
-				return cmd.GetType().GetMethod("ExecuteScalar").Invoke(cmd, null);
-			}
-			finally
-			{
-				cn.GetType().GetMethod("Close").Invoke(cn, null);
-			}
-		}
-
-		private static int Insert(string sql, params object[] values)
-		{
-			return Convert.ToInt32(Sql(sql + " SELECT @@IDENTITY AS 'Identity'", values));
-		}
-
 		private static string Unique(string prefix)
 		{
 			return prefix + " " + Guid.NewGuid().ToString("N").Substring(0, 10);
@@ -48,17 +22,17 @@ namespace XMAS.Tests
 
 		private static int NewGroup(params int[] users)
 		{
-			int id = Insert("INSERT INTO UserGroups (Name, Perms) VALUES (@p0, 'public')", Unique("group"));
+			int id = DatabaseTests.Insert("INSERT INTO UserGroups (Name, Perms) VALUES (@p0, 'public')", Unique("group"));
 			foreach (int u in users)
-				Sql("INSERT INTO UserGroups_Users (UserGroupID, UserID) VALUES (@p0, @p1)", id, u);
+				DatabaseTests.Sql("INSERT INTO UserGroups_Users (UserGroupID, UserID) VALUES (@p0, @p1)", id, u);
 			return id;
 		}
 
 		private static int NewResource(string type, string title, params int[] groups)
 		{
-			int id = Insert("INSERT INTO Resources (Type, Title) VALUES (@p0, @p1)", type, title);
+			int id = DatabaseTests.Insert("INSERT INTO Resources (Type, Title) VALUES (@p0, @p1)", type, title);
 			foreach (int g in groups)
-				Sql("INSERT INTO UserGroups_Resources (ResourceID, UserGroupID) VALUES (@p0, @p1)", id, g);
+				DatabaseTests.Sql("INSERT INTO UserGroups_Resources (ResourceID, UserGroupID) VALUES (@p0, @p1)", id, g);
 			return id;
 		}
 
@@ -67,7 +41,7 @@ namespace XMAS.Tests
 		/// </summary>
 		private static string Links(int resourceID)
 		{
-			object s = Sql("SELECT group_concat(UserGroupID) FROM (SELECT UserGroupID FROM UserGroups_Resources WHERE ResourceID = @p0 ORDER BY UserGroupID)", resourceID);
+			object s = DatabaseTests.Sql("SELECT group_concat(UserGroupID) FROM (SELECT UserGroupID FROM UserGroups_Resources WHERE ResourceID = @p0 ORDER BY UserGroupID)", resourceID);
 			return s == DBNull.Value ? "" : s.ToString();
 		}
 
@@ -134,7 +108,7 @@ namespace XMAS.Tests
 				((TextBox)Field(dlg, "tbxFileName")).Text = file;
 				Call(dlg, "tbxFileName_KeyDown", null, new KeyEventArgs(Keys.Enter));
 				Assert.AreEqual("The keeper watched the harbour.", ((RichTextBox)Field(dlg, "richTextBox1")).Text);
-				Assert.IsNull(Sql("SELECT ResourceID FROM Resources WHERE Title = @p0", title), "Enter only loads the file");
+				Assert.IsNull(DatabaseTests.Sql("SELECT ResourceID FROM Resources WHERE Title = @p0", title), "Enter only loads the file");
 
 				ListBox groups = (ListBox)Field(dlg, "cmbGroupNamesText");
 				ListBox included = (ListBox)Field(dlg, "cmbIncludedGroupsText");
@@ -143,7 +117,7 @@ namespace XMAS.Tests
 				Assert.AreEqual(g1 + "," + g2, Ids(included));
 				Assert.IsTrue((bool)Call(dlg, "addTextResource"));
 
-				int id = Convert.ToInt32(Sql("SELECT ResourceID FROM Resources WHERE Title = @p0 AND Type = 'text'", title));
+				int id = Convert.ToInt32(DatabaseTests.Sql("SELECT ResourceID FROM Resources WHERE Title = @p0 AND Type = 'text'", title));
 				ResourceText rt = new ResourceText(new Resource(id));
 				Assert.AreEqual("The keeper watched the harbour.", rt.Text);
 				Assert.AreEqual("A. Writer", rt.Author);
@@ -199,8 +173,8 @@ namespace XMAS.Tests
 		{
 			string disc = Unique("DISC");
 			string url = "/tmp/" + Unique("map") + ".png";
-			Sql("INSERT INTO ResourcesDVD (ResourceID, DVDUniqueID) VALUES (@p0, @p1)", NewResource("dvd", Unique("Film")), disc);
-			Sql("INSERT INTO ResourcesImage (ResourceID, url) VALUES (@p0, @p1)", NewResource("image", Unique("Map")), url);
+			DatabaseTests.Sql("INSERT INTO ResourcesDVD (ResourceID, DVDUniqueID) VALUES (@p0, @p1)", NewResource("dvd", Unique("Film")), disc);
+			DatabaseTests.Sql("INSERT INTO ResourcesImage (ResourceID, url) VALUES (@p0, @p1)", NewResource("image", Unique("Map")), url);
 			PalResourcesAddEdit dlg = new PalResourcesAddEdit();
 			try
 			{
@@ -225,11 +199,11 @@ namespace XMAS.Tests
 		[Test]
 		public void MembersTextPaneListsItsTextsAndTheViewerFindsAWord()
 		{
-			int member = Insert("INSERT INTO Users (UserName, Password) VALUES (@p0, 'pw')", Unique("member"));
+			int member = DatabaseTests.Insert("INSERT INTO Users (UserName, Password) VALUES (@p0, 'pw')", Unique("member"));
 			int mine = NewGroup(member), alsoMine = NewGroup(member), notMine = NewGroup();
 			string title = Unique("Keeper");
 			int text = NewResource("text", title, mine, alsoMine);
-			Sql("INSERT INTO ResourcesText (ResourceID, Data) VALUES (@p0, @p1)", text, "One night a storm came to the harbour.");
+			DatabaseTests.Sql("INSERT INTO ResourcesText (ResourceID, Data) VALUES (@p0, @p1)", text, "One night a storm came to the harbour.");
 			NewResource("text", Unique("Other"), notMine);
 			NewResource("image", Unique("Map"), mine);
 			UserInfo.getInstance().CurrentUser = new User(member);
@@ -275,7 +249,7 @@ namespace XMAS.Tests
 		public void SearchHonoursItsStartAndOptions()
 		{
 			int text = NewResource("text", Unique("Storm"));
-			Sql("INSERT INTO ResourcesText (ResourceID, Data) VALUES (@p0, @p1)", text, "Storms came; a storm came.");
+			DatabaseTests.Sql("INSERT INTO ResourcesText (ResourceID, Data) VALUES (@p0, @p1)", text, "Storms came; a storm came.");
 			PalDisplayText viewer = new PalDisplayText();
 			viewer.LoadData(new Resource(text));
 			viewer.Show();

@@ -1,6 +1,4 @@
 using System;
-using System.Configuration;
-using System.Reflection;
 using System.Windows.Forms;
 using NUnit.Framework;
 
@@ -15,35 +13,6 @@ namespace XMAS.Tests
 	[TestFixture]
 	public class UserGroupTests
 	{
-		/// <summary>
-		/// Runs SQL through the program's SQL Server replacement (its SqlClient types clash by
-		/// name with System.Data's here, so they are reached by reflection).
-		/// </summary>
-		static object Exec(string sql, params object[] nameValues)
-		{
-			Assembly xmas = typeof(User).Assembly;
-			object conn = Activator.CreateInstance(xmas.GetType("System.Data.SqlClient.SqlConnection"), ConfigurationManager.AppSettings["dbConn"]);
-			object cmd = Activator.CreateInstance(xmas.GetType("System.Data.SqlClient.SqlCommand"), sql, conn);
-			object parameters = cmd.GetType().GetProperty("Parameters").GetValue(cmd, null);
-			MethodInfo add = parameters.GetType().GetMethod("Add", new Type[] {typeof(string), typeof(object)});
-			for (int i = 0; i < nameValues.Length; i += 2)
-				add.Invoke(parameters, new object[] {nameValues[i], nameValues[i + 1]});
-			conn.GetType().GetMethod("Open").Invoke(conn, null);
-			try
-			{
-				return cmd.GetType().GetMethod("ExecuteScalar").Invoke(cmd, null);
-			}
-			finally
-			{
-				conn.GetType().GetMethod("Close").Invoke(conn, null);
-			}
-		}
-
-		static int Int(string sql, params object[] nameValues)
-		{
-			return Convert.ToInt32(Exec(sql, nameValues));
-		}
-
 		static string NewName()
 		{
 			return "ug" + Guid.NewGuid().ToString("N").Substring(0, 12);
@@ -51,26 +20,26 @@ namespace XMAS.Tests
 
 		static int NewUser(string name)
 		{
-			Exec("INSERT INTO Users (UserName, Password, FirstName, LastName) VALUES (@n, 'pw', 'F', 'L')", "@n", name);
-			return Int("SELECT UserID FROM Users WHERE UserName = @n", "@n", name);
+			DatabaseTests.Sql("INSERT INTO Users (UserName, Password, FirstName, LastName) VALUES (@p0, 'pw', 'F', 'L')", name);
+			return Convert.ToInt32(DatabaseTests.Sql("SELECT UserID FROM Users WHERE UserName = @p0", name));
 		}
 
 		static int NewGroup(string name)
 		{
-			Exec("INSERT INTO UserGroups (Name, Description) VALUES (@n, 'd')", "@n", name);
-			return Int("SELECT UserGroupID FROM UserGroups WHERE Name = @n", "@n", name);
+			DatabaseTests.Sql("INSERT INTO UserGroups (Name, Description) VALUES (@p0, 'd')", name);
+			return Convert.ToInt32(DatabaseTests.Sql("SELECT UserGroupID FROM UserGroups WHERE Name = @p0", name));
 		}
 
 		static int NewResource(string type)
 		{
 			string title = NewName();
-			Exec("INSERT INTO Resources (Type, Title) VALUES (@t, @title)", "@t", type, "@title", title);
-			return Int("SELECT ResourceID FROM Resources WHERE Title = @title", "@title", title);
+			DatabaseTests.Sql("INSERT INTO Resources (Type, Title) VALUES (@p0, @p1)", type, title);
+			return Convert.ToInt32(DatabaseTests.Sql("SELECT ResourceID FROM Resources WHERE Title = @p0", title));
 		}
 
 		static void Link(string table, string column, int id, int groupId)
 		{
-			Exec("INSERT INTO " + table + " (" + column + ", UserGroupID) VALUES (@id, @g)", "@id", id, "@g", groupId);
+			DatabaseTests.Sql("INSERT INTO " + table + " (" + column + ", UserGroupID) VALUES (@p0, @p1)", id, groupId);
 		}
 
 		static Control Find(Control parent, string name)
@@ -164,8 +133,8 @@ namespace XMAS.Tests
 
 			User u = User.Verify(name, "secret");
 			Assert.IsNotNull(u);
-			Assert.AreEqual(1, Int("SELECT COUNT(*) FROM UserGroups_Users WHERE UserID = @u AND UserGroupID = @g", "@u", u.ID, "@g", groupId));
-			Assert.AreEqual(1, Int("SELECT COUNT(*) FROM UserHomePages WHERE UserID = @u", "@u", u.ID));
+			Assert.AreEqual(1, Convert.ToInt32(DatabaseTests.Sql("SELECT COUNT(*) FROM UserGroups_Users WHERE UserID = @p0 AND UserGroupID = @p1", u.ID, groupId)));
+			Assert.AreEqual(1, Convert.ToInt32(DatabaseTests.Sql("SELECT COUNT(*) FROM UserHomePages WHERE UserID = @p0", u.ID)));
 
 			UserAccounts list = new UserAccounts();
 			list.Show();
@@ -228,7 +197,7 @@ namespace XMAS.Tests
 
 			Assert.AreEqual("DELETED", Row(list, "listView1", name).SubItems[5].Text);
 			list.Close();
-			Assert.AreEqual(0, Int("SELECT COUNT(*) FROM UserGroups_Users WHERE UserID = @u", "@u", userId));
+			Assert.AreEqual(0, Convert.ToInt32(DatabaseTests.Sql("SELECT COUNT(*) FROM UserGroups_Users WHERE UserID = @p0", userId)));
 			Assert.IsNull(User.Verify(name, "pw"));
 		}
 
@@ -243,7 +212,7 @@ namespace XMAS.Tests
 			int userId = NewUser(name);
 			Assert.AreEqual(userId, User.Verify(name.ToUpper(), "pw").ID);
 			Assert.IsNull(User.Verify(name, "wrong"));
-			Exec("UPDATE Users SET IsDeleted = 1 WHERE UserID = @u", "@u", userId);
+			DatabaseTests.Sql("UPDATE Users SET IsDeleted = 1 WHERE UserID = @p0", userId);
 			Assert.IsNull(User.Verify(name, "pw"));
 		}
 
@@ -270,10 +239,10 @@ namespace XMAS.Tests
 			Click(dlg, "btnAdd");
 			Assert.IsFalse(dlg.Visible);
 
-			int groupId = Int("SELECT UserGroupID FROM UserGroups WHERE Name = @n AND Description = 'about'", "@n", group);
-			Assert.AreEqual(userId, Int("SELECT UserID FROM UserGroups_Users WHERE UserGroupID = @g", "@g", groupId));
-			Assert.AreEqual(3, Int("SELECT COUNT(*) FROM UserGroups_Resources WHERE UserGroupID = @g AND ResourceID IN (@a, @b, @c)",
-				"@g", groupId, "@a", dvd, "@b", image, "@c", text));
+			int groupId = Convert.ToInt32(DatabaseTests.Sql("SELECT UserGroupID FROM UserGroups WHERE Name = @p0 AND Description = 'about'", group));
+			Assert.AreEqual(userId, Convert.ToInt32(DatabaseTests.Sql("SELECT UserID FROM UserGroups_Users WHERE UserGroupID = @p0", groupId)));
+			Assert.AreEqual(3, Convert.ToInt32(DatabaseTests.Sql("SELECT COUNT(*) FROM UserGroups_Resources WHERE UserGroupID = @p0 AND ResourceID IN (@p1, @p2, @p3)",
+				groupId, dvd, image, text)));
 			Assert.IsNotNull(Row(manager, "groupListView", group));
 			manager.Close();
 
@@ -311,10 +280,10 @@ namespace XMAS.Tests
 			manager.Close();
 
 			Assert.AreEqual(name, new Group(groupId).Name);
-			Assert.AreEqual(newUser, Int("SELECT UserID FROM UserGroups_Users WHERE UserGroupID = @g", "@g", groupId));
-			Assert.AreEqual(1, Int("SELECT COUNT(*) FROM UserGroups_Users WHERE UserGroupID = @g", "@g", groupId));
-			Assert.AreEqual(newDvd, Int("SELECT ResourceID FROM UserGroups_Resources WHERE UserGroupID = @g", "@g", groupId));
-			Assert.AreEqual(1, Int("SELECT COUNT(*) FROM UserGroups_Resources WHERE UserGroupID = @g", "@g", groupId));
+			Assert.AreEqual(newUser, Convert.ToInt32(DatabaseTests.Sql("SELECT UserID FROM UserGroups_Users WHERE UserGroupID = @p0", groupId)));
+			Assert.AreEqual(1, Convert.ToInt32(DatabaseTests.Sql("SELECT COUNT(*) FROM UserGroups_Users WHERE UserGroupID = @p0", groupId)));
+			Assert.AreEqual(newDvd, Convert.ToInt32(DatabaseTests.Sql("SELECT ResourceID FROM UserGroups_Resources WHERE UserGroupID = @p0", groupId)));
+			Assert.AreEqual(1, Convert.ToInt32(DatabaseTests.Sql("SELECT COUNT(*) FROM UserGroups_Resources WHERE UserGroupID = @p0", groupId)));
 		}
 
 		/// <summary>
@@ -340,9 +309,9 @@ namespace XMAS.Tests
 			Click(manager, "btnDelete");
 			Assert.IsNull(Row(manager, "groupListView", group));
 			manager.Close();
-			Assert.AreEqual(0, Int("SELECT COUNT(*) FROM UserGroups WHERE UserGroupID = @g", "@g", groupId));
-			Assert.AreEqual(0, Int("SELECT COUNT(*) FROM UserGroups_Users WHERE UserGroupID = @g", "@g", groupId));
-			Assert.AreEqual(0, Int("SELECT COUNT(*) FROM UserGroups_Resources WHERE UserGroupID = @g", "@g", groupId));
+			Assert.AreEqual(0, Convert.ToInt32(DatabaseTests.Sql("SELECT COUNT(*) FROM UserGroups WHERE UserGroupID = @p0", groupId)));
+			Assert.AreEqual(0, Convert.ToInt32(DatabaseTests.Sql("SELECT COUNT(*) FROM UserGroups_Users WHERE UserGroupID = @p0", groupId)));
+			Assert.AreEqual(0, Convert.ToInt32(DatabaseTests.Sql("SELECT COUNT(*) FROM UserGroups_Resources WHERE UserGroupID = @p0", groupId)));
 		}
 
 		/// <summary>
@@ -361,10 +330,10 @@ namespace XMAS.Tests
 			Assert.AreEqual(DialogResult.Cancel, dlg.ShowDialog(manager));
 
 			// a link to a resource that no longer exists: LoadInfo can't read the group
-			Link("UserGroups_Resources", "ResourceID", Int("SELECT MAX(ResourceID) FROM Resources") + 1000, groupId);
+			Link("UserGroups_Resources", "ResourceID", Convert.ToInt32(DatabaseTests.Sql("SELECT MAX(ResourceID) FROM Resources")) + 1000, groupId);
 			Answer("OK");
 			Assert.AreEqual(DialogResult.Cancel, new AddEditGroup(groupId).ShowDialog(manager));
-			Exec("DELETE FROM UserGroups_Resources WHERE UserGroupID = @g", "@g", groupId);
+			DatabaseTests.Sql("DELETE FROM UserGroups_Resources WHERE UserGroupID = @p0", groupId);
 			manager.Close();
 		}
 
