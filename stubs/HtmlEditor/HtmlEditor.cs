@@ -749,12 +749,18 @@ namespace onlyconnect
 
 		private void box_HandleCreated(object sender, EventArgs e)
 		{
-			// Formatting given to the box before it has a window is lost, so it is shown again.
+			// Formatting given to the box before it has a window, or while it gets one, is lost;
+			// it is shown again once the window is made.
+			box.BeginInvoke(new MethodInvoker(ShowAgain));
+		}
+
+		private void ShowAgain()
+		{
 			Render(box.SelectionStart, box.SelectionLength);
 			if (readyPending)
 			{
 				readyPending = false;
-				box.BeginInvoke(new MethodInvoker(RaiseReady));
+				RaiseReady();
 			}
 		}
 
@@ -1007,7 +1013,12 @@ namespace onlyconnect
 			rendering = true;
 			box.ReadOnly = !designMode;
 			box.BackColor = composeSettings.BackColor;
-			box.Rtf = ToRtf();
+			// Before the box has a window, Mono drops formatting and can fail measuring it when the
+			// window is made: plain text is shown until then (see ShowAgain).
+			if (box.IsHandleCreated)
+				box.Rtf = ToRtf();
+			else
+				box.Text = display;
 			selStart = Math.Min(selStart, display.Length);
 			box.Select(selStart, Math.Min(selLength, display.Length - selStart));
 			if (designMode) box.ScrollToCaret();
