@@ -980,8 +980,7 @@ namespace XMAS
             {
                 foreach (TD.SandBar.ToolbarItemBase tb in essayToolBar.Buttons)
                 {
-                    if (tb != designItem && tb != printItem)
-                        tb.Enabled = false;
+                    tb.Enabled = (tb == designItem || tb == printItem);
                 }
             }
             else if (ef.State == EssayFormState.editMode)
