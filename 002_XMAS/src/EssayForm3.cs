@@ -427,7 +427,7 @@ namespace XMAS {
                 if (Uri.TryCreate(strHref, UriKind.Absolute, out uri) &&
                     (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps ||
                      uri.Scheme == Uri.UriSchemeMailto)) {
-                    Process.Start(uri.AbsoluteUri);
+                    Process.Start("xdg-open", uri.AbsoluteUri);
                 } else {
                     Trace.WriteLine("Link not opened: " + strHref);
                 }
