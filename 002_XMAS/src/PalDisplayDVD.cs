@@ -2596,7 +2596,7 @@ namespace XMAS
                    || link.Scheme == Uri.UriSchemeHttps
                    || link.Scheme == Uri.UriSchemeMailto))
             {
-                System.Diagnostics.Process.Start(link.AbsoluteUri);
+                System.Diagnostics.Process.Start("xdg-open", link.AbsoluteUri);
             }
         }
     }
