@@ -291,7 +291,6 @@ namespace XMAS
                 if (SelectWindow != null)
                     SelectWindow.DiscussionSelect_Load(this, new EventArgs());
                 this.Close();
-                this.Dispose();
 
             }
             catch (SqlException se)
@@ -367,7 +366,6 @@ namespace XMAS
                     transaction.Rollback();
                 MessageBox.Show(this, "An error occured while connecting to the database.  Operation aborted.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 this.Close();
-                this.Dispose();
                 return;
             }
             finally
@@ -382,7 +380,6 @@ namespace XMAS
             if (SelectWindow != null) 
                 SelectWindow.DiscussionSelect_Load(this, new System.EventArgs());
             this.Close();
-            this.Dispose();
         }
 
         /// <summary>
@@ -480,7 +477,6 @@ namespace XMAS
 
 		private void btnCancel_Click(object sender, System.EventArgs e)
 		{
-			this.Dispose();
 			this.Close();
 		}
 

@@ -9,7 +9,7 @@ namespace XMAS
 {
 	/// <summary>
 	/// Lists the forums linked to the current user's groups. Open loads the chosen forum into
-	/// the owning PalDiscussion; New and Edit open AddDiscussion, which refreshes this list.
+	/// the discussion window; New and Edit open AddDiscussion, which refreshes this list.
 	/// </summary>
 	public class DiscussionSelect : System.Windows.Forms.Form
 	{
@@ -188,8 +188,8 @@ namespace XMAS
 			int id = SelectedDiscussion();
 			if (id == -1)
 				return;
-			// PalDiscussion.OpenDiscussionSelect shows this dialog with itself as owner.
-			((PalDiscussion)this.Owner).LoadDiscussions(id);
+			// Not this.Owner: Mono makes the owner of a dialog shown by an MDI child the MDI parent.
+			FileUtility.Discussion.LoadDiscussions(id);
 			this.DialogResult = DialogResult.OK;
 		}
 
