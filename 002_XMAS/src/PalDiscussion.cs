@@ -1001,7 +1001,7 @@ namespace XMAS
 			if( uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps
 				|| uri.Scheme == Uri.UriSchemeFtp || uri.Scheme == Uri.UriSchemeMailto )
 			{
-				System.Diagnostics.Process.Start( uri.AbsoluteUri );
+				System.Diagnostics.Process.Start( "xdg-open", uri.AbsoluteUri );
 			}
 		}
 

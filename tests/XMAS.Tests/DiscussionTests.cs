@@ -28,15 +28,15 @@ namespace XMAS.Tests
 		{
 			tag = "disc" + DateTime.Now.Ticks;
 			int admin = User.Verify("admin", "admin").ID;
-			memberID = Insert("INSERT INTO Users (UserName, Password, FirstName, LastName) VALUES (@p0, 'pw', 'Mem', 'Ber')", tag);
-			groupID = Insert("INSERT INTO UserGroups (Name, Description) VALUES (@p0, 'd')", tag);
-			otherGroupID = Insert("INSERT INTO UserGroups (Name, Description) VALUES (@p0, 'd')", tag + "other");
-			Sql("INSERT INTO UserGroups_Users (UserGroupID, UserID) VALUES (@p0, @p1)", groupID, memberID);
-			Sql("INSERT INTO UserGroups_Users (UserGroupID, UserID) VALUES (@p0, @p1)", groupID, admin);
-			resourceID = Insert("INSERT INTO Resources (Type, Title, Comment) VALUES ('dvd', @p0, 'c')", tag + "film");
-			Sql("INSERT INTO ResourcesDVD (ResourceID, DVDUniqueID) VALUES (@p0, @p1)", resourceID, Disc);
-			Sql("INSERT INTO UserGroups_Resources (ResourceID, UserGroupID) VALUES (@p0, @p1)", resourceID, groupID);
-			clipID = Insert("INSERT INTO Clips (ResourceID, Title, Comment, PositionStart, PositionEnd, UserID, Perms) VALUES (@p0, 'Scene', 'c', '1,00:01:00:00', '1,00:02:00:00', @p1, 'private')", resourceID, memberID);
+			memberID = DatabaseTests.Insert("INSERT INTO Users (UserName, Password, FirstName, LastName) VALUES (@p0, 'pw', 'Mem', 'Ber')", tag);
+			groupID = DatabaseTests.Insert("INSERT INTO UserGroups (Name, Description) VALUES (@p0, 'd')", tag);
+			otherGroupID = DatabaseTests.Insert("INSERT INTO UserGroups (Name, Description) VALUES (@p0, 'd')", tag + "other");
+			DatabaseTests.Sql("INSERT INTO UserGroups_Users (UserGroupID, UserID) VALUES (@p0, @p1)", groupID, memberID);
+			DatabaseTests.Sql("INSERT INTO UserGroups_Users (UserGroupID, UserID) VALUES (@p0, @p1)", groupID, admin);
+			resourceID = DatabaseTests.Insert("INSERT INTO Resources (Type, Title, Comment) VALUES ('dvd', @p0, 'c')", tag + "film");
+			DatabaseTests.Sql("INSERT INTO ResourcesDVD (ResourceID, DVDUniqueID) VALUES (@p0, @p1)", resourceID, Disc);
+			DatabaseTests.Sql("INSERT INTO UserGroups_Resources (ResourceID, UserGroupID) VALUES (@p0, @p1)", resourceID, groupID);
+			clipID = DatabaseTests.Insert("INSERT INTO Clips (ResourceID, Title, Comment, PositionStart, PositionEnd, UserID, Perms) VALUES (@p0, 'Scene', 'c', '1,00:01:00:00', '1,00:02:00:00', @p1, 'private')", resourceID, memberID);
 		}
 
 		[SetUp]
@@ -68,10 +68,10 @@ namespace XMAS.Tests
 			add.SelectWindow = select;
 			add.Show();
 			Watch(null);
-			object count = Sql("SELECT COUNT(*) FROM Discussions");
+			object count = DatabaseTests.Sql("SELECT COUNT(*) FROM Discussions");
 			Get<Button>(add, "btnAdd").PerformClick();
 			Assert.AreEqual(1, boxes, "the refusal is told");
-			Assert.AreEqual(count, Sql("SELECT COUNT(*) FROM Discussions"));
+			Assert.AreEqual(count, DatabaseTests.Sql("SELECT COUNT(*) FROM Discussions"));
 			Assert.IsTrue(add.Visible);
 
 			Get<TextBox>(add, "tbxName").Text = tag + " forum";
@@ -82,9 +82,9 @@ namespace XMAS.Tests
 					groups.SelectedItem = g;
 			Get<Button>(add, "btnDVDToIG").PerformClick();
 			Get<Button>(add, "btnAdd").PerformClick();
-			object id = Sql("SELECT DiscussionID FROM Discussions WHERE Title = @p0 AND Comment = 'about films'", tag + " forum");
+			object id = DatabaseTests.Sql("SELECT DiscussionID FROM Discussions WHERE Title = @p0 AND Comment = 'about films'", tag + " forum");
 			Assert.IsNotNull(id);
-			Assert.AreEqual(groupID, Convert.ToInt32(Sql("SELECT UserGroupID FROM UserGroups_Discussions WHERE DiscussionID = @p0", id)));
+			Assert.AreEqual(groupID, Convert.ToInt32(DatabaseTests.Sql("SELECT UserGroupID FROM UserGroups_Discussions WHERE DiscussionID = @p0", id)));
 			Assert.IsFalse(add.Visible);
 			Assert.IsTrue(Listed(select, tag + " forum"), "the select window is refreshed");
 		}
@@ -104,8 +104,8 @@ namespace XMAS.Tests
 				Get<Button>(f, "btnAdd").PerformClick();
 			});
 			Get<Button>(select, "btnEdit").PerformClick();
-			Assert.AreEqual(tag + " renamed", Sql("SELECT Title FROM Discussions WHERE DiscussionID = @p0", forum));
-			Assert.AreEqual(groupID, Convert.ToInt32(Sql("SELECT UserGroupID FROM UserGroups_Discussions WHERE DiscussionID = @p0", forum)));
+			Assert.AreEqual(tag + " renamed", DatabaseTests.Sql("SELECT Title FROM Discussions WHERE DiscussionID = @p0", forum));
+			Assert.AreEqual(groupID, Convert.ToInt32(DatabaseTests.Sql("SELECT UserGroupID FROM UserGroups_Discussions WHERE DiscussionID = @p0", forum)));
 			Assert.IsTrue(Listed(select, tag + " renamed"));
 
 			// Cancel closes the dialog and gives the select window back, so New opens again.
@@ -175,10 +175,10 @@ namespace XMAS.Tests
 			Assert.AreEqual(1, Get<Panel>(post, "pnlClips").Controls.Count);
 			Get<Button>(post, "btnSave").PerformClick();
 
-			int posting = Convert.ToInt32(Sql("SELECT PostingID FROM Postings WHERE DiscussionID = @p0 AND Title = 'Robot' AND Body = 'Look at this.' AND UserID = @p1 AND ReplyTo IS NULL", forum, memberID));
-			object copy = Sql("SELECT ClipID FROM Postings_Clips WHERE PostingID = @p0", posting);
+			int posting = Convert.ToInt32(DatabaseTests.Sql("SELECT PostingID FROM Postings WHERE DiscussionID = @p0 AND Title = 'Robot' AND Body = 'Look at this.' AND UserID = @p1 AND ReplyTo IS NULL", forum, memberID));
+			object copy = DatabaseTests.Sql("SELECT ClipID FROM Postings_Clips WHERE PostingID = @p0", posting);
 			Assert.AreNotEqual(clipID, Convert.ToInt32(copy));
-			Assert.AreEqual(FileUtility.GetDiscussionUserID(), Convert.ToInt32(Sql("SELECT UserID FROM Clips WHERE ClipID = @p0 AND ResourceID = @p1 AND Perms = 'public'", copy, resourceID)));
+			Assert.AreEqual(FileUtility.GetDiscussionUserID(), Convert.ToInt32(DatabaseTests.Sql("SELECT UserID FROM Clips WHERE ClipID = @p0 AND ResourceID = @p1 AND Perms = 'public'", copy, resourceID)));
 			Assert.AreEqual(posting, ((Posting)pal.trvThread.SelectedNode.Tag).ID, "the new posting is shown");
 			Assert.AreEqual("Attached Clips : 1", Get<Label>(pal, "label3").Text);
 		}
@@ -188,7 +188,7 @@ namespace XMAS.Tests
 		{
 			int forum = Forum(groupID);
 			int root = Post(forum, null, memberID, "Thread", DateTime.Now.AddDays(-3));
-			Sql("INSERT INTO Postings_Clips (PostingID, ClipID) VALUES (@p0, @p1)", root, clipID);
+			DatabaseTests.Sql("INSERT INTO Postings_Clips (PostingID, ClipID) VALUES (@p0, @p1)", root, clipID);
 			PalDiscussion pal = Open(forum);
 			pal.trvThread.SelectedNode = pal.trvThread.Nodes[0];
 			Get<Button>(pal, "btnReply").PerformClick();
@@ -220,8 +220,8 @@ namespace XMAS.Tests
 			Assert.IsTrue(Get<Button>(pal, "btnEdit").Enabled);
 			Get<Button>(pal, "btnEdit").PerformClick();
 			Save(pal, "new body");
-			Assert.AreEqual("new body", Sql("SELECT Body FROM Postings WHERE PostingID = @p0", mine));
-			Assert.AreEqual(1, Convert.ToInt32(Sql("SELECT NumberTimesEdited FROM Postings WHERE PostingID = @p0", mine)));
+			Assert.AreEqual("new body", DatabaseTests.Sql("SELECT Body FROM Postings WHERE PostingID = @p0", mine));
+			Assert.AreEqual(1, Convert.ToInt32(DatabaseTests.Sql("SELECT NumberTimesEdited FROM Postings WHERE PostingID = @p0", mine)));
 			StringAssert.EndsWith("(edited 1 time)", Get<Label>(pal, "lblPostingTitle").Text);
 
 			// A second edit that keeps the body is not counted.
@@ -230,7 +230,7 @@ namespace XMAS.Tests
 			PalDiscussionAddEdit edit = (PalDiscussionAddEdit)pal.OwnedForms[pal.OwnedForms.Length - 1];
 			Get<TextBox>(edit, "tbxPostingTitle").Text = "Mine, retitled";
 			Get<Button>(edit, "btnSave").PerformClick();
-			Assert.AreEqual(1, Convert.ToInt32(Sql("SELECT NumberTimesEdited FROM Postings WHERE PostingID = @p0 AND Title = 'Mine, retitled'", mine)));
+			Assert.AreEqual(1, Convert.ToInt32(DatabaseTests.Sql("SELECT NumberTimesEdited FROM Postings WHERE PostingID = @p0 AND Title = 'Mine, retitled'", mine)));
 		}
 
 		[Test]
@@ -255,7 +255,7 @@ namespace XMAS.Tests
 		{
 			int forum = Forum(groupID);
 			int posting = Post(forum, null, memberID, "With clip", DateTime.Now);
-			Sql("INSERT INTO Postings_Clips (PostingID, ClipID) VALUES (@p0, @p1)", posting, clipID);
+			DatabaseTests.Sql("INSERT INTO Postings_Clips (PostingID, ClipID) VALUES (@p0, @p1)", posting, clipID);
 			PalDiscussion pal = Open(forum);
 			pal.viewPosting(posting);
 			LinkLabel link = null;
@@ -288,7 +288,7 @@ namespace XMAS.Tests
 			int b = Post(forum, a, memberID, "A reply with a long title", DateTime.Now.AddDays(-5));
 			int c = Post(forum, b, memberID, "Reply to reply", DateTime.Now.AddDays(-2));
 			int d = Post(forum, null, memberID, "Lone", DateTime.Now.AddDays(-1));
-			Sql("INSERT INTO Postings_Clips (PostingID, ClipID) VALUES (@p0, @p1)", b, clipID);
+			DatabaseTests.Sql("INSERT INTO Postings_Clips (PostingID, ClipID) VALUES (@p0, @p1)", b, clipID);
 			TreeNodeCollectionExt tree = new TreeNodeCollectionExt();
 			tree.Add(Dated(a, -10), "");
 			tree.Add(Dated(d, -1), "");
@@ -390,14 +390,14 @@ namespace XMAS.Tests
 
 		int Forum(int group)
 		{
-			int id = Insert("INSERT INTO Discussions (Title, Comment) VALUES (@p0, 'c')", tag + " forum " + (++serial));
-			Sql("INSERT INTO UserGroups_Discussions (DiscussionID, UserGroupID) VALUES (@p0, @p1)", id, group);
+			int id = DatabaseTests.Insert("INSERT INTO Discussions (Title, Comment) VALUES (@p0, 'c')", tag + " forum " + (++serial));
+			DatabaseTests.Sql("INSERT INTO UserGroups_Discussions (DiscussionID, UserGroupID) VALUES (@p0, @p1)", id, group);
 			return id;
 		}
 
 		static int Post(int forum, object replyTo, int user, string title, DateTime date)
 		{
-			return Insert("INSERT INTO Postings (DiscussionID, ReplyTo, UserID, DateModified, Title, Body, OriginalMessage) VALUES (@p0, @p1, @p2, @p3, @p4, 'body', 'body')",
+			return DatabaseTests.Insert("INSERT INTO Postings (DiscussionID, ReplyTo, UserID, DateModified, Title, Body, OriginalMessage) VALUES (@p0, @p1, @p2, @p3, @p4, 'body', 'body')",
 				forum, replyTo == null ? DBNull.Value : replyTo, user, date, title);
 		}
 
@@ -409,35 +409,6 @@ namespace XMAS.Tests
 		static void Call(object o, Type type, string method, params object[] args)
 		{
 			type.GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, args);
-		}
-
-		static int Insert(string sql, params object[] values)
-		{
-			return Convert.ToInt32(Sql(sql + " SELECT @@IDENTITY AS 'id'", values));
-		}
-
-		/// <summary>
-		/// ExecuteScalar through the program's SqlClient replacement, which the tests can't name
-		/// (System.Data has the same type names). Values are @p0, @p1, ...
-		/// </summary>
-		static object Sql(string sql, params object[] values)
-		{
-			Assembly xmas = typeof(Posting).Assembly;
-			Type conType = xmas.GetType("System.Data.SqlClient.SqlConnection"), cmdType = xmas.GetType("System.Data.SqlClient.SqlCommand");
-			object con = Activator.CreateInstance(conType, new AppSettingsReader().GetValue("dbConn", typeof(string)));
-			object cmd = Activator.CreateInstance(cmdType, sql, con);
-			object parameters = cmdType.GetProperty("Parameters").GetValue(cmd, null);
-			for (int i = 0; i < values.Length; i++)
-				parameters.GetType().GetMethod("Add", new Type[] { typeof(string), typeof(object) }).Invoke(parameters, new object[] { "@p" + i, values[i] });
-			conType.GetMethod("Open").Invoke(con, null);
-			try
-			{
-				return cmdType.GetMethod("ExecuteScalar").Invoke(cmd, null);
-			}
-			finally
-			{
-				conType.GetMethod("Close").Invoke(con, null);
-			}
 		}
 	}
 }
