@@ -1468,6 +1468,8 @@ namespace XMAS
 
 				transaction.Commit();
 				this.lblMessages.Text = "Resource UPDATED at " + DateTime.Now.ToString();
+				this.loadDVDResources();
+				this.LoadResource(new Resource(rdvd.ParentResource.ID));
 			}
 			catch (SqlException ex)
 			{

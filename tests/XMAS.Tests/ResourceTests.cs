@@ -141,6 +141,38 @@ namespace XMAS.Tests
 		}
 
 		/// <summary>
+		/// J8 on the DVD tab: a DVD renamed with Save Changes, then saved again with another
+		/// director, keeps its new title, and the list shows it.
+		/// </summary>
+		[Test]
+		public void ManagerSavesARenamedDVDTwice()
+		{
+			string title = Unique("Casablanca");
+			int id = NewResource("dvd", title);
+			DatabaseTests.Sql("INSERT INTO ResourcesDVD (ResourceID, DVDUniqueID, Director) VALUES (@p0, @p1, 'Curtiz')", id, Unique("DISC"));
+			PalResourcesAddEdit dlg = new PalResourcesAddEdit();
+			dlg.Show();
+			try
+			{
+				ListBox list = (ListBox)Field(dlg, "DVDResources");
+				list.SelectedIndex = ((ArrayList)list.Tag).IndexOf(new Resource(id, title));
+				((TextBox)Field(dlg, "tbxDVDTitle")).Text = title + " 2";
+				UserGroupTests.Answer("Yes");
+				Call(dlg, "btnDVDUpdate_Click", null, EventArgs.Empty);
+				Assert.AreEqual(title + " 2", list.SelectedItem);
+				((TextBox)Field(dlg, "tbxDVDDirector")).Text = "M. Curtiz";
+				UserGroupTests.Answer("Yes");
+				Call(dlg, "btnDVDUpdate_Click", null, EventArgs.Empty);
+				Assert.AreEqual(title + " 2", DatabaseTests.Sql("SELECT Title FROM Resources WHERE ResourceID = @p0", id));
+				Assert.AreEqual("M. Curtiz", DatabaseTests.Sql("SELECT Director FROM ResourcesDVD WHERE ResourceID = @p0", id));
+			}
+			finally
+			{
+				dlg.Close();
+			}
+		}
+
+		/// <summary>
 		/// A title is refused when blank or when a resource of the same type has it, whatever its
 		/// case; one of another type doesn't count.
 		/// </summary>

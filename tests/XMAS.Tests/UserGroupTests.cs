@@ -79,7 +79,7 @@ namespace XMAS.Tests
 		/// <summary>
 		/// Answers the next message box with the named button, so no box is left waiting.
 		/// </summary>
-		static void Answer(string button)
+		internal static void Answer(string button)
 		{
 			Timer t = new Timer();
 			t.Interval = 100;
