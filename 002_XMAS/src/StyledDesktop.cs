@@ -851,6 +851,12 @@ namespace XMAS
             // With no saved preference, the designer layout is kept.
             if (layout != null)
                 this.sandBarManager1.SetLayout (layout);
+
+            // The windows ticked on the Startup preferences page open as their File menu items do.
+            if (Convert.ToBoolean(UserInfo.getInstance().GetPreference("newessay")))
+                menuButtonItem2_Activate(this, e);
+            if (Convert.ToBoolean(UserInfo.getInstance().GetPreference("discussion")))
+                menuButtonItem5_Activate(this, e);
         }
 
         private void loadEssayFontProperties ()

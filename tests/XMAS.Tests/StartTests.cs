@@ -145,6 +145,45 @@ namespace XMAS.Tests
 		}
 
 		/// <summary>
+		/// J13: with New Essay and Discussions ticked on the Startup page, the next login opens a
+		/// new essay and the discussion window (its forum picker, modal, is cancelled); unticked,
+		/// neither.
+		/// </summary>
+		[Test]
+		public void StartupPreferencesOpenTheirWindowsAtLogin()
+		{
+			User user = DatabaseTests.NewUser(false);
+			UserInfo.getInstance().CurrentUser = user;
+			UserInfo.getInstance().AddPreference("newessay", "True");
+			UserInfo.getInstance().AddPreference("discussion", "True");
+			Timer cancel = new Timer();
+			cancel.Interval = 100;
+			cancel.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms)
+					if (f is DiscussionSelect)
+					{
+						cancel.Stop();
+						f.Close();
+						return;
+					}
+			};
+			cancel.Start();
+			StyledDesktop desktop = Open(user);
+			Assert.AreEqual(2, desktop.MdiChildren.Length);
+			Assert.IsInstanceOf(typeof(EssayForm3), desktop.MdiChildren[0]);
+			Assert.IsInstanceOf(typeof(PalDiscussion), desktop.MdiChildren[1]);
+			desktop.MdiChildren[0].Close();
+			desktop.Close();
+
+			UserInfo.getInstance().AddPreference("newessay", "False");
+			UserInfo.getInstance().AddPreference("discussion", "False");
+			desktop = Open(user);
+			Assert.AreEqual(0, desktop.MdiChildren.Length);
+			desktop.Close();
+		}
+
+		/// <summary>
 		/// Help > Contact hands the address to the system's opener; with no browser set, the
 		/// opener fails on its own and the program goes on.
 		/// </summary>
