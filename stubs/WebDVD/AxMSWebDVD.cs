@@ -6,8 +6,9 @@
 // The disc in the drive is the environment variable XMAS_DVD_DISC: its value is the disc's unique ID,
 // the text an administrator stores as the DVD resource's unique ID. Unset or empty means no disc, and
 // then DVDUniqueID and the play commands throw a COMException. The variable is read at every call.
-// Eject raises the disc-ejected notification; since the disc is a setting, the next call finds it in
-// the drive again, as if the same disc had been put back.
+// The drive's Eject is a toggle: with the tray closed it opens it and raises the disc-ejected
+// notification, and while it is open there is no disc; with the tray open it closes it and, when
+// XMAS_DVD_DISC names a disc, raises the disc-inserted notification, as if that disc had been put in.
 //
 // Every disc has 3 titles of 30 minutes, each made of 6 chapters of 5 minutes, at 30 frames a second.
 // There is no picture: the control paints itself black with the state and the time.
@@ -108,6 +109,7 @@ namespace AxMSWEBDVDLib
 		private const int EC_DVD_TITLE_CHANGE = 0x0102;
 		private const int EC_DVD_PLAYBACK_STOPPED = 0x0112;
 		private const int EC_DVD_DISC_EJECTED = 0x0118;
+		private const int EC_DVD_DISC_INSERTED = 0x0119;
 		private const int EC_DVD_CURRENT_HMSF_TIME = 0x011A;
 		private const int DomainTitleMenu = 2;
 		private const int DomainMenu = 3;
@@ -131,6 +133,7 @@ namespace AxMSWEBDVDLib
 		private double rate = 1;
 		private long lastSecond = -1;
 		private bool resetOnStop = true;
+		private bool trayOpen = false;
 		private bool fullScreen = false;
 		private int audioStream = 0;
 		private int subpictureStream = 0;
@@ -317,6 +320,14 @@ namespace AxMSWEBDVDLib
 
 		public void Eject()
 		{
+			if(trayOpen)
+			{
+				trayOpen = false;
+				Invalidate();
+				if(HasDisc()) Notify(EC_DVD_DISC_INSERTED, 0);
+				return;
+			}
+			trayOpen = true;
 			Stop();
 			MoveTo(1, 0);
 			Notify(EC_DVD_DISC_EJECTED, 0);
@@ -424,7 +435,7 @@ namespace AxMSWEBDVDLib
 
 		#region Player state
 		/// <summary>
-		/// The unique ID of the disc in the drive; throws when there is none.
+		/// The unique ID of the disc in the drive; throws when there is none or the tray is open.
 		/// </summary>
 		private string Disc()
 		{
@@ -436,7 +447,7 @@ namespace AxMSWEBDVDLib
 		private bool HasDisc()
 		{
 			string id = Environment.GetEnvironmentVariable("XMAS_DVD_DISC");
-			return id != null && id.Trim().Length > 0;
+			return !trayOpen && id != null && id.Trim().Length > 0;
 		}
 
 		private long Position
