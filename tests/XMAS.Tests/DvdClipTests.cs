@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using AxMSWEBDVDLib;
 using MSWEBDVDLib;
@@ -250,6 +251,67 @@ namespace XMAS.Tests
 			}
 			finally
 			{
+				viewer.Close();
+			}
+		}
+
+		[Test]
+		public void EjectTwiceLoadsTheRegisteredDiscAgainAndPlaysIt()
+		{
+			PalDisplayDVD viewer = new PalDisplayDVD();
+			try
+			{
+				viewer.LoadData(dvd);
+				viewer.Show();
+				AxMSWebDVD player = (AxMSWebDVD)Find(viewer, typeof(AxMSWebDVD));
+				Button eject = FindButton(viewer, "eject");
+				eject.PerformClick();
+				Assert.AreEqual("DVD Display", viewer.Text);
+				Assert.Throws<COMException>(delegate { string id = player.DVDUniqueID; }, "no disc while the tray is open");
+
+				eject.PerformClick();
+				Assert.AreEqual("DVD Viewer : " + dvd.Title, viewer.Text);
+				Assert.AreEqual(DVDFilterState.dvdState_Running, player.PlayState);
+			}
+			finally
+			{
+				viewer.Close();
+			}
+		}
+
+		[Test]
+		public void EjectTwiceWithAnUnregisteredDiscSaysSoAndEjectsIt()
+		{
+			Environment.SetEnvironmentVariable("XMAS_DVD_DISC", Unique("NONE-"));
+			PalDisplayDVD viewer = new PalDisplayDVD();
+			string caption = null;
+			Timer answer = new Timer();
+			answer.Interval = 100;
+			answer.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms)
+					if (f.GetType().Name == "MessageBoxForm")
+					{
+						caption = f.Text;
+						f.Close();
+						return;
+					}
+			};
+			try
+			{
+				viewer.Show();
+				answer.Start();
+				Button eject = FindButton(viewer, "eject");
+				eject.PerformClick();
+				eject.PerformClick();
+
+				Assert.AreEqual("Not a registered DVD", caption);
+				Assert.Throws<COMException>(delegate { string id = ((AxMSWebDVD)Find(viewer, typeof(AxMSWebDVD))).DVDUniqueID; }, "the disc is ejected");
+			}
+			finally
+			{
+				answer.Stop();
+				Environment.SetEnvironmentVariable("XMAS_DVD_DISC", disc);
 				viewer.Close();
 			}
 		}
