@@ -841,6 +841,10 @@ namespace XMAS
             loadEssayFontProperties ();
             // Disabled until an essay becomes the active MDI child.
             this.essayToolBar.Enabled = false;
+            // Under Mono, MdiChildActivate comes only when a child is shown or activated in code:
+            // the child in front (the active one) changes with no event on a click, a close or
+            // BringToFront. So the toolbar is also set whenever the program goes idle.
+            Application.Idle += new System.EventHandler(this.StyledDesktop_MdiChildActivate);
             
             // The admin menu is hidden once at load, based on the current user.
             if (!UserInfo.getCurrentUser().isAdmin)
@@ -1122,6 +1126,7 @@ namespace XMAS
             // Saved under the same "layout" key that StyledDesktop_Load reads back.
             string layout = sandBarManager1.GetLayout();
             UserInfo.getInstance().AddPreference ("layout", layout);
+            Application.Idle -= new System.EventHandler(this.StyledDesktop_MdiChildActivate);
         }
 
         private void propertyGrid1_PropertyValueChanged(object s, System.Windows.Forms.PropertyValueChangedEventArgs e)

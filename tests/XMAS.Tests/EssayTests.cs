@@ -344,6 +344,47 @@ namespace XMAS.Tests
 			Assert.IsTrue(designItem.Enabled, "the user can go back to edit mode");
 		}
 
+		/// <summary>
+		/// A click inside a window, as Mono's MDI window manager gets it (WM_PARENTNOTIFY of a left
+		/// button press), then the idle time of the message loop.
+		/// </summary>
+		static void Click(Form form)
+		{
+			typeof(Form).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(form, new object[] {Message.Create(form.Handle, 0x210, (IntPtr)0x201, IntPtr.Zero)});
+			Pump(100);
+			Application.RaiseIdle(EventArgs.Empty);
+		}
+
+		[Test]
+		public void EssayToolbarIsEnabledExactlyWhileAnEssayIsClickedToTheFront()
+		{
+			User user = DatabaseTests.NewUser(false);
+			Essay essay = NewEssay(user, "<html><body>Mine</body></html>", "private");
+			int text = DatabaseTests.Insert("INSERT INTO Resources (Type, Title) VALUES ('text', @p0)", Unique("Poem "));
+			DatabaseTests.Sql("INSERT INTO ResourcesText (ResourceID, Data) VALUES (@p0, 'Roses are red.')", text);
+			Open(user);
+			EssayForm3 form = View(essay);
+			FileUtility.ViewResource(new Resource(text));
+			Pump(200);
+			Form viewer = desktop.ActiveMdiChild;
+			Control toolBar = (Control)Field(desktop, "essayToolBar");
+			Assert.IsInstanceOf(typeof(PalDisplayText), viewer);
+			Assert.IsFalse(toolBar.Enabled);
+
+			Click(form);
+			Assert.AreSame(form, desktop.ActiveMdiChild);
+			Assert.IsTrue(toolBar.Enabled, "the essay is in front");
+			Click(viewer);
+			Assert.AreSame(viewer, desktop.ActiveMdiChild);
+			Assert.IsFalse(toolBar.Enabled, "the text viewer is in front");
+			viewer.Close();
+			Pump(100);
+			Application.RaiseIdle(EventArgs.Empty);
+			Assert.AreSame(form, desktop.ActiveMdiChild);
+			Assert.IsTrue(toolBar.Enabled, "the essay is in front again");
+		}
+
 		[Test]
 		public void ClipLinkRoundTripsThroughItsEssayRepresentation()
 		{
