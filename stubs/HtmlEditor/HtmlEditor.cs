@@ -474,7 +474,16 @@ namespace onlyconnect
 				dialog.Document = doc;
 				if (dialog.ShowDialog(this) != DialogResult.OK) return;
 			}
-			doc.Print();
+			// Like the control, it tells the user when printing fails (no printer, for one) and
+			// goes on.
+			try
+			{
+				doc.Print();
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show(this, "Printing failed: " + ex.Message, "Print", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
 		}
 
 		/// <summary>
