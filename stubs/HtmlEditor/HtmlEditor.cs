@@ -168,6 +168,7 @@ namespace onlyconnect
 			box.AllowDrop = true;
 			box.TextChanged += new EventHandler(box_TextChanged);
 			box.SelectionChanged += new EventHandler(box_SelectionChanged);
+			box.KeyDown += new KeyEventHandler(box_KeyDown);
 			box.KeyPress += new KeyPressEventHandler(box_KeyPress);
 			box.MouseUp += new MouseEventHandler(box_MouseUp);
 			box.DragEnter += new DragEventHandler(box_DragOver);
@@ -672,6 +673,15 @@ namespace onlyconnect
 		{
 			// While a typed change waits for Sync, Sync raises UpdateUI.
 			if (!rendering && !changePending) OnUpdateUI();
+		}
+
+		/// <summary>
+		/// Ctrl+M comes to the box as a carriage return, which it would type as a line break; the
+		/// control types nothing for it.
+		/// </summary>
+		private void box_KeyDown(object sender, KeyEventArgs e)
+		{
+			if (e.KeyCode == Keys.M && e.Control) e.SuppressKeyPress = true;
 		}
 
 		private void box_KeyPress(object sender, KeyPressEventArgs e)

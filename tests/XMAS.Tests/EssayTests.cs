@@ -385,6 +385,37 @@ namespace XMAS.Tests
 			Assert.IsTrue(toolBar.Enabled, "the essay is in front again");
 		}
 
+		/// <summary>
+		/// Ctrl+M typed in the essay's text box: the key, with Control in the message's key code
+		/// (Mono adds the modifiers held to it; none are held here), then the carriage return it
+		/// makes.
+		/// </summary>
+		static void CtrlM(RichTextBox box)
+		{
+			MethodInfo wndProc = typeof(RichTextBox).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
+			wndProc.Invoke(box, new object[] {Message.Create(box.Handle, 0x100, (IntPtr)(int)(Keys.Control | Keys.M), IntPtr.Zero)});
+			wndProc.Invoke(box, new object[] {Message.Create(box.Handle, 0x102, (IntPtr)'\r', IntPtr.Zero)});
+			Pump(200);
+		}
+
+		[Test]
+		public void CtrlMSwitchesModesAndLeavesTheTextAsItWas()
+		{
+			User user = DatabaseTests.NewUser(false);
+			string html = "<html><body>One two</body></html>";
+			Essay essay = NewEssay(user, html, "private");
+			Open(user);
+			EssayForm3 form = View(essay);
+
+			Box(form).Select(3, 0);
+			CtrlM(Box(form));
+			Assert.AreEqual(EssayFormState.viewMode, form.State);
+			CtrlM(Box(form));
+			Assert.AreEqual(EssayFormState.editMode, form.State);
+			form.SaveEssay();
+			Assert.AreEqual(html, Text(essay));
+		}
+
 		[Test]
 		public void ClipLinkRoundTripsThroughItsEssayRepresentation()
 		{
