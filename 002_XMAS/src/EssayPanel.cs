@@ -161,7 +161,13 @@ namespace XMAS
 		public void loadEssays(bool fromdb)
 		{	
 			// Cleared first so a reload does not duplicate items.
-			essayList.Items.Clear();
+			// Item by item: under Mono, Items.Clear ends a label edit still open (a right-click on
+			// a selected item starts one) with Application.DoEvents, after it has taken the items
+			// before that one out of the list; a paint, or a mouse move in the box selection that
+			// a right-click on empty space leaves on, handled there read those items and ended the
+			// program.
+			while (essayList.Items.Count > 0)
+				essayList.Items.RemoveAt(0);
 			// Load passes false and Refresh passes true.
 			ArrayList essays = EssayCache.GetEssays(UserInfo.getCurrentUser(), fromdb);
 			// Assigned before items are added so the ImageIndex from GetImageIndex resolves
