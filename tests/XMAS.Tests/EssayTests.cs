@@ -344,6 +344,78 @@ namespace XMAS.Tests
 			Assert.IsTrue(designItem.Enabled, "the user can go back to edit mode");
 		}
 
+		/// <summary>
+		/// A click inside a window, as Mono's MDI window manager gets it (WM_PARENTNOTIFY of a left
+		/// button press), then the idle time of the message loop.
+		/// </summary>
+		static void Click(Form form)
+		{
+			typeof(Form).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(form, new object[] {Message.Create(form.Handle, 0x210, (IntPtr)0x201, IntPtr.Zero)});
+			Pump(100);
+			Application.RaiseIdle(EventArgs.Empty);
+		}
+
+		[Test]
+		public void EssayToolbarIsEnabledExactlyWhileAnEssayIsClickedToTheFront()
+		{
+			User user = DatabaseTests.NewUser(false);
+			Essay essay = NewEssay(user, "<html><body>Mine</body></html>", "private");
+			int text = DatabaseTests.Insert("INSERT INTO Resources (Type, Title) VALUES ('text', @p0)", Unique("Poem "));
+			DatabaseTests.Sql("INSERT INTO ResourcesText (ResourceID, Data) VALUES (@p0, 'Roses are red.')", text);
+			Open(user);
+			EssayForm3 form = View(essay);
+			FileUtility.ViewResource(new Resource(text));
+			Pump(200);
+			Form viewer = desktop.ActiveMdiChild;
+			Control toolBar = (Control)Field(desktop, "essayToolBar");
+			Assert.IsInstanceOf(typeof(PalDisplayText), viewer);
+			Assert.IsFalse(toolBar.Enabled);
+
+			Click(form);
+			Assert.AreSame(form, desktop.ActiveMdiChild);
+			Assert.IsTrue(toolBar.Enabled, "the essay is in front");
+			Click(viewer);
+			Assert.AreSame(viewer, desktop.ActiveMdiChild);
+			Assert.IsFalse(toolBar.Enabled, "the text viewer is in front");
+			viewer.Close();
+			Pump(100);
+			Application.RaiseIdle(EventArgs.Empty);
+			Assert.AreSame(form, desktop.ActiveMdiChild);
+			Assert.IsTrue(toolBar.Enabled, "the essay is in front again");
+		}
+
+		/// <summary>
+		/// Ctrl+M typed in the essay's text box: the key, with Control in the message's key code
+		/// (Mono adds the modifiers held to it; none are held here), then the carriage return it
+		/// makes.
+		/// </summary>
+		static void CtrlM(RichTextBox box)
+		{
+			MethodInfo wndProc = typeof(RichTextBox).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
+			wndProc.Invoke(box, new object[] {Message.Create(box.Handle, 0x100, (IntPtr)(int)(Keys.Control | Keys.M), IntPtr.Zero)});
+			wndProc.Invoke(box, new object[] {Message.Create(box.Handle, 0x102, (IntPtr)'\r', IntPtr.Zero)});
+			Pump(200);
+		}
+
+		[Test]
+		public void CtrlMSwitchesModesAndLeavesTheTextAsItWas()
+		{
+			User user = DatabaseTests.NewUser(false);
+			string html = "<html><body>One two</body></html>";
+			Essay essay = NewEssay(user, html, "private");
+			Open(user);
+			EssayForm3 form = View(essay);
+
+			Box(form).Select(3, 0);
+			CtrlM(Box(form));
+			Assert.AreEqual(EssayFormState.viewMode, form.State);
+			CtrlM(Box(form));
+			Assert.AreEqual(EssayFormState.editMode, form.State);
+			form.SaveEssay();
+			Assert.AreEqual(html, Text(essay));
+		}
+
 		[Test]
 		public void ClipLinkRoundTripsThroughItsEssayRepresentation()
 		{
