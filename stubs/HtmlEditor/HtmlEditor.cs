@@ -686,6 +686,9 @@ namespace onlyconnect
 
 		private void box_KeyPress(object sender, KeyPressEventArgs e)
 		{
+			// The same carriage return, when a dialog opened for Ctrl+M (Save As for a new essay)
+			// let it through before box_KeyDown could stop it.
+			if (e.KeyChar == '\r' && (ModifierKeys & Keys.Control) != 0) { e.Handled = true; return; }
 			OnKeyPress(e);
 		}
 
