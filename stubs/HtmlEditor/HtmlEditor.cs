@@ -688,8 +688,10 @@ namespace onlyconnect
 		{
 			// The same carriage return, when a dialog opened for Ctrl+M (Save As for a new essay)
 			// let it through before box_KeyDown could stop it.
-			if (e.KeyChar == '\r' && (ModifierKeys & Keys.Control) != 0) { e.Handled = true; return; }
-			OnKeyPress(e);
+			if (e.KeyChar == '\r' && (ModifierKeys & Keys.Control) != 0)
+				e.Handled = true;
+			else
+				OnKeyPress(e);
 		}
 
 		private void box_MouseUp(object sender, MouseEventArgs e)
