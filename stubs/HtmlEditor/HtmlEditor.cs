@@ -690,7 +690,9 @@ namespace onlyconnect
 			// let it through before box_KeyDown could stop it.
 			if (e.KeyChar == '\r' && (ModifierKeys & Keys.Control) != 0)
 				e.Handled = true;
-			else
+			// The control raises KeyPress only for what is typed into the document: not for
+			// Escape or a Ctrl+letter's control character (Ctrl+S after the form has saved).
+			else if (!char.IsControl(e.KeyChar) || "\b\r\t".IndexOf(e.KeyChar) >= 0)
 				OnKeyPress(e);
 		}
 

@@ -386,15 +386,15 @@ namespace XMAS.Tests
 		}
 
 		/// <summary>
-		/// Ctrl+M typed in the essay's text box: the key, with Control in the message's key code
-		/// (Mono adds the modifiers held to it; none are held here), then the carriage return it
-		/// makes.
+		/// Control and a letter typed in the essay's text box: the key, with Control in the
+		/// message's key code (Mono adds the modifiers held to it; none are held here), then the
+		/// control character it makes.
 		/// </summary>
-		static void CtrlM(RichTextBox box)
+		static void Ctrl(RichTextBox box, Keys letter)
 		{
 			MethodInfo wndProc = typeof(RichTextBox).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
-			wndProc.Invoke(box, new object[] {Message.Create(box.Handle, 0x100, (IntPtr)(int)(Keys.Control | Keys.M), IntPtr.Zero)});
-			wndProc.Invoke(box, new object[] {Message.Create(box.Handle, 0x102, (IntPtr)'\r', IntPtr.Zero)});
+			wndProc.Invoke(box, new object[] {Message.Create(box.Handle, 0x100, (IntPtr)(int)(Keys.Control | letter), IntPtr.Zero)});
+			wndProc.Invoke(box, new object[] {Message.Create(box.Handle, 0x102, (IntPtr)(letter - Keys.A + 1), IntPtr.Zero)});
 			Pump(200);
 		}
 
@@ -408,12 +408,26 @@ namespace XMAS.Tests
 			EssayForm3 form = View(essay);
 
 			Box(form).Select(3, 0);
-			CtrlM(Box(form));
+			Ctrl(Box(form), Keys.M);
 			Assert.AreEqual(EssayFormState.viewMode, form.State);
-			CtrlM(Box(form));
+			Ctrl(Box(form), Keys.M);
 			Assert.AreEqual(EssayFormState.editMode, form.State);
 			form.SaveEssay();
 			Assert.AreEqual(html, Text(essay));
+		}
+
+		[Test]
+		public void CtrlSSavesAndLeavesTheEssaySaved()
+		{
+			User user = DatabaseTests.NewUser(false);
+			Essay essay = NewEssay(user, "<html><body>One</body></html>", "private");
+			Open(user);
+			EssayForm3 form = View(essay);
+
+			TypeText(form, " two");
+			Ctrl(Box(form), Keys.S);
+			Assert.AreEqual("<html><body>One two</body></html>", Text(essay));
+			Assert.AreEqual(essay.Title, form.Text, "closing would not ask to save");
 		}
 
 		[Test]
