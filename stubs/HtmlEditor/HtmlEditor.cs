@@ -677,11 +677,17 @@ namespace onlyconnect
 
 		/// <summary>
 		/// Ctrl+M comes to the box as a carriage return, which it would type as a line break; the
-		/// control types nothing for it.
+		/// control types nothing for it. Ctrl+V pastes as Paste does: the box's own paste of the
+		/// copied rich text adds a line break after it.
 		/// </summary>
 		private void box_KeyDown(object sender, KeyEventArgs e)
 		{
 			if (e.KeyCode == Keys.M && e.Control) e.SuppressKeyPress = true;
+			if (e.KeyCode == Keys.V && e.Control)
+			{
+				e.SuppressKeyPress = true;
+				Paste();
+			}
 		}
 
 		private void box_KeyPress(object sender, KeyPressEventArgs e)
