@@ -1700,6 +1700,7 @@ namespace XMAS
                     sClip.Title = LoadedClip != null ? LoadedClip.Title : Convert.ToString(rtbClipTitle.Text);
                     sClip.Comment = LoadedClip != null ? LoadedClip.Comment: Convert.ToString(rtbClipInfo.Text);
                     sClip.ShowDialog(this);
+                    sClip.Dispose();
                 }
                 else
                 {
@@ -1900,6 +1901,7 @@ namespace XMAS
             try
             {
                 axMSWebDVD1.CurrentSubpictureStream = ((MenuItem)sender).Index;
+                axMSWebDVD1.SubpictureOn = true;
             }
             catch(Exception ex)
             {
@@ -2551,6 +2553,7 @@ namespace XMAS
                 Clip clip = new Clip(c.ID,c.ParentResource.ID,c.Title,c.Comment,startString,endString,UserInfo.getCurrentUser().ID,DateTime.Now);
                 SaveClipForm sClip = new SaveClipForm(clip);
                 sClip.ShowDialog(this);
+                sClip.Dispose();
             }
             else
             {

@@ -382,11 +382,11 @@ namespace XMAS
                     else
                         success = FileUtility.saveClip(cnew);
 
-                    // OK is set whether or not the save succeeded. The view and the list refresh
-                    // only on success.
-                    this.DialogResult = DialogResult.OK;
+                    // OK is set, and the view and the list refresh, only on success; a failed
+                    // save leaves the form open.
                     if (success)
                     {
+                        this.DialogResult = DialogResult.OK;
                         FileUtility.ViewClip(cnew);
                         FileUtility.ClipPanel.refreshList(true);
                     }
@@ -395,6 +395,7 @@ namespace XMAS
                 {
                     // If building or saving the clip throws, DialogResult is left as it was.
                     System.Diagnostics.Trace.WriteLine(ex, "EXCEPTION AT SAVECLIP");
+                    MessageBox.Show(this, "The clip could not be saved: " + ex.Message, "Save Clip", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }                
             }
         }
