@@ -75,18 +75,24 @@ namespace XMAS
             SqlCommand cmd = new SqlCommand(strSQL,conn);
             cmd.Parameters.Add("@rid", resource.ID);
 
-            conn.Open();
-            SqlDataReader dr = cmd.ExecuteReader();
-            // If several rows match, the last one read wins. If none match, all fields stay null.
-            while(dr.Read())
+            try
             {
-                strDVDUniqueID = dr["DVDUniqueID"].ToString();
-                strDirector    = dr["Director"].ToString();                
-                strCast        = dr["Cast"].ToString();
-                strLanguage    = dr["Language"].ToString();
-            }             
-            conn.Close();
-            conn.Dispose();                                    
+                conn.Open();
+                SqlDataReader dr = cmd.ExecuteReader();
+                // If several rows match, the last one read wins. If none match, all fields stay null.
+                while(dr.Read())
+                {
+                    strDVDUniqueID = dr["DVDUniqueID"].ToString();
+                    strDirector    = dr["Director"].ToString();                
+                    strCast        = dr["Cast"].ToString();
+                    strLanguage    = dr["Language"].ToString();
+                }             
+            }
+            finally
+            {
+                conn.Close();
+                conn.Dispose();                                    
+            }
         }
     }// ResourceDVD
 

@@ -120,7 +120,7 @@ namespace XMAS.model
 			this.insertResourceCmd.Connection = this.sqlConnection1;
 			this.insertResourceCmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@name", System.Data.SqlDbType.VarChar));
 			this.insertResourceCmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@type", System.Data.SqlDbType.VarChar));
-			this.insertResourceCmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@uniqueId", System.Data.SqlDbType.Int));
+			this.insertResourceCmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@uniqueId", System.Data.SqlDbType.BigInt));
 			this.insertResourceCmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@year", System.Data.SqlDbType.VarChar));
 			this.insertResourceCmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@url", System.Data.SqlDbType.VarChar));
 			this.insertResourceCmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@author", System.Data.SqlDbType.VarChar));
@@ -291,6 +291,7 @@ namespace XMAS.model
             insertClipCmd.Parameters["@nm"].Value = clip.Name;
             insertClipCmd.Parameters["@start"].Value = clip.Start;
             insertClipCmd.Parameters["@end"].Value = clip.End;
+            bool userInDb = clip.User != null && clip.User.isInDb;
             try
             {
                 if (clip.User != null)
@@ -343,6 +344,8 @@ namespace XMAS.model
             {
                 Console.WriteLine(ex);
                 if (insertTransaction) trans.Rollback();
+                // The rollback also undoes a user inserted above.
+                if (insertTransaction && clip.User != null) clip.User.isInDb = userInDb;
                 throw ex;
             }
             finally
