@@ -1176,8 +1176,8 @@ namespace XMAS
 
 
 		/// <summary>
-		/// Refills the available-groups list with every group. Included groups are removed by the
-		/// selection handler afterwards.
+		/// Refills the available-groups list with every group not in the included list. The
+		/// selection handler clears the included list first and fills it afterwards.
 		/// </summary>
 		private void loadDVDGroups()
 		{
@@ -1187,7 +1187,8 @@ namespace XMAS
 			cmbGroupNamesDVD.Items.Clear();
 			foreach (Group g in groups)
 			{
-				cmbGroupNamesDVD.Items.Add((object)g);
+				if (!cmbIncludedGroupsDVD.Items.Contains(g))
+					cmbGroupNamesDVD.Items.Add((object)g);
 			}
 			cmbGroupNamesDVD.EndUpdate();
 		}
@@ -1200,7 +1201,8 @@ namespace XMAS
 			cmbGroupNamesImages.Items.Clear();
 			foreach (Group g in groups)
 			{
-				cmbGroupNamesImages.Items.Add((object)g);
+				if (!lbxIncludedGroupsImages.Items.Contains(g))
+					cmbGroupNamesImages.Items.Add((object)g);
 			}
 			cmbGroupNamesImages.EndUpdate();
 		}
@@ -1213,7 +1215,8 @@ namespace XMAS
 			cmbGroupNamesText.Items.Clear();
 			foreach (Group g in groups)
 			{
-				cmbGroupNamesText.Items.Add((object)g);
+				if (!cmbIncludedGroupsText.Items.Contains(g))
+					cmbGroupNamesText.Items.Add((object)g);
 			}
 			cmbGroupNamesText.EndUpdate();
 		}
@@ -1365,6 +1368,11 @@ namespace XMAS
 			{
 				System.Diagnostics.Trace.WriteLine(e, "EXCEPTION");
 			}
+			finally
+			{
+				if (con != null)
+					con.Close();
+			}
 
 			return resources;
 		}
@@ -1475,6 +1483,9 @@ namespace XMAS
 			{
 				System.Diagnostics.Trace.WriteLine(ex.ToString());
 				transaction.Rollback();
+				System.Windows.Forms.MessageBox.Show(this, 
+					"There was an error writing this Resource to the database.  As a result, no changes have been made.",
+					"Failed operation");
 			}
 			finally
 			{
@@ -1637,6 +1648,7 @@ namespace XMAS
 					{
 						System.Diagnostics.Trace.WriteLine(ex, "EXCEPTION");
 						transaction.Rollback();
+						MessageBox.Show(this, "Could not add resource", "Failed to complete operation", MessageBoxButtons.OK, MessageBoxIcon.Error);
 					}
 					finally
 					{
@@ -1741,6 +1753,7 @@ namespace XMAS
 			{
 				System.Diagnostics.Trace.WriteLine(ex, "EXCEPTION");
 				transaction.Rollback();
+				MessageBox.Show(this, "Could not delete resource", "Failed to complete operation", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			finally
 			{
@@ -1864,21 +1877,22 @@ namespace XMAS
 			{
 				con.Open();
 				SqlDataReader sqlReader = cmd.ExecuteReader();
-				// Only the first matching row is read. If the same title is stored under two
-				// types, the result depends on which row the server returns first.
-				if(sqlReader.Read())
+				// Every matching row is read, since the same title may be stored under several
+				// types.
+				bool taken = false;
+				while(sqlReader.Read())
 				{
 					string rtype = sqlReader["Type"].ToString();
 					Resource.ResourceType existingType = (Resource.ResourceType)Enum.Parse(typeof(Resource.ResourceType), rtype, true);
 
-					// A title counts as free when its only match is a resource of another type.
+					// A title counts as free when its only matches are resources of other types.
 					// Example: "Harbour" stored as an image passes when checked as Text but fails
 					// when checked as Image.
-					success = existingType != type;
+					if (existingType == type)
+						taken = true;
 
 				}
-				else
-					success = true;
+				success = !taken;
 			}
 			catch (SqlException e)
 			{
@@ -2052,7 +2066,7 @@ namespace XMAS
 			// preview and drops the current selection.
 			try
 			{
-				Stream inStream = webClient.OpenRead(this.imgFileTextBox.Text);
+				Stream inStream = new MemoryStream(webClient.DownloadData(this.imgFileTextBox.Text));
 				Image img = Image.FromStream(inStream, true);
 				this.pictureBox1.Image = img;
 				this.button2.Enabled = true;
@@ -2365,7 +2379,7 @@ namespace XMAS
 		{
 			try
 			{
-				using (FileStream input = new FileStream(this.tbxFileName.Text, FileMode.Open))
+				using (FileStream input = new FileStream(this.tbxFileName.Text, FileMode.Open, FileAccess.Read))
 				{
 					// The file is read as plain text. FileMode.Open throws if the file is missing,
 					// and Add is enabled only after a successful load.
