@@ -70,6 +70,10 @@ namespace XMAS
 			{
 				Trace.WriteLine(sqle.ToString());
 			}
+			finally
+			{
+				belberelDBConn.Dispose();
+			}
 			return homePage;
 		}
 		
@@ -213,6 +217,10 @@ namespace XMAS
 				// On a database error the form stays open with the typed address, and the user
 				// sees no message.
 				Trace.WriteLine(sqle.ToString());
+			}
+			finally
+			{
+				belberelDBConn.Dispose();
 			}
 		}
 	}

@@ -145,6 +145,10 @@ namespace XMAS
 			{	
 				System.Diagnostics.Trace.WriteLine(sqle.ToString() );                
 			}
+			finally
+			{
+				conn.Dispose();
+			}
 			return homePage;
 		}
 
@@ -167,6 +171,11 @@ namespace XMAS
 			catch(SqlException sqle)
 			{	
 				System.Diagnostics.Trace.WriteLine(sqle.ToString() );                
+				MessageBox.Show(this, "Could not save the home page", "Failed operation", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
+			finally
+			{
+				conn.Dispose();
 			}
 		}
 	}

@@ -54,17 +54,23 @@ namespace XMAS
             SqlCommand cmd = new SqlCommand(strSQL,conn);
             cmd.Parameters.Add("@rid", resource.ID);
 
-            conn.Open();            
-            SqlDataReader dr = cmd.ExecuteReader();
-            // The last matching row wins. With no row, all three fields stay null.
-            while(dr.Read())
+            try
             {
-                strTitle    = dr["Title"].ToString();
-                strComment  = dr["Comment"].ToString();
-                strUrl      = dr["URL"].ToString();                
-            }           
-            conn.Close();
-            conn.Dispose();
+                conn.Open();            
+                SqlDataReader dr = cmd.ExecuteReader();
+                // The last matching row wins. With no row, all three fields stay null.
+                while(dr.Read())
+                {
+                    strTitle    = dr["Title"].ToString();
+                    strComment  = dr["Comment"].ToString();
+                    strUrl      = dr["URL"].ToString();                
+                }           
+            }
+            finally
+            {
+                conn.Close();
+                conn.Dispose();
+            }
         }
 
     }//ResourceURL
