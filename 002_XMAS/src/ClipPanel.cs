@@ -261,9 +261,9 @@ namespace XMAS
 							if(resourceNode.Nodes.Count == 0)
 								clipTree.Nodes.Remove(resourceNode);
 							clipTree.Invalidate();
-							// The break leaves the inner loop right after the removal, since the
-							// collection being enumerated has just changed.
-							break;
+							// The return leaves both loops right after the removal, since the
+							// collections being enumerated have just changed.
+							return;
 						}
 					}
 				}
