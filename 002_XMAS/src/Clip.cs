@@ -140,7 +140,7 @@ namespace XMAS
 				// written as &rsquo;.
 				combinedComment = EncodeAttributeText(strComment);
 				// A '/' would split the href into extra fields, so it is written as '|'.
-				// FromEssayRepresentation turns '|' in the comment back into '/'.
+				// FromEssayRepresentation turns '|' in the comment and the title back into '/'.
 				combinedComment = combinedComment.Replace("/", "|");
 				// Line breaks become <br> so the comment stays in one href segment.
 				// FromEssayRepresentation reverses this.
@@ -171,7 +171,8 @@ namespace XMAS
 			{
 				if (this.Valid)
 				{
-					string home = System.Environment.CurrentDirectory;
+					// Backslashes are read as '/', so "C:\x\XMAS\bin" is taken as "C:/x/XMAS/bin".
+					string home = System.Environment.CurrentDirectory.Replace('\\', '/');
 					// Keeps the path up to and including "/XMAS/", e.g. "C:/x/XMAS/bin" gives
 					// index 4, and 4+6 = 10 keeps "C:/x/XMAS/". Without that segment IndexOf gives
 					// -1 and only five characters are kept.
@@ -229,14 +230,16 @@ namespace XMAS
 			// Skips the "://" after the type.
 			clipHref = clipHref.Substring(colon + 3);
 			string[] fields = clipHref.Split(delim);
-			// The ID must fit Int16. Larger values throw OverflowException and non-numbers throw
-			// FormatException.
-			int resID = (short) System.Convert.ToInt16(fields[0]);
+			// Non-numbers throw FormatException.
+			int resID = System.Convert.ToInt32(fields[0]);
 			string start = fields[1];
-			string end = fields[2];
+			// A webpage link is written without an end segment: its end is empty and its title
+			// and comment come one field earlier.
+			int title = (displayRes == "webpage" ? 2 : 3);
+			string end = (title == 3 ? fields[2] : "");
 			// Missing title or comment fields become empty strings.
-			string displayName = (fields.Length > 3 ? fields[3] : "");
-			string strComment = (fields.Length > 4 ? fields[4] : "");
+			string displayName = (fields.Length > title ? fields[title] : "");
+			string strComment = (fields.Length > title + 1 ? fields[title + 1] : "");
 			// Only %20 is decoded. Other escapes stay as they are.
 			displayName = displayName.Replace("%20", " ");
 			strComment = strComment.Replace("%20", " ");
@@ -244,6 +247,8 @@ namespace XMAS
 			strComment = strComment.Replace("<br>", "\r\n");
 			if (name != null)
 				displayName = name;
+			// The title's '/' was written as '|', in the href and in the anchor name alike.
+			displayName = displayName.Replace("|", "/");
 			// The rebuilt clip has ID 0, the current user and the current time as its modified
 			// date.
 			toReturn = new Clip(0, resID,

@@ -434,19 +434,27 @@ namespace XMAS.Tests
 		public void ClipLinkRoundTripsThroughItsEssayRepresentation()
 		{
 			UserInfo.getInstance().CurrentUser = User.Verify("admin", "admin");
-			int rid = DatabaseTests.Insert("INSERT INTO Resources (Type, Title) VALUES ('dvd', @p0)", Unique("Film "));
-			Clip clip = new Clip(0, rid, "Scene", "one/two\r\nthree", "1,00:00:01:00", "1,00:00:02:00", 1, DateTime.Now);
-			string html = clip.EssayRepresentation;
-			string href = System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(html, "href='([^']*)'").Groups[1].Value);
+			int rid = DatabaseTests.Insert("INSERT INTO Resources (ResourceID, Type, Title) VALUES ((SELECT MAX(ResourceID) FROM Resources) + 32768, 'dvd', @p0)", Unique("Film "));
+			Clip clip = new Clip(0, rid, "Scene 1/2", "one/two\r\nthree", "1,00:00:01:00", "1,00:00:02:00", 1, DateTime.Now);
+			string href = Href(clip);
 
 			Assert.IsTrue(Clip.isClip(href));
 			Clip back = Clip.FromEssayRepresentation(href, null);
-			Assert.AreEqual(rid, back.ParentResource.ID);
+			Assert.AreEqual(rid, back.ParentResource.ID, "an id above 32767");
 			Assert.AreEqual("1,00:00:01:00", back.Start);
 			Assert.AreEqual("1,00:00:02:00", back.End);
-			Assert.AreEqual("Scene", back.Title);
+			Assert.AreEqual("Scene 1/2", back.Title);
 			Assert.AreEqual("one/two\r\nthree", back.Comment);
 			Assert.AreEqual("Named", Clip.FromEssayRepresentation(href, "Named").Title, "the anchor name wins");
+
+			int page = DatabaseTests.Insert("INSERT INTO Resources (Type, Title) VALUES ('url', @p0)", Unique("Page "));
+			Clip web = Clip.FromEssayRepresentation(Href(new Clip(0, page, "Home", "seen", "top", "", 1, DateTime.Now)), null);
+			Assert.AreEqual(new string[] { "top", "", "Home", "seen" }, new string[] { web.Start, web.End, web.Title, web.Comment }, "a webpage link has no end");
+		}
+
+		static string Href(Clip clip)
+		{
+			return System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(clip.EssayRepresentation, "href='([^']*)'").Groups[1].Value);
 		}
 
 		[Test]
