@@ -20,9 +20,10 @@ namespace XMAS
 			String retVal,hour,minute,second;
 			retVal = ""; second = ""; minute = ""; hour = "";
 
-			// The fraction is rounded to hundredths. For example, 3725.5 gives 50, and the result
-			// is "01:02:05.50".
-			millisec = (int)(Math.Round((seconds - Math.Floor(seconds)),2) * 100);
+			// The time is rounded to hundredths first, so a fraction that rounds up carries into the
+			// seconds. For example, 3725.5 gives 50, and the result is "01:02:05.50".
+			seconds = Math.Round(seconds, 2);
+			millisec = (int)Math.Round((seconds - Math.Floor(seconds)) * 100);
 			if (seconds < 60)
 				sec = (int)Math.Floor(seconds);
 			else
@@ -49,7 +50,7 @@ namespace XMAS
 				retVal = retVal + millisec;
 
 			temp = (int)Math.Floor(seconds/3600.0);
-			hour = "0" + temp;
+			hour = (temp < 10 ? "0" : "") + temp;
 
 			String s = hour + ":" + minute + ":" + second + "." + retVal;
 

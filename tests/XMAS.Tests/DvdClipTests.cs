@@ -337,6 +337,8 @@ namespace XMAS.Tests
 		{
 			Assert.AreEqual("01:02:05.50", HourMinSecConvert.ConvertToHMS(3725.5));
 			Assert.AreEqual("00:00:09.05", HourMinSecConvert.ConvertToHMS(9.05));
+			Assert.AreEqual("00:00:00.29", HourMinSecConvert.ConvertToHMS(0.29), "0.29 * 100 is just below 29");
+			Assert.AreEqual("00:01:00.00", HourMinSecConvert.ConvertToHMS(59.999), "rounding up carries into the seconds");
 			Assert.AreEqual(3725.5, HourMinSecConvert.ConvertToSeconds("01:02:05.50"), 0.001);
 		}
 	}
