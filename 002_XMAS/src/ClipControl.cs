@@ -233,10 +233,10 @@ namespace XMAS
 
 		private void ClipControl_SizeChanged(object sender, System.EventArgs e)
 		{
-			this.lnkTitle.Width = this.Width;
+			// The title link is narrower by the width of the icon it sits beside.
+			this.lnkTitle.Width = this.Width - this.pbxType.Width;
 			this.lblStartEnd.Width = this.Width;
-			// The resource label is narrower by the icon width.
-			this.lblResource.Width = this.Width - this.pbxType.Width;
+			this.lblResource.Width = this.Width;
 		}
 
 		// Doubles each '&' so that it is shown on screen instead of being
