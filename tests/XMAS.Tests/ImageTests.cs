@@ -356,5 +356,43 @@ namespace XMAS.Tests
 			empty.Revert();
 			Assert.IsNull(empty.EditedImage);
 		}
+
+		[Test]
+		public void SettingTheImageAgainStartsOverAndNoImageLeavesNone()
+		{
+			PalDisplayImage f = Open(res);
+			ImageEditor e = Editor(f);
+			Press(f, "btnRotate");
+			e.Image = e.Image;
+			Assert.AreEqual(new Size(40, 30), e.EditedImage.Size);
+			Assert.AreEqual(Mark.ToArgb(), Pixel(e, 0, 0).ToArgb());
+
+			e.Image = null;
+			Assert.IsNull(e.EditedImage);
+			using (Bitmap b = new Bitmap(300, 300))
+			using (Graphics g = Graphics.FromImage(b))
+				Raise(e, "OnPaint", new PaintEventArgs(g, new Rectangle(0, 0, 300, 300)));
+		}
+
+		[Test]
+		public void LeavingTheTextAndSelectToolsStopsTheirBorderAnimation()
+		{
+			PalDisplayImage f = Open(res);
+			ImageEditor e = Editor(f);
+			Press(f, "rbAnnotate");
+			Drag(e, 2, 2, 38, 28);
+			Press(f, "rbSelect");
+			Drag(e, 2, 2, 38, 28);
+			Press(f, "rbView");
+			int invalidated = 0;
+			e.Invalidated += delegate { invalidated++; };
+			for (int i = 0; i < 25; i++)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+
+			Assert.AreEqual(0, invalidated);
+		}
 	}
 }

@@ -433,8 +433,9 @@ namespace XMAS.Images
         public override void Dispose()
         {
             // Base Dispose first unsubscribes the editor events, so no handler runs while the
-            // state is cleared.
+            // state is cleared. The border animation stops with the handler.
             base.Dispose();
+            timer.Dispose();
             bActive = false;
             Caret.DestroyCaret();
             rect = Rectangle.Empty;

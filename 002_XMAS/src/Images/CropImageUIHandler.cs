@@ -156,6 +156,15 @@ namespace XMAS.Images
             editor.Invalidate();
         }
 
+        /// <summary>
+        /// The border animation stops with the handler.
+        /// </summary>
+        public override void Dispose()
+        {
+            base.Dispose();
+            timer.Dispose();
+        }
+
         #endregion Methods
     }
 }

@@ -42,10 +42,14 @@ namespace XMAS.Images
 		public static ImageClip CreateImageClip(Resource r, String title, String comment, String desc)
 		{
 			// The description is saved first so its row ID exists to be stored as the clip's start
-			// value.
+			// value. When either insert fails no clip is made, and null is returned.
 			int id = SaveClipDescription(desc);
+			if (id == -1)
+				return null;
 			// The end is always the fixed text "no end".
 			Clip clip = FileUtility.CreateAndAddClip(title, comment, id.ToString(), "no end", r);
+			if (clip == null)
+				return null;
 
 			return new ImageClip(clip);
 		}

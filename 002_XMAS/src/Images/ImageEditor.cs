@@ -59,6 +59,8 @@ namespace XMAS.Images
                 {
                     components.Dispose();
                 }
+                if(uiHandler!=null)
+                    uiHandler.Dispose();
             }
             base.Dispose( disposing );
         }
@@ -344,7 +346,7 @@ namespace XMAS.Images
             
 
             if(uiHandler!=null)
-                uiHandler.Dispose();
+                uiHandler.reset();
             
             OnUpdateUI(System.EventArgs.Empty);
         }

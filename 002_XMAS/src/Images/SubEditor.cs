@@ -22,15 +22,19 @@ namespace XMAS.Images {
                 return im;
             }
             set {
-                // The old pair is disposed only when both images exist. Setting a new image also
-                // clears the action list, because old actions belong to the old image.
+                // The old pair is disposed only when both images exist, the original only when it
+                // is not the one set again. Setting an image also clears the action list, because
+                // old actions belong to the old image.
                 if (im != null && editedIm != null) {
-                    im.Dispose();
+                    if (im != value)
+                        im.Dispose();
                     editedIm.Dispose();
                 }
                 im = value;
                 if (im != null)
                     editedIm = new Bitmap(im);
+                else
+                    editedIm = null;
                 buffer.Clear();
             }
         }
