@@ -459,6 +459,7 @@ namespace XMAS.Images
 			// image whose pixel (0,0) is source pixel (10,20). Parts of rect outside the source
 			// stay unpainted.
 			g.DrawImage(image,destRect,rect,GraphicsUnit.Pixel);
+			g.Dispose();
 			return i;
 		}
 
@@ -532,6 +533,8 @@ namespace XMAS.Images
 			// The text is laid out and wrapped inside rect. GenericTypographic adds no extra
 			// padding around the glyphs.
 			g.DrawString(annotation, font, brush,rect,StringFormat.GenericTypographic);
+			brush.Dispose();
+			g.Dispose();
 			return img;
 		}
 

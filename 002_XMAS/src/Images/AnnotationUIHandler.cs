@@ -69,9 +69,10 @@ namespace XMAS.Images
             editor.Cursor = Cursors.Cross;
             bSel = false;
             // The timer starts disabled and is enabled only once a rectangle is committed in
-            // Editor_MouseUp. With no SynchronizingObject set, Elapsed is raised on a thread-pool
-            // thread every 100 ms.
+            // Editor_MouseUp. Elapsed is raised every 100 ms on the editor's thread, which owns
+            // the control it invalidates.
             timer = new System.Timers.Timer(100);
+            timer.SynchronizingObject = editor;
             timer.Elapsed += new ElapsedEventHandler(timer_elapsed);
         }
 
@@ -125,6 +126,7 @@ namespace XMAS.Images
             // In this overload the first out argument receives the characters fitted and the
             // second the lines filled, so cp counts the characters that fit in rect.
             SizeF sizef = g.MeasureString(strPaintedText, editor.Font, r.Size, StringFormat.GenericTypographic, out cp, out ln);
+            g.Dispose();
 
             // Returns true when some characters do not fit. Empty text always fits, so the result
             // is false. The test looks at the text before a new character is added.
@@ -138,7 +140,6 @@ namespace XMAS.Images
         {
             if (bActive)
             {
-                Graphics g = editor.CreateGraphics();
                 // iInsert must stay between 0 and strText.Length. Every change to it in this class
                 // keeps it inside that range.
                 string strSub = strText.Substring(0, iInsert);
@@ -146,6 +147,7 @@ namespace XMAS.Images
                     Caret.SetCaretPos(editor.toWorldCoordinate(rect.X), editor.toWorldCoordinate(rect.Y));
                 else
                 {
+                    Graphics g = editor.CreateGraphics();
                     StringFormat format = StringFormat.GenericTypographic;
                     // Trailing spaces must be measured, or a caret placed after a space would sit
                     // to the left of it.
@@ -175,6 +177,7 @@ namespace XMAS.Images
                     }
                     // with using the final iStart, we can determine right y values
                     SizeF size = g.MeasureString(strSub, editor.Font, r.Size, format, out ln, out cp);
+                    g.Dispose();
                     // if annotation is filled up, nothing will ever be placed
                     // so the are is filled up nice
                     if (ln < strSub.Length)
@@ -208,6 +211,7 @@ namespace XMAS.Images
                 p.DashStyle = DashStyle.Dash;
                 p.DashCap = DashCap.Round;
                 g.DrawRectangle(p, r);
+                p.Dispose();
             }
             if (bActive)
             {
@@ -217,10 +221,13 @@ namespace XMAS.Images
                 p.DashCap = DashCap.Round;
                 p.DashOffset = offset;
                 g.DrawRectangle(p, rect);
+                p.Dispose();
                 // This uses the same GenericTypographic format as isRectFilled, so the drawn
                 // wrapping matches the fullness test.
+                SolidBrush brush = new SolidBrush(editor.ForeColor);
                 g.DrawString(strText, editor.Font,
-                    new SolidBrush(editor.ForeColor), rect, StringFormat.GenericTypographic);
+                    brush, rect, StringFormat.GenericTypographic);
+                brush.Dispose();
             }
         }
 

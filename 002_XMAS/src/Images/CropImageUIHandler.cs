@@ -37,6 +37,7 @@ namespace XMAS.Images
             // The 100 ms timer toggles the dash offset to animate the finished rectangle's
             // marching ants.
             timer = new System.Timers.Timer(100);
+            timer.SynchronizingObject = editor;
             timer.Elapsed += new System.Timers.ElapsedEventHandler(timer_elapsed);
         }
 
@@ -49,7 +50,7 @@ namespace XMAS.Images
         #region Methods
 
         /// <summary>
-        /// The timer raises Elapsed on a thread-pool thread, not the UI thread.
+        /// The timer raises Elapsed on the editor's thread, which owns the control it invalidates.
         /// </summary>
         private void timer_elapsed(object sender, ElapsedEventArgs args)
         {
@@ -75,6 +76,7 @@ namespace XMAS.Images
                 p.DashStyle = DashStyle.Dash;
                 p.DashCap = DashCap.Round;
                 g.DrawRectangle(p, r);
+                p.Dispose();
             }
 
             if (bRect)
@@ -85,6 +87,7 @@ namespace XMAS.Images
                 p.DashCap = DashCap.Round;
                 p.DashOffset = offset;
                 g.DrawRectangle(p, rect);
+                p.Dispose();
             }
         }
 

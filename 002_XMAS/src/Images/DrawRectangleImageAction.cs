@@ -44,6 +44,7 @@ namespace XMAS.Images
             g.DrawRectangle(p, rect);
 
             p.Dispose();
+            g.Dispose();
             
             return img;
         }

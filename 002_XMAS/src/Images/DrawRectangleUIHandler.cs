@@ -38,6 +38,7 @@ namespace XMAS.Images
                 p.DashCap = DashCap.Round;
 
                 g.DrawRectangle(p,rect);
+                p.Dispose();
 
             }
         }

@@ -376,8 +376,12 @@ namespace XMAS.Images
             if(sEditor.EditedImage!=null)
                 g.DrawImage(sEditor.EditedImage,0,0);
             else
+            {
+                SolidBrush brush=new SolidBrush(ForeColor);
                 g.DrawString("No resource or Clip Loaded",Font,
-                    new SolidBrush(ForeColor),0,0);
+                    brush,0,0);
+                brush.Dispose();
+            }
         }
         #region region component Designer generated code
         /// <summary> 
