@@ -59,6 +59,8 @@ namespace XMAS.Images
                 {
                     components.Dispose();
                 }
+                if(uiHandler!=null)
+                    uiHandler.Dispose();
             }
             base.Dispose( disposing );
         }
@@ -344,7 +346,7 @@ namespace XMAS.Images
             
 
             if(uiHandler!=null)
-                uiHandler.Dispose();
+                uiHandler.reset();
             
             OnUpdateUI(System.EventArgs.Empty);
         }
@@ -374,8 +376,12 @@ namespace XMAS.Images
             if(sEditor.EditedImage!=null)
                 g.DrawImage(sEditor.EditedImage,0,0);
             else
+            {
+                SolidBrush brush=new SolidBrush(ForeColor);
                 g.DrawString("No resource or Clip Loaded",Font,
-                    new SolidBrush(ForeColor),0,0);
+                    brush,0,0);
+                brush.Dispose();
+            }
         }
         #region region component Designer generated code
         /// <summary> 
