@@ -42,8 +42,9 @@ namespace XMAS {
         /// </summary>
         bool bSaved;
         /// <summary>
-        /// Set after each LoadDocument. The next "complete" ready state then re-reads the essay
-        /// text from the editor and clears the dirty flag.
+        /// Set after each LoadDocument of a saved essay (false when edits are unsaved). The next
+        /// "complete" ready state then re-reads the essay text from the editor and clears the
+        /// dirty flag.
         /// </summary>
         bool loading = false;
         private System.Windows.Forms.ContextMenu clipListContextMenu;
@@ -83,6 +84,7 @@ namespace XMAS {
         public void SaveEssay() {
             Trace.WriteLine("Entering save Essay");
             if (essay != null) {
+                string saved = essay.Text;
                 essay.Text = editor.GetDocumentSource();
                 // Anything before the first '<' is dropped, e.g. "\r\n<html>..." becomes
                 // "<html>...". editor_UpdateUI and editor_ReadyStateChanged trim the same way, so
@@ -90,8 +92,9 @@ namespace XMAS {
                 // with no '<' is kept whole.
                 int i = essay.Text.IndexOf('<');
                 if (i > -1) essay.Text = essay.Text.Substring(i);
-                FileUtility.saveEssay(essay);
-                bSaved = true;
+                // A failed write keeps the stored text, so the essay stays unsaved.
+                bSaved = FileUtility.saveEssay(essay);
+                if (!bSaved) essay.Text = saved;
                 setTitle(true);
 
             }
@@ -104,17 +107,18 @@ namespace XMAS {
         public void SaveAsEssay() {
             EssayDialog ess = new EssayDialog();
             Trace.WriteLine("Entering saveas Essay");
-            // On cancel, essay and bSaved stay as they were. enterViewMode reads an unchanged
-            // bSaved as a cancelled save.
+            // On cancel, essay and bSaved stay as they were. enterViewMode reads an essay still
+            // null as a cancelled save.
             if (DialogResult.OK == ess.ShowDialog()) {
                 Trace.WriteLine("Save Dialog returned ok");
 
                 essay = ess.Essay;
+                string saved = essay.Text;
                 essay.Text = editor.GetDocumentSource();
                 int i = essay.Text.IndexOf('<');
                 if (i > -1) essay.Text = essay.Text.Substring(i);
-                FileUtility.saveEssay(essay);
-                bSaved = true;
+                bSaved = FileUtility.saveEssay(essay);
+                if (!bSaved) essay.Text = saved;
                 setTitle(true);
 
             }
@@ -262,13 +266,14 @@ namespace XMAS {
             if (essay == null) {
                 doc="<html><body></body></html>";
             } else {
-                doc=essay.Text;
+                // Back from view mode, the shown source keeps the unsaved edits.
+                doc=editor.IsDesignMode ? essay.Text : editor.GetDocumentSource();
             }
             editor.IsDesignMode = true;
             // The document may still be loading here. The "complete" handler parses the clips
             // again once it has loaded.
             editor.LoadDocument(doc);
-            loading = true;
+            loading = bSaved;
             setTitle(true);
 
             parseForClips();
@@ -280,9 +285,9 @@ namespace XMAS {
             
                 this.Text = String.Format("{0}", essay == null ? "Untitled"+InstanceNumber :
                             essay.Title);
-            // Only restricted mode gets the asterisk here. In edit mode editor_UpdateUI adds and
-            // removes it.
-            if (state == EssayFormState.restrictedMode && !this.bSaved) Text = Text+"*";
+            // Unsaved edits get the asterisk in every mode. In edit mode editor_UpdateUI then adds
+            // and removes it.
+            if (!this.bSaved) Text = Text+"*";
 
         }
 
@@ -302,23 +307,23 @@ namespace XMAS {
         private bool enterViewMode() {
             Trace.WriteLine("entering view mode");
 
-            // The edited source is copied into the essay before reloading read-only, so edits
-            // carry over into view mode without being written to disk. bSaved is not touched.
-            if (essay != null)
-                essay.Text = editor.GetDocumentSource();
-            else if (!bSaved) {
+            // The edited source is reloaded read-only, so edits carry over into view mode without
+            // being written to disk; the essay keeps its stored text. bSaved is not touched. A new
+            // essay is saved first, as view mode needs it.
+            if (essay == null) {
                 SaveEssay();
-                if (!bSaved) {
+                if (essay == null) {
                     Trace.WriteLine("Save cancelled, should not be entering View mode.");
                     return false;
 
                 }
 
             }
-            string doc = essay.Text;
+            // An editor already out of design mode shows the essay just set, not its own source.
+            string doc = editor.IsDesignMode ? editor.GetDocumentSource() : essay.Text;
             editor.IsDesignMode = false;
             editor.LoadDocument(doc);
-            loading = true;
+            loading = bSaved;
             setTitle(false);
             Trace.WriteLine("leaving view mode");
 
@@ -402,6 +407,8 @@ namespace XMAS {
         public void InsertClip(Clip c) {
             IHTMLDocument2 doc = (IHTMLDocument2)editor.Document;
             IHTMLTxtRange r = doc.selection.createRange() as IHTMLTxtRange;
+            // A selected control, such as an image, gives no text range to paste into.
+            if (r == null) return;
 
             // Pastes at the caret, replacing any selected text. The reparse adds the new clip to
             // the side list.
@@ -674,6 +681,7 @@ namespace XMAS {
                 pt.Y += size.Height;
 
                 g.DrawString(msg, italic, Brushes.Red, pt, Format);
+                italic.Dispose();
             }
         }
 
@@ -730,7 +738,9 @@ namespace XMAS {
                     DragDropEffects eff = DoDragDrop(data, System.Windows.Forms.DragDropEffects.Copy);
                 }
             }
-            if (e.Clicks == 2) //i.e. a genuine double click, rather than 2 single clicks
+            // The drag above swallows the list's own DoubleClick; in the other modes it comes by
+            // itself.
+            if (e.Clicks == 2 && state == EssayFormState.editMode) //i.e. a genuine double click, rather than 2 single clicks
                 clipListBox_DoubleClick(this, new EventArgs());
         }
 
@@ -770,6 +780,7 @@ namespace XMAS {
                 if (i == clipListBox.SelectedIndex) {
                     IHTMLElement ihte = link as IHTMLElement;
                     ihte.outerHTML = "";
+                    clipLinks.RemoveAt(i);
                     clipListBox.Items.Remove(clipListBox.Items[clipListBox.SelectedIndex]);
                     clipListBox.Invalidate();
                     break;
@@ -860,9 +871,11 @@ namespace XMAS {
                 DialogResult dr = MessageBox.Show(this, "Do you want the save the current essay",
                     "Save work?", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question,
                     MessageBoxDefaultButton.Button1);
-                // Yes saves, No closes without saving, and Cancel keeps the form open.
+                // Yes saves, No closes without saving, and Cancel, or a save that did not happen,
+                // keeps the form open.
                 if (dr == DialogResult.Yes) {
                     SaveEssay();
+                    e.Cancel = !bSaved;
                 } else if (dr == DialogResult.No)
                     return;
                 else if (dr == DialogResult.Cancel) {
@@ -880,8 +893,8 @@ namespace XMAS {
             if (e.ReadyState == "complete") {
                 parseForClips();
                 if (loading && essay != null) {
-                        // After a load, the editor's own serialisation becomes the baseline, so
-                        // the next UI update does not flag the freshly loaded essay as changed.
+                        // After a load of the saved essay, the editor's own serialisation becomes
+                        // the baseline, so the next UI update does not flag it as changed.
                         essay.Text = editor.GetDocumentSource();
                         int i=essay.Text.IndexOf('<');
                         if (i > -1) essay.Text = essay.Text.Substring(i);

@@ -107,7 +107,7 @@ namespace XMAS
 		}
 
 		/// <summary>
-		/// gets the essay with the given name
+		/// gets the essay with the given name, or null when no open editor has it
 		/// </summary>
 		/// <param name="name"></param>
 		/// <returns></returns>
@@ -123,9 +123,7 @@ namespace XMAS
 					if(_essay.CurrentEssay.Title == name) return _essay;
 				}
 			}
-			object[] _essay1 = essayEditorList.ToArray();
-			EssayForm3 _essay2 = (EssayForm3)_essay1[0];
-			return _essay2;
+			return null;
 		}
 	}
 }

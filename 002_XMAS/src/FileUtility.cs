@@ -1287,12 +1287,12 @@ namespace XMAS
 			return isSucess;
 		}
 
-		public static void saveEssay(Essay essay)
+		public static bool saveEssay(Essay essay)
 		{
 			// This returns silently when the current user lacks read and write access, and nothing
-			// is written.
+			// is written. It is false only on a SqlException.
 			if( !essay.IsReadAndWriteAccessible( UserInfo.getCurrentUser( ) ) )
-				return;
+				return true;
 
 			instance.updateEssay.Parameters[ "@text" ].Value = essay.Text;
 			Console.WriteLine( essay.Text );
@@ -1306,6 +1306,7 @@ namespace XMAS
 			instance.updateEssay.Parameters[ "@submitted" ].Value = essay.Submitted;
 			instance.updateEssay.Parameters[ "@comments" ].Value = essay.Comments;
 
+			bool isSucess = true;
 			try
 			{
 				instance.sqlConnection1.Open( );
@@ -1314,11 +1315,14 @@ namespace XMAS
 			catch(SqlException e)
 			{
 				Trace.WriteLine( e );
+				isSucess = false;
 			}
 			finally
 			{
 				instance.sqlConnection1.Close( );
 			}
+
+			return isSucess;
 		}
 	}
 }

@@ -116,9 +116,9 @@ namespace XMAS.Tests
 		}
 
 		/// <summary>
-		/// Saves a new essay, answering the title dialog with the title.
+		/// Answers the next title dialog with the title, or cancels it when the title is null.
 		/// </summary>
-		static void SaveAs(EssayForm3 form, string title)
+		static Timer AnswerTitle(string title)
 		{
 			Timer t = new Timer();
 			t.Interval = 100;
@@ -130,12 +130,21 @@ namespace XMAS.Tests
 					{
 						t.Stop();
 						Find(f, "titleBox").Text = title;
-						((Button)Find(f, "okButton")).PerformClick();
+						((Button)Find(f, title == null ? "cancelButton" : "okButton")).PerformClick();
 						return;
 					}
 				}
 			};
 			t.Start();
+			return t;
+		}
+
+		/// <summary>
+		/// Saves a new essay, answering the title dialog with the title.
+		/// </summary>
+		static void SaveAs(EssayForm3 form, string title)
+		{
+			Timer t = AnswerTitle(title);
 			form.SaveEssay();
 			t.Stop();
 			Pump(100);
@@ -223,6 +232,99 @@ namespace XMAS.Tests
 		}
 
 		[Test]
+		public void EditsTakenThroughViewModeAreAskedForOnClosing()
+		{
+			User user = DatabaseTests.NewUser(false);
+			Essay essay = NewEssay(user, "<html><body>One</body></html>", "private");
+			Open(user);
+			EssayForm3 form = View(essay);
+
+			TypeText(form, " two");
+			form.State = EssayFormState.viewMode;
+			Pump(100);
+			Assert.AreEqual(essay.Title + "*", form.Text, "closing would ask to save");
+			form.State = EssayFormState.editMode;
+			Pump(100);
+			Box(form).Select(1, 0);
+			Pump(50);
+			UserGroupTests.Answer("Yes");
+			form.Close();
+			Pump(100);
+			Assert.AreEqual("<html><body>One two</body></html>", Text(essay));
+		}
+
+		[Test]
+		public void AFailedSaveLeavesTheEssayUnsaved()
+		{
+			User user = DatabaseTests.NewUser(false);
+			string html = "<html><body>One</body></html>";
+			Essay essay = NewEssay(user, html, "private");
+			Open(user);
+			EssayForm3 form = View(essay);
+			string trigger = Unique("refuse_");
+			DatabaseTests.Sql("CREATE TRIGGER " + trigger + " BEFORE UPDATE ON Essays WHEN OLD.EssayID = " + essay.EssayID + " BEGIN SELECT RAISE(ABORT, 'refused'); END");
+			try
+			{
+				TypeText(form, " two");
+				form.SaveEssay();
+				Box(form).Select(1, 0);
+				Pump(50);
+			}
+			finally
+			{
+				DatabaseTests.Sql("DROP TRIGGER " + trigger);
+			}
+			Assert.AreEqual(html, Text(essay));
+			Assert.AreEqual(essay.Title + "*", form.Text, "closing would ask to save");
+		}
+
+		[Test]
+		public void CancellingTheTitleOfANewEssayOnClosingKeepsItOpen()
+		{
+			Open(DatabaseTests.NewUser(false));
+			EssayForm3 form = View(null);
+			TypeText(form, "Draft");
+			UserGroupTests.Answer("Yes");
+			Timer t = AnswerTitle(null);
+			form.Close();
+			t.Stop();
+			Pump(100);
+			CollectionAssert.Contains(desktop.MdiChildren, form, "the draft is still open");
+			Assert.AreEqual("Draft", Box(form).Text);
+		}
+
+		[Test]
+		public void AnUntouchedNewEssayIsSavedUnderATitleForViewMode()
+		{
+			User user = DatabaseTests.NewUser(false);
+			Open(user);
+			EssayForm3 form = View(null);
+			string title = Unique("Viewed ");
+			Timer t = AnswerTitle(title);
+			form.State = EssayFormState.viewMode;
+			t.Stop();
+			Pump(100);
+			Assert.AreEqual(EssayFormState.viewMode, form.State);
+			Assert.IsNotNull(Stored(user, title), "the essay is stored under its title");
+		}
+
+		[Test]
+		public void AnotherEssaySetInViewModeShowsItsOwnText()
+		{
+			User user = DatabaseTests.NewUser(false);
+			Essay first = NewEssay(user, "<html><body>First</body></html>", "private");
+			Essay second = NewEssay(user, "<html><body>Second</body></html>", "private");
+			Open(user);
+			EssayForm3 form = View(first);
+			form.State = EssayFormState.viewMode;
+			Pump(100);
+			form.CurrentEssay = second;
+			Pump(100);
+			Assert.AreEqual("<html><body>Second</body></html>", Source(form));
+			Assert.AreEqual("<html><body>Second</body></html>", second.Text);
+		}
+
+		[Test]
 		public void DroppedClipBecomesALinkThatOpensTheClipInViewMode()
 		{
 			User user = DatabaseTests.NewUser(false);
@@ -262,6 +364,28 @@ namespace XMAS.Tests
 			{
 				Environment.SetEnvironmentVariable("XMAS_DVD_DISC", null);
 			}
+		}
+
+		[Test]
+		public void DeletingTwoClipsFromTheListRemovesTheirLinks()
+		{
+			User user = DatabaseTests.NewUser(false);
+			int rid = DatabaseTests.Insert("INSERT INTO Resources (Type, Title) VALUES ('dvd', @p0)", Unique("Film "));
+			Essay essay = NewEssay(user, "<html><body>Clips </body></html>", "private");
+			Open(user);
+			EssayForm3 form = View(essay);
+			foreach (string title in new string[] {"One", "Two", "Three"})
+				form.InsertClip(new Clip(0, rid, title, "", "1,00:00:01:00", "1,00:00:02:00", user.ID, DateTime.Now));
+			ListBox clips = (ListBox)Find(form, "clipListBox");
+			MenuItem delete = (MenuItem)Field(form, "deleteClipMenuItem");
+			clips.SelectedIndex = 1;
+			delete.PerformClick();
+			clips.SelectedIndex = 1;
+			delete.PerformClick();
+
+			StringAssert.Contains("/One/", Source(form));
+			StringAssert.DoesNotContain("/Two/", Source(form));
+			StringAssert.DoesNotContain("/Three/", Source(form));
 		}
 
 		[Test]
@@ -342,6 +466,18 @@ namespace XMAS.Tests
 			Assert.AreSame(form, desktop.ActiveMdiChild);
 			desktop.updateVisualHints();
 			Assert.IsTrue(designItem.Enabled, "the user can go back to edit mode");
+		}
+
+		[Test]
+		public void AnEssayWindowIsFoundByItsTitleOnly()
+		{
+			Assert.IsNull(EssayManager.getEssayWithName(Unique("None ")));
+			User user = DatabaseTests.NewUser(false);
+			Essay essay = NewEssay(user, "<html><body>One</body></html>", "private");
+			Open(user);
+			EssayForm3 form = View(essay);
+			Assert.AreSame(form, EssayManager.getEssayWithName(essay.Title));
+			Assert.IsNull(EssayManager.getEssayWithName(Unique("Other ")));
 		}
 
 		/// <summary>
