@@ -42,6 +42,7 @@ namespace XMAS
 			// 
 			// submittedTree
 			// 
+			this.submittedTree.ContextMenu = this.contextMenu1;
 			this.submittedTree.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.submittedTree.ImageIndex = -1;
 			this.submittedTree.Name = "submittedTree";

@@ -249,6 +249,13 @@ namespace XMAS
 					intEditor = Convert.ToInt32(rdr["isEditor"]);
 					intDeleted = Convert.ToInt32(rdr["IsDeleted"]);
 				}
+				else
+				{
+					// No row (such as the System user, ID 0): no rights, not deleted.
+					intAdmin = 0;
+					intEditor = 0;
+					intDeleted = 0;
+				}
 			}
 			catch(Exception exc)
 			{

@@ -81,23 +81,15 @@ namespace XMAS
 		}
 
 		/// <summary>
-		/// Picks INSERT when GetPreference returns null and UPDATE otherwise. The lookup and the
-		/// write run on separate connections, and write errors are only traced.
+		/// Picks INSERT when the user has no row of this name and UPDATE otherwise, also when the
+		/// stored value is empty. The lookup and the write share one connection, and errors are
+		/// only traced: a failed lookup writes nothing.
 		/// </summary>
 		public void AddPreference(string name, string value)
 		{
-		    string pref = GetPreference(name);
 			AppSettingsReader settingsReader = new AppSettingsReader();
 			SqlConnection db = new SqlConnection((string)settingsReader.GetValue("dbConn",typeof(string)));
-            string sql;
-            if (pref == null)
-            {
-				sql = "INSERT INTO UserPreferences (name, value, userid) VALUES (@name, @value,@userid)";
-            }
-            else
-            {
-				sql = "UPDATE UserPreferences SET value=@value WHERE name = @name AND userid=@userid";
-            }
+            string sql = "SELECT COUNT(*) FROM UserPreferences WHERE name = @name AND userid = @userid";
 			SqlCommand dbCommand = new SqlCommand(sql,db);
 			dbCommand.Parameters.Add("@userid",currentUser.ID);
 			dbCommand.Parameters.Add("@name",name);
@@ -107,6 +99,15 @@ namespace XMAS
 			try
 			{
 				db.Open();
+				if (Convert.ToInt32(dbCommand.ExecuteScalar()) == 0)
+				{
+					sql = "INSERT INTO UserPreferences (name, value, userid) VALUES (@name, @value,@userid)";
+				}
+				else
+				{
+					sql = "UPDATE UserPreferences SET value=@value WHERE name = @name AND userid=@userid";
+				}
+				dbCommand.CommandText = sql;
 				dbCommand.ExecuteNonQuery();
 			}
 			catch (SqlException e)

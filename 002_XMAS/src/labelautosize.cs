@@ -103,8 +103,8 @@ namespace XMAS
 		{
 			intLines = 0;
 			// Example: a width of 152 gives (152 - 6.66) / 6.533 ≈ 22.25, so 22 characters per
-			// line.
-			intMaxCharsPerLine = Convert.ToInt32((this.Width - 6.66) / 6.533);
+			// line. A width below about ten pixels still gives one.
+			intMaxCharsPerLine = Math.Max(Convert.ToInt32((this.Width - 6.66) / 6.533), 1);
 			lblAuto.Text = "";
 			AddLines(strText);
 			// Example: 3 lines give 3 * 12.2 = 36.6, rounded to 37, plus 4 = 41. Empty text still
@@ -153,7 +153,8 @@ namespace XMAS
 				else
 				{
 					// Otherwise back up to the last space. A word longer than a line is cut one
-					// character early to make room for the hyphen.
+					// character early to make room for the hyphen, but never before its first
+					// character, so a line of one character still moves on.
 					intLastIndex = strTemp.LastIndexOfAny(new char[] {' '});
 					if (intLastIndex > -1)
 					{
@@ -162,7 +163,7 @@ namespace XMAS
 					}
 					else
 					{
-						strTemp = text.Substring(0, this.intMaxCharsPerLine-1);
+						strTemp = text.Substring(0, Math.Max(this.intMaxCharsPerLine-1, 1));
 						lblAuto.Text += ReplaceASCII(strTemp) + "-\n";
 					}
 					intLines++;

@@ -87,6 +87,11 @@ namespace XMAS.Tests
 			Assert.IsFalse(Menu(desktop, "&Admin", null).Available);
 			Assert.IsTrue(Menu(desktop, "&File", null).Available);
 			desktop.Close();
+
+			// a user with no row, such as the System user (ID 0), is no administrator either
+			desktop = Open(new User());
+			Assert.IsFalse(Menu(desktop, "&Admin", null).Available);
+			desktop.Close();
 		}
 
 		[Test]
@@ -147,13 +152,14 @@ namespace XMAS.Tests
 		/// <summary>
 		/// J13: with New Essay and Discussions ticked on the Startup page, the next login opens a
 		/// new essay and the discussion window (its forum picker, modal, is cancelled); unticked,
-		/// neither.
+		/// neither. A preference stored empty is overwritten, not joined by a second row.
 		/// </summary>
 		[Test]
 		public void StartupPreferencesOpenTheirWindowsAtLogin()
 		{
 			User user = DatabaseTests.NewUser(false);
 			UserInfo.getInstance().CurrentUser = user;
+			DatabaseTests.Sql("INSERT INTO UserPreferences (userid, name, value) VALUES (@p0, 'newessay', '')", user.ID);
 			UserInfo.getInstance().AddPreference("newessay", "True");
 			UserInfo.getInstance().AddPreference("discussion", "True");
 			Timer cancel = new Timer();
@@ -181,6 +187,42 @@ namespace XMAS.Tests
 			desktop = Open(user);
 			Assert.AreEqual(0, desktop.MdiChildren.Length);
 			desktop.Close();
+		}
+
+		/// <summary>
+		/// The submitted-work tree, built as a form would: its context menu's Remove takes the
+		/// selected clip off the tree.
+		/// </summary>
+		[Test]
+		public void SubmittedWorkMenuRemovesTheSelectedClip()
+		{
+			int resource = DatabaseTests.Insert("INSERT INTO Resources (Type, Title) VALUES ('dvd', 'submitted')");
+			SubmittedWork work = new SubmittedWork();
+			TreeView tree = (TreeView)Find(work, "submittedTree");
+			TreeNode node = tree.Nodes.Add("Scene");
+			node.Tag = new Clip(0, resource, "Scene", "", "1,00:00:01:00", "1,00:00:02:00", 1, DateTime.Now);
+			tree.SelectedNode = node;
+
+			tree.ContextMenu.MenuItems[0].PerformClick();
+			Assert.AreEqual(0, tree.Nodes.Count);
+			work.Dispose();
+		}
+
+		/// <summary>
+		/// LabelAutoSize, built as a form would: a word of 20 letters takes 20 lines (19 cut with
+		/// a hyphen) when the control is narrowed to one character per line, or below.
+		/// </summary>
+		[Test]
+		public void LabelAutoSizeBreaksALongWordAtAnyWidth()
+		{
+			LabelAutoSize label = new LabelAutoSize();
+			label.Text = "Supercalifragilistic";
+			foreach (int width in new int[] {5, 12, 0})
+			{
+				label.Width = width;
+				Assert.AreEqual(Convert.ToInt32(20 * 12.2) + 4, label.Height, "width " + width);
+			}
+			label.Dispose();
 		}
 
 		/// <summary>
