@@ -804,17 +804,15 @@ namespace XMAS
 			SqlCommand command = new SqlCommand(strCommand, conn);
 			command.Parameters.Add("@name", name);
 			command.Parameters.Add("@desc", desc);
-			SqlTransaction transaction;
+			SqlTransaction transaction = null;
 			// open connection
 			int newID = -1;
-			// Open and BeginTransaction are outside the try, so a failure here skips this method's
-			// handler and passes to btnAdd_Click.
-			conn.Open();
-			transaction = conn.BeginTransaction();
-			command.Transaction = transaction;
 			
 			try
 			{
+				conn.Open();
+				transaction = conn.BeginTransaction();
+				command.Transaction = transaction;
 				// execute query, get new groupID
 				SqlDataReader result = command.ExecuteReader();
 				while (result.Read())
@@ -890,13 +888,14 @@ namespace XMAS
 			command.Parameters.Add("@name", name);
 			command.Parameters.Add("@desc", desc);
 
-			// open connection
-			conn.Open();
-			SqlTransaction transaction = conn.BeginTransaction();
-			command.Transaction = transaction;
+			SqlTransaction transaction = null;
 			
 			try
 			{
+				// open connection
+				conn.Open();
+				transaction = conn.BeginTransaction();
+				command.Transaction = transaction;
 				command.ExecuteNonQuery();
 				// Memberships are replaced, not merged: all rows for the group are deleted, then
 				// the listed users are inserted. The delete and the inserts share the transaction,

@@ -174,7 +174,8 @@ namespace XMAS
 			// setText must have been called before Find Next, because the search runs on that text
 			// starting at findIndex.
 			int foundCharIndex = text.search(comboBox1.Text, findIndex, 0, rtbf);
-			comboBox1.Items.Add(comboBox1.Text);
+			if (!comboBox1.Items.Contains(comboBox1.Text))
+				comboBox1.Items.Add(comboBox1.Text);
 			// After a match the next search starts just past it. For example, "abc" found at 10
 			// makes the next search start at 13.
 			if (foundCharIndex < 0)
