@@ -883,9 +883,10 @@ namespace XMAS
 					if(cc.Clip.ID == clip.ID || 
 						cc.Clip.Title == clip.Title && cc.Clip.Start == clip.Start && cc.Clip.End == clip.End)
 					{						
-						this.MoveClip(this.pnlClips.Controls.GetChildIndex(cc), 
-							pnlClips.Controls.
-							GetChildIndex((ClipControl)pnlClips.GetChildAtPoint(pnlClips.PointToClient(new Point(e.X, e.Y)))));
+						if(pnlClips.GetChildAtPoint(pnlClips.PointToClient(new Point(e.X, e.Y))) != null)
+							this.MoveClip(this.pnlClips.Controls.GetChildIndex(cc), 
+								pnlClips.Controls.
+								GetChildIndex((ClipControl)pnlClips.GetChildAtPoint(pnlClips.PointToClient(new Point(e.X, e.Y)))));
 						MessageBox.Show(this, "This clip has already been added to this message.", "Duplicate Clip", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						return;
 					}
@@ -904,8 +905,9 @@ namespace XMAS
 					if(cc.Clip.ID == clip.ID || 
 						cc.Clip.Title == clip.Title && cc.Clip.Start == clip.Start && cc.Clip.End == clip.End)
 					{
-						this.MoveClip(this.pnlClips.Controls.GetChildIndex(cc), 
-							pnlClips.Controls.GetChildIndex((ClipControl)pnlClips.GetChildAtPoint(pnlClips.PointToClient(new Point(e.X, e.Y)))));
+						if(pnlClips.GetChildAtPoint(pnlClips.PointToClient(new Point(e.X, e.Y))) != null)
+							this.MoveClip(this.pnlClips.Controls.GetChildIndex(cc), 
+								pnlClips.Controls.GetChildIndex((ClipControl)pnlClips.GetChildAtPoint(pnlClips.PointToClient(new Point(e.X, e.Y)))));
 						return;
 					}
 				}

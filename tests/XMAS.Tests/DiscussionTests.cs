@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Configuration;
+using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using NUnit.Framework;
@@ -56,6 +57,7 @@ namespace XMAS.Tests
 			foreach (Form f in new ArrayList(Application.OpenForms))
 				f.Close();
 			FileUtility.Discussion = null;
+			FileUtility.Desktop = null;
 		}
 
 		[Test]
@@ -278,6 +280,53 @@ namespace XMAS.Tests
 					viewer = (PalDisplayDVD)f;
 			Assert.IsNotNull(viewer);
 			Assert.AreEqual(resourceID, Get<Resource>(viewer, "LoadedResource").ID);
+		}
+
+		[Test]
+		public void ExitCancelledByUnsavedEssayKeepsDiscussionOpen()
+		{
+			StyledDesktop desktop = new StyledDesktop();
+			desktop.Show();
+			FileUtility.ViewDisscussions();
+			PalDiscussion pal = FileUtility.Discussion;
+			FileUtility.ViewEssay(null);
+			EssayForm3 essay = null;
+			foreach (Form f in desktop.MdiChildren)
+				if (f is EssayForm3)
+					essay = (EssayForm3)f;
+			((RichTextBox)Get<Control>(essay, "editor").Controls[0]).SelectedText = "unsaved";
+			// File > Exit; the essay's question is closed, which cancels.
+			Watch(null);
+			Call(desktop, typeof(StyledDesktop), "menuButtonItem11_Activate", desktop, EventArgs.Empty);
+			typeof(EssayForm3).GetField("bSaved", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(essay, true);
+			Assert.AreEqual(1, boxes);
+			Assert.IsFalse(desktop.IsDisposed);
+			Assert.IsFalse(pal.IsDisposed, "the discussion window stays");
+			Assert.AreSame(pal, FileUtility.Discussion);
+		}
+
+		[Test]
+		public void ClipDroppedOnEmptyPanelSpace_StaysInPlace()
+		{
+			PalDiscussion pal = Open(Forum(groupID));
+			Get<Button>(pal, "btnNewThread").PerformClick();
+			PalDiscussionAddEdit post = null;
+			foreach (Form f in Application.OpenForms)
+				if (f is PalDiscussionAddEdit)
+					post = (PalDiscussionAddEdit)f;
+			Panel clips = Get<Panel>(post, "pnlClips");
+			Clip clip = new Clip(clipID, resourceID, "Scene", "c", "1,00:01:00:00", "1,00:02:00:00", memberID, DateTime.Now);
+			Point below = clips.PointToScreen(new Point(clips.Width - 5, clips.Height - 5));
+			DataObject data = new DataObject();
+			data.SetData(typeof(Clip), clip);
+			Call(post, typeof(PalDiscussionAddEdit), "pnlClips_DragDrop", post, new DragEventArgs(data, 0, below.X, below.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+			// The same clip again from My Clips, and the clip itself dragged to reorder.
+			Watch(null);
+			Call(post, typeof(PalDiscussionAddEdit), "pnlClips_DragDrop", post, new DragEventArgs(data, 0, below.X, below.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+			Assert.AreEqual(1, boxes, "the duplicate is told");
+			Call(post, typeof(PalDiscussionAddEdit), "pnlClips_DragDrop", post, new DragEventArgs(new DataObject(clips.Controls[0]), 0, below.X, below.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+			Assert.AreEqual(1, clips.Controls.Count);
+			Assert.AreEqual(clipID, ((ClipControl)clips.Controls[0]).Clip.ID);
 		}
 
 		[Test]
