@@ -170,6 +170,14 @@ namespace XMAS
 		}
 
 		/// <summary>
+		/// Hashes by ID, to match Equals
+		/// </summary>
+		public override int GetHashCode()
+		{
+			return this.ID;
+		}
+
+		/// <summary>
 		/// Passing true forces a fresh count. Rows are counted by reading every one on the client,
 		/// so three linked rows return 3. On failure the exception is traced and thrown again.
 		/// </summary>
