@@ -17,7 +17,7 @@ namespace MSVidCtlLib
     [ComImport()]
     [InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsDual)]
     [Guid("1C15D47E-911D-11D2-B632-00C04F79498E")]
-    [TypeLibType(((short)(4176)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FHidden)]
     [DefaultMember("Name")]
     public interface IMSVidAnalogTuner : IMSVidTuner
     {
@@ -85,7 +85,7 @@ namespace MSVidCtlLib
         [DispId(25)]
         System.Guid _Category
         {
-            [TypeLibFunc(((short)(65)))]
+            [TypeLibFunc(TypeLibFuncFlags.FRestricted | TypeLibFuncFlags.FHidden)]
             [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
             [DispId(25)]
             get;
@@ -94,7 +94,7 @@ namespace MSVidCtlLib
         [DispId(26)]
         System.Guid _ClassID
         {
-            [TypeLibFunc(((short)(65)))]
+            [TypeLibFunc(TypeLibFuncFlags.FRestricted | TypeLibFuncFlags.FHidden)]
             [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
             [DispId(26)]
             get;
@@ -141,7 +141,7 @@ namespace MSVidCtlLib
             [DispId(28)]
             [return: MarshalAs(UnmanagedType.Interface)]
             get;
-            [TypeLibFunc(((short)(65)))]
+            [TypeLibFunc(TypeLibFuncFlags.FRestricted | TypeLibFuncFlags.FHidden)]
             [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
             [DispId(28)]
             [param: In()]
@@ -216,7 +216,7 @@ namespace MSVidCtlLib
     }
 
     [ComImport()]
-    [TypeLibType(((short)(4176)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FHidden)]
     [Guid("37647BF7-3DDE-4cc8-A4DC-0D534D3D0037")]
     [DefaultMember("Name")]
     [InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsDual)]
@@ -250,7 +250,7 @@ namespace MSVidCtlLib
     [ComImport()]
     [Guid("1C15D486-911D-11D2-B632-00C04F79498E")]
     [InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsDual)]
-    [TypeLibType(((short)(4352)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FOleAutomation)]
     public interface IMSVidAnalogTunerEvent : IMSVidTunerEvent
     {
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
@@ -261,7 +261,7 @@ namespace MSVidCtlLib
     [InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsDual)]
     [Guid("37B0353F-A4C8-11D2-B634-00C04F79498E")]
     [DefaultMember("Name")]
-    [TypeLibType(((short)(4176)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FHidden)]
     public interface IMSVidAudioRenderer : IMSVidOutputDevice
     {
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
@@ -274,7 +274,7 @@ namespace MSVidCtlLib
     /// </summary>
     [ComImport()]
     [Guid("C5702CD4-9B79-11D3-B654-00C04F79498E")]
-    [TypeLibType(((short)(4176)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FHidden)]
     [InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsDual)]
     public interface IMSVidAudioRendererDevices : System.Collections.IEnumerable
     {
@@ -283,7 +283,7 @@ namespace MSVidCtlLib
         /// IEnumVARIANT as an IEnumerator. The type is found by this assembly-qualified name when
         /// the method is first called, so the string has to stay resolvable.
         /// </summary>
-        [TypeLibFunc(((short)(65)))]
+        [TypeLibFunc(TypeLibFuncFlags.FRestricted | TypeLibFuncFlags.FHidden)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         [DispId(-4)]
         [return: MarshalAs(UnmanagedType.CustomMarshaler, MarshalType="System.Runtime.InteropServices.CustomMarshalers.EnumeratorToEnumVariantMarshaler, CustomMarshalers, Version=1.0.5000.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
@@ -309,7 +309,7 @@ namespace MSVidCtlLib
     [ComImport()]
     [Guid("37B03541-A4C8-11D2-B634-00C04F79498E")]
     [InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsDual)]
-    [TypeLibType(((short)(4368)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FOleAutomation | TypeLibTypeFlags.FHidden)]
     [DefaultMember("StateChange")]
     public interface IMSVidAudioRendererEvent : IMSVidOutputDeviceEvent
     {
@@ -326,7 +326,7 @@ namespace MSVidCtlLib
     /// </summary>
     [ComImport()]
     [DefaultMember("Name")]
-    [TypeLibType(((short)(4176)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FHidden)]
     [InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsDual)]
     [Guid("99652EA1-C1F7-414f-BB7B-1C967DE75983")]
     public interface IMSVidClosedCaptioning : IMSVidFeature
@@ -381,7 +381,7 @@ namespace MSVidCtlLib
         [DispId(25)]
         System.Guid _Category
         {
-            [TypeLibFunc(((short)(65)))]
+            [TypeLibFunc(TypeLibFuncFlags.FRestricted | TypeLibFuncFlags.FHidden)]
             [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
             [DispId(25)]
             get;
@@ -390,7 +390,7 @@ namespace MSVidCtlLib
         [DispId(26)]
         System.Guid _ClassID
         {
-            [TypeLibFunc(((short)(65)))]
+            [TypeLibFunc(TypeLibFuncFlags.FRestricted | TypeLibFuncFlags.FHidden)]
             [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
             [DispId(26)]
             get;
@@ -419,7 +419,7 @@ namespace MSVidCtlLib
     [ComImport()]
     [Guid("E00CB864-A029-4310-9987-A873F5887D97")]
     [DefaultMember("Name")]
-    [TypeLibType(((short)(4176)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FHidden)]
     [InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsDual)]
     public interface IMSVidClosedCaptioning2 : IMSVidClosedCaptioning
     {
@@ -473,7 +473,7 @@ namespace MSVidCtlLib
         [DispId(25)]
         System.Guid _Category
         {
-            [TypeLibFunc(((short)(65)))]
+            [TypeLibFunc(TypeLibFuncFlags.FRestricted | TypeLibFuncFlags.FHidden)]
             [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
             [DispId(25)]
             get;
@@ -482,7 +482,7 @@ namespace MSVidCtlLib
         [DispId(26)]
         System.Guid _ClassID
         {
-            [TypeLibFunc(((short)(65)))]
+            [TypeLibFunc(TypeLibFuncFlags.FRestricted | TypeLibFuncFlags.FHidden)]
             [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
             [DispId(26)]
             get;
@@ -526,7 +526,7 @@ namespace MSVidCtlLib
 
     [ComImport()]
     [DefaultMember("Name")]
-    [TypeLibType(((short)(4176)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FHidden)]
     [InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsDual)]
     [Guid("C8638E8A-7625-4C51-9366-2F40A9831FC0")]
     public interface IMSVidClosedCaptioning3 : IMSVidClosedCaptioning2
