@@ -37,10 +37,6 @@ namespace MSVidCtlLib
             {
                 this.m_CertificateFailureDelegate();
             }
-            else
-            {
-                return;
-            }
         }
 
         public void CertificateSuccess()
@@ -48,10 +44,6 @@ namespace MSVidCtlLib
             if (this.m_CertificateSuccessDelegate != null)
             {
                 this.m_CertificateSuccessDelegate();
-            }
-            else
-            {
-                return;
             }
         }
 
@@ -65,10 +57,6 @@ namespace MSVidCtlLib
             {
                 this.m_StateChangeDelegate(device, oldState, newState);
             }
-            else
-            {
-                return;
-            }
         }
 
         public void WriteFailure()
@@ -76,10 +64,6 @@ namespace MSVidCtlLib
             if (this.m_WriteFailureDelegate != null)
             {
                 this.m_WriteFailureDelegate();
-            }
-            else
-            {
-                return;
             }
         }
     }

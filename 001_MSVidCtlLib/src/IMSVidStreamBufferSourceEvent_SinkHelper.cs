@@ -60,10 +60,6 @@ namespace MSVidCtlLib
             {
                 this.m_CertificateFailureDelegate();
             }
-            else
-            {
-                return;
-            }
         }
 
         public void CertificateSuccess()
@@ -72,10 +68,6 @@ namespace MSVidCtlLib
             {
                 this.m_CertificateSuccessDelegate();
             }
-            else
-            {
-                return;
-            }
         }
 
         public void ContentBecomingStale()
@@ -83,10 +75,6 @@ namespace MSVidCtlLib
             if (this.m_ContentBecomingStaleDelegate != null)
             {
                 this.m_ContentBecomingStaleDelegate();
-            }
-            else
-            {
-                return;
             }
         }
 
@@ -99,10 +87,6 @@ namespace MSVidCtlLib
             {
                 this.m_EndOfMediaDelegate(device);
             }
-            else
-            {
-                return;
-            }
         }
 
         public void RatingsBlocked()
@@ -110,10 +94,6 @@ namespace MSVidCtlLib
             if (this.m_RatingsBlockedDelegate != null)
             {
                 this.m_RatingsBlockedDelegate();
-            }
-            else
-            {
-                return;
             }
         }
 
@@ -123,10 +103,6 @@ namespace MSVidCtlLib
             {
                 this.m_RatingsChangedDelegate();
             }
-            else
-            {
-                return;
-            }
         }
 
         public void RatingsUnblocked()
@@ -134,10 +110,6 @@ namespace MSVidCtlLib
             if (this.m_RatingsUnblockedDelegate != null)
             {
                 this.m_RatingsUnblockedDelegate();
-            }
-            else
-            {
-                return;
             }
         }
 
@@ -147,10 +119,6 @@ namespace MSVidCtlLib
             {
                 this.m_StaleDataReadDelegate();
             }
-            else
-            {
-                return;
-            }
         }
 
         public void StaleFileDeleted()
@@ -158,10 +126,6 @@ namespace MSVidCtlLib
             if (this.m_StaleFileDeletedDelegate != null)
             {
                 this.m_StaleFileDeletedDelegate();
-            }
-            else
-            {
-                return;
             }
         }
 
@@ -174,10 +138,6 @@ namespace MSVidCtlLib
             if (this.m_TimeHoleDelegate != null)
             {
                 this.m_TimeHoleDelegate(streamOffset, size);
-            }
-            else
-            {
-                return;
             }
         }
     }
