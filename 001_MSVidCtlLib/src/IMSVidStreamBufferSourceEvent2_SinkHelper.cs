@@ -65,10 +65,10 @@ namespace MSVidCtlLib
 		/// Both values are passed through unchanged. Their meaning is set by the source component,
 		/// not here.
 		/// </summary>
-		public void TimeHole( System.Int32 a, System.Int32 b )
+		public void TimeHole( System.Int32 streamOffset, System.Int32 size )
 		{
 			if(m_TimeHoleDelegate != null)
-				m_TimeHoleDelegate( a, b );
+				m_TimeHoleDelegate( streamOffset, size );
 		}
 
 		public void RatingsChanged()
