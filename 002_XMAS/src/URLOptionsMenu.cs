@@ -44,7 +44,7 @@ namespace XMAS
 		{
 			// Returned unchanged when the user has no row, the stored value is NULL, or a
 			// SqlException is caught.
-			string homePage = "http://homepage.example";
+			string homePage = DEFAULT_HOME_PAGE;
 			AppSettingsReader reader = new AppSettingsReader();
 			SqlConnection belberelDBConn = new SqlConnection((string)reader.GetValue("dbConn", typeof(System.String)));
    	
