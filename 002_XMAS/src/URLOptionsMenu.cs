@@ -34,13 +34,13 @@ namespace XMAS
 		{
             InitializeComponent();
 			// Filled before the form is shown, so the box starts with the stored page.
-			tbxHomePage.Text = loadURLOptionsMenu();
+			tbxHomePage.Text = loadHomePage();
 		}
 
 		/// <summary>
 		/// Get the homepage from the database
 		/// </summary>
-		private string loadURLOptionsMenu()
+		private string loadHomePage()
 		{
 			// Returned unchanged when the user has no row, the stored value is NULL, or a
 			// SqlException is caught.

@@ -28,7 +28,7 @@ namespace XMAS
 		{
 			// This call is required by the Windows.Forms Designer.
 			InitializeComponent();
-			tbxHomePage.Text = loadURLOptionsMenu();
+			tbxHomePage.Text = loadHomePage();
 		}
 
 		/// <summary>
@@ -115,7 +115,7 @@ namespace XMAS
 		#endregion
 
 		//load the user's home page from the database, or the default one.
-		private string loadURLOptionsMenu()
+		private string loadHomePage()
 		{
 			string homePage = DEFAULT_HOME_PAGE;
            
