@@ -165,22 +165,21 @@ namespace XMAS.Images
                     SizeF sizef = SizeF.Empty;
                     while (!bFinished)
                     {
-                        // Here the out arguments are swapped: ln gets the characters fitted and cp
-                        // the lines. Each pass skips the characters that fit on one line. The loop
+                        // Each pass skips the characters that fit on one line. The loop
                         // ends when the rest fits, which leaves sizef as the width of the last
                         // line. Example: 23 characters at 10 per line fit 10, 10, then 3, and
                         // sizef measures those 3.
-                        sizef = g.MeasureString(strSub.Substring(iStart), editor.Font, S, format, out ln, out cp);
-                        if (ln == strSub.Substring(iStart).Length)
+                        sizef = g.MeasureString(strSub.Substring(iStart), editor.Font, S, format, out cp, out ln);
+                        if (cp == strSub.Substring(iStart).Length)
                             bFinished = true;
-                        iStart += ln;
+                        iStart += cp;
                     }
                     // with using the final iStart, we can determine right y values
-                    SizeF size = g.MeasureString(strSub, editor.Font, r.Size, format, out ln, out cp);
+                    SizeF size = g.MeasureString(strSub, editor.Font, r.Size, format, out cp, out ln);
                     g.Dispose();
                     // if annotation is filled up, nothing will ever be placed
                     // so the are is filled up nice
-                    if (ln < strSub.Length)
+                    if (cp < strSub.Length)
                         return;
                     // okay, go on...
                     Point pt = new Point(r.X + (int)sizef.Width, r.Y + (int)size.Height - iFontHeight);
