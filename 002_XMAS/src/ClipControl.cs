@@ -58,7 +58,7 @@ namespace XMAS
 					case XMAS.Resource.ResourceType.DVD :
 						// Image list indices 0 to 3 are DVD, Video, Text and Image, in the order
 						// of the embedded image stream.
-						pbxType.Image = imlResources.Images[0];
+						pbxType.Image = imlResources.Images[(int)XMAS.Resource.ResourceType.DVD];
 						lblStartEnd.Text = "from [" + clpParentClip.Start + "] to [" + clpParentClip.End + "]";
 
 
@@ -79,7 +79,7 @@ namespace XMAS
 						this.ttpInfo.SetToolTip(this.lnkTitle, titleTipText);
 						break;
 					case XMAS.Resource.ResourceType.Video :
-						pbxType.Image = imlResources.Images[1];
+						pbxType.Image = imlResources.Images[(int)XMAS.Resource.ResourceType.Video];
 						lblStartEnd.Text = "from [" +
 							XMAS.HourMinSecConvert.ConvertToHMS(System.Convert.ToDouble(clpParentClip.Start)) + "] to ["
 							+ XMAS.HourMinSecConvert.ConvertToHMS(System.Convert.ToDouble(clpParentClip.End)) + "]";
@@ -98,7 +98,7 @@ namespace XMAS
 						this.ttpInfo.SetToolTip(this.lnkTitle, titleTipText);
 						break;
 					case XMAS.Resource.ResourceType.Text :
-						this.pbxType.Image = this.imlResources.Images[2];
+						this.pbxType.Image = this.imlResources.Images[(int)XMAS.Resource.ResourceType.Text];
 						this.lblStartEnd.Text = "from [" + this.clpParentClip.Start + "] to [" + this.clpParentClip.End + "]";
 
 						titleTipText = "Title : " + this.ReplaceASCII(clpParentClip.Title)
@@ -115,7 +115,7 @@ namespace XMAS
 						this.ttpInfo.SetToolTip(this.lnkTitle, titleTipText);
 						break;
 					case XMAS.Resource.ResourceType.Image :
-						this.pbxType.Image = this.imlResources.Images[3];
+						this.pbxType.Image = this.imlResources.Images[(int)XMAS.Resource.ResourceType.Image];
 						break;
 					case XMAS.Resource.ResourceType.URL :
 						break;
