@@ -180,7 +180,7 @@ namespace XMAS
             this.AllowDrop=true;
             this.Controls.Add(this.lnkTitle);
             this.Controls.Add(this.pbxType);
-            this.Font = new System.Drawing.Font("Verdana", (float)8, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+            this.Font = new System.Drawing.Font("Verdana", 8F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
             this.Name = "ResourceControl";
             this.Size = new System.Drawing.Size(264, 16);
             this.SizeChanged += new EventHandler(ResourceControl_SizeChanged);

@@ -81,7 +81,7 @@ namespace XMAS.Images
 
             if (bRect)
             {
-                Pen p = new Pen(Color.Black, (float)2.0);
+                Pen p = new Pen(Color.Black, 2.0F);
                 p.DashStyle = DashStyle.Dash;
                 p.DashPattern = new float[] { 2.0F, 2.0F };
                 p.DashCap = DashCap.Round;
