@@ -1,4 +1,4 @@
-// Namespaces that the first commit names only in using lines; nothing is taken from them.
+// Namespaces that are named only in using lines; nothing is taken from them.
 namespace XMAS.Util { }
 namespace XMAS.Util.CollectionsAPI { }
 namespace XMAS.NetworkAPI { }
