@@ -7,5 +7,4 @@ namespace XMAS.DatabaseAPI { }
 namespace XMAS.display { }
 namespace XMAS.PersistentDBTools { }
 namespace DataProvider { }
-namespace HtmlEditorControl { }
 namespace SandBar { }

@@ -1,5 +1,5 @@
 using System.Windows.Forms;
-using HtmlEditorControl;
+using onlyconnect;
 
 namespace XMAS
 {
