@@ -356,8 +356,8 @@ namespace XMAS
 
 				while( reader.Read( ) )
 				{
-					int r = Convert.ToInt32( reader[ "ResourceID" ] );
-					Resource resource = new Resource( r );
+					int resourceID = Convert.ToInt32( reader[ "ResourceID" ] );
+					Resource resource = new Resource( resourceID );
 					theList.Add( resource );
 				}
 			}
@@ -803,12 +803,12 @@ namespace XMAS
 			
 				while( reader.Read( ) )
 				{
-					DateTime date1 = Convert.ToDateTime( reader[ "DateCreated" ] );
+					DateTime dateCreated = Convert.ToDateTime( reader[ "DateCreated" ] );
 
 					string title = Convert.ToString( reader[ "Title" ] );
 					int essayID = Convert.ToInt32( reader[ "EssayID" ] );
 
-					DateTime date2 = Convert.ToDateTime( reader[ "DateModified" ] );
+					DateTime dateModified = Convert.ToDateTime( reader[ "DateModified" ] );
 
 					string p = Convert.ToString( reader[ "Perms" ] ).Trim( );
 					// The stored Perms text is trimmed and parsed case-insensitively, so "Public "
@@ -818,7 +818,7 @@ namespace XMAS
 
 					bool submitted = Convert.ToBoolean( reader[ "Submitted" ] );
 
-					Essay essay = new Essay( essayID, user.ID, title, date1, date2, perms, submitted );
+					Essay essay = new Essay( essayID, user.ID, title, dateCreated, dateModified, perms, submitted );
 
 					essayList.Add( essay );
 				}
@@ -854,19 +854,19 @@ namespace XMAS
 			
 				while( reader.Read( ) )
 				{
-					DateTime date1 = Convert.ToDateTime( reader[ "DateCreated" ] );
+					DateTime dateCreated = Convert.ToDateTime( reader[ "DateCreated" ] );
 
 					string title = Convert.ToString( reader[ "Title" ] );
 					int essayID = Convert.ToInt32( reader[ "EssayID" ] );
 
-					DateTime date2 = Convert.ToDateTime( reader[ "DateModified" ] );
+					DateTime dateModified = Convert.ToDateTime( reader[ "DateModified" ] );
 
 					string p = Convert.ToString( reader[ "Perms" ] ).Trim( );
 					Perms perms = ( Perms )Enum.Parse( typeof( Perms ), p, true );
 
 					bool submitted = Convert.ToBoolean( reader[ "Submitted" ] );
 
-					Essay essay = new Essay( essayID, user.ID, title, date1, date2, perms, submitted );
+					Essay essay = new Essay( essayID, user.ID, title, dateCreated, dateModified, perms, submitted );
 
 					essayList.Add( essay );
 				}
