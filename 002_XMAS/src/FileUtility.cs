@@ -1016,9 +1016,7 @@ namespace XMAS
 			{
 				instance.sqlConnection1.Open( );
 			
-				int userID = Convert.ToInt32( cmd.ExecuteScalar( ) );
-
-				id = userID;
+				id = Convert.ToInt32( cmd.ExecuteScalar( ) );
 				
 			}
 			catch( SqlException exception )
