@@ -1044,7 +1044,7 @@ namespace XMAS
 			try
 			{
 				instance.sqlConnection1.Open( );
-				object retValue = (object)cmd.ExecuteScalar( );
+				object retValue = cmd.ExecuteScalar( );
 
 				// ExecuteScalar returns null when no row matches, so -2 means "no such DVD". -1
 				// means the query failed and the exception was only traced.
