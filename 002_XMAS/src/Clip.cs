@@ -235,11 +235,11 @@ namespace XMAS
 			string start = fields[1];
 			// A webpage link is written without an end segment: its end is empty and its title
 			// and comment come one field earlier.
-			int title = (displayRes == "webpage" ? 2 : 3);
-			string end = (title == 3 ? fields[2] : "");
+			int titleIndex = (displayRes == "webpage" ? 2 : 3);
+			string end = (titleIndex == 3 ? fields[2] : "");
 			// Missing title or comment fields become empty strings.
-			string displayName = (fields.Length > title ? fields[title] : "");
-			string strComment = (fields.Length > title + 1 ? fields[title + 1] : "");
+			string displayName = (fields.Length > titleIndex ? fields[titleIndex] : "");
+			string strComment = (fields.Length > titleIndex + 1 ? fields[titleIndex + 1] : "");
 			// Only %20 is decoded. Other escapes stay as they are.
 			displayName = displayName.Replace("%20", " ");
 			strComment = strComment.Replace("%20", " ");
