@@ -253,7 +253,7 @@ namespace XMAS
 			// date.
 			toReturn = new Clip(0, resID,
 				displayName, strComment,
-				start, end, (int) XMAS.UserInfo.getCurrentUser().ID,
+				start, end, XMAS.UserInfo.getCurrentUser().ID,
 				DateTime.Now);
 			return toReturn;
 		}
