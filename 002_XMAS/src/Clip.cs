@@ -150,12 +150,11 @@ namespace XMAS
 				italicComment = "<i>" + System.Net.WebUtility.HtmlEncode(strComment).Replace("\r\n", "<br>")
 					+ "</i>";
 
-				String es = String.Format(staticRep, this.ParentResource.Type,
+				return String.Format(staticRep, this.ParentResource.Type,
 					ParentResource.ID, System.Net.WebUtility.HtmlEncode(Start), end,
 					System.Environment.CurrentDirectory,
 					displayedName, combinedTitle,
 					displayType, italicComment, combinedComment);
-				return es;
 			}
 		}
 		// encodes text for an attribute value, writing apostrophes as &rsquo;
