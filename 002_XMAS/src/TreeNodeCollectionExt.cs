@@ -91,7 +91,7 @@ namespace XMAS
 				string title = (posting.Title.Length < 20) ? posting.Title : posting.Title.Substring(0, 20)+"...";
 				int clips = posting.GetNumAttachedClips(false);
 				if (clips > 0) title = title + " (Clips: " + clips + ")";
-				trnNew.Text = posting.Date.ToShortDateString() + " " + title + " - " + new User(((Posting)objNew).UserID).Username;
+				trnNew.Text = posting.Date.ToShortDateString() + " " + title + " - " + new User(posting.UserID).Username;
 			}
 			trnNew.Tag = objNew;
 
