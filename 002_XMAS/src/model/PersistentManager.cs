@@ -751,7 +751,7 @@ namespace XMAS.model
                         break;
                 }
 
-                int insert_id = Convert.ToInt32(updateClipCmd.ExecuteNonQuery());
+                updateClipCmd.ExecuteNonQuery();
                 if (insertTransaction) trans.Commit();
             }
             catch (Exception ex)
@@ -806,7 +806,7 @@ namespace XMAS.model
 
                 updateEssayCmd.Parameters["@text"].Value = essay.Text;
 
-                int insert_id = Convert.ToInt32(updateEssayCmd.ExecuteNonQuery());
+                updateEssayCmd.ExecuteNonQuery();
                 if (insertTransaction) trans.Commit();
             }
             catch (Exception ex)
