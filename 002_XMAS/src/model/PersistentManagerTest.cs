@@ -7,7 +7,7 @@ namespace XMAS.model {
 
 	/// <summary>
 	/// Every test goes through the shared PersistentManager.manager and passes null as the second
-	/// argument. None checks the returned int, so a test fails only when a call throws.
+	/// argument. None checks a result, so a test fails only when a call throws.
 	/// </summary>
 	[TestFixture]
 	public class PersistentManagerTest
@@ -151,7 +151,6 @@ namespace XMAS.model {
 			testClip.End = "46";
 			testClip.Resource = testResource;
 			
-			// The returned int is kept but never compared with anything.
 			PersistentManager.manager.insert(testClip, null);
 			
 			testClip.Comment = "Changed does update work??";
