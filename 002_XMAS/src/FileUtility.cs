@@ -356,8 +356,8 @@ namespace XMAS
 
 				while( reader.Read( ) )
 				{
-					int r = Convert.ToInt32( reader[ "ResourceID" ] );
-					Resource resource = new Resource( r );
+					int resourceID = Convert.ToInt32( reader[ "ResourceID" ] );
+					Resource resource = new Resource( resourceID );
 					theList.Add( resource );
 				}
 			}
@@ -803,12 +803,12 @@ namespace XMAS
 			
 				while( reader.Read( ) )
 				{
-					DateTime date1 = Convert.ToDateTime( reader[ "DateCreated" ] );
+					DateTime dateCreated = Convert.ToDateTime( reader[ "DateCreated" ] );
 
 					string title = Convert.ToString( reader[ "Title" ] );
 					int essayID = Convert.ToInt32( reader[ "EssayID" ] );
 
-					DateTime date2 = Convert.ToDateTime( reader[ "DateModified" ] );
+					DateTime dateModified = Convert.ToDateTime( reader[ "DateModified" ] );
 
 					string p = Convert.ToString( reader[ "Perms" ] ).Trim( );
 					// The stored Perms text is trimmed and parsed case-insensitively, so "Public "
@@ -818,7 +818,7 @@ namespace XMAS
 
 					bool submitted = Convert.ToBoolean( reader[ "Submitted" ] );
 
-					Essay essay = new Essay( essayID, user.ID, title, date1, date2, perms, submitted );
+					Essay essay = new Essay( essayID, user.ID, title, dateCreated, dateModified, perms, submitted );
 
 					essayList.Add( essay );
 				}
@@ -854,19 +854,19 @@ namespace XMAS
 			
 				while( reader.Read( ) )
 				{
-					DateTime date1 = Convert.ToDateTime( reader[ "DateCreated" ] );
+					DateTime dateCreated = Convert.ToDateTime( reader[ "DateCreated" ] );
 
 					string title = Convert.ToString( reader[ "Title" ] );
 					int essayID = Convert.ToInt32( reader[ "EssayID" ] );
 
-					DateTime date2 = Convert.ToDateTime( reader[ "DateModified" ] );
+					DateTime dateModified = Convert.ToDateTime( reader[ "DateModified" ] );
 
 					string p = Convert.ToString( reader[ "Perms" ] ).Trim( );
 					Perms perms = ( Perms )Enum.Parse( typeof( Perms ), p, true );
 
 					bool submitted = Convert.ToBoolean( reader[ "Submitted" ] );
 
-					Essay essay = new Essay( essayID, user.ID, title, date1, date2, perms, submitted );
+					Essay essay = new Essay( essayID, user.ID, title, dateCreated, dateModified, perms, submitted );
 
 					essayList.Add( essay );
 				}
@@ -1016,9 +1016,7 @@ namespace XMAS
 			{
 				instance.sqlConnection1.Open( );
 			
-				int userID = Convert.ToInt32( cmd.ExecuteScalar( ) );
-
-				id = userID;
+				id = Convert.ToInt32( cmd.ExecuteScalar( ) );
 				
 			}
 			catch( SqlException exception )
@@ -1046,7 +1044,7 @@ namespace XMAS
 			try
 			{
 				instance.sqlConnection1.Open( );
-				object retValue = (object)cmd.ExecuteScalar( );
+				object retValue = cmd.ExecuteScalar( );
 
 				// ExecuteScalar returns null when no row matches, so -2 means "no such DVD". -1
 				// means the query failed and the exception was only traced.
