@@ -1018,7 +1018,7 @@ namespace XMAS
 			if( id > 0 )
 			{
 				PalDiscussionAddEdit aeP = new PalDiscussionAddEdit( id, 0, intDiscussionID, this );
-				aeP.Owner = (Form)this;
+				aeP.Owner = this;
 			    aeP.Show();
 			}
 		}
@@ -1034,7 +1034,7 @@ namespace XMAS
 			if( id > 0 )
 			{
 				PalDiscussionAddEdit aeP = new PalDiscussionAddEdit( 0, id, intDiscussionID, this );
-				aeP.Owner = (Form)this;
+				aeP.Owner = this;
 			    aeP.Show();
 			}
 		}
