@@ -758,15 +758,15 @@ namespace XMAS
 
 			while( rd.Read() )
 			{
-				Posting parentPosting = new Posting( Convert.ToInt32( rd["PostingID"] ) );
+				Posting posting = new Posting( Convert.ToInt32( rd["PostingID"] ) );
 				DateTime dtDateModified = (DateTime)rd["DateModified"];
-				parentPosting.Date = dtDateModified;
+				posting.Date = dtDateModified;
 				if(rd["ReplyTo"] != System.DBNull.Value)
 				{
-					Posting tmpPosting = new Posting(Convert.ToInt32(rd["ReplyTo"]));
+					Posting parentPosting = new Posting(Convert.ToInt32(rd["ReplyTo"]));
 					// The parent is passed as a new Posting built from the ReplyTo ID, not as the
 					// Posting object already stored for it.
-					trcThreads.Add( parentPosting, dtDateModified.ToString() ,  tmpPosting );
+					trcThreads.Add( posting, dtDateModified.ToString() ,  parentPosting );
 				}
 			}
 			con.Close();
