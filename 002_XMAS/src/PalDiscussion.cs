@@ -534,7 +534,7 @@ namespace XMAS
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
 			this.Text = "Discussion";
-			this.Closed += new System.EventHandler(this.PalDiscussion_Closing);
+			this.Closed += new System.EventHandler(this.PalDiscussion_Closed);
 			this.Load += new System.EventHandler(this.Form1_Load);
 			this.panel1.ResumeLayout(false);
 			this.messagePanel.ResumeLayout(false);
@@ -1089,7 +1089,7 @@ namespace XMAS
             disSelect.ShowDialog( this );
         }
 
-		private void PalDiscussion_Closing(object sender, System.EventArgs e)
+		private void PalDiscussion_Closed(object sender, System.EventArgs e)
 		{			
 			//close all open forms
 			foreach(Form form in this.OwnedForms)				
