@@ -256,8 +256,7 @@ namespace XMAS
                 myConnection.Open();
                 transaction = myConnection.BeginTransaction();
                 myCommand.Transaction = transaction;
-                object res = myCommand.ExecuteScalar();
-                int discussionID = Convert.ToInt32(res);
+                int discussionID = Convert.ToInt32(myCommand.ExecuteScalar());
 
                 // loop through all the selected groups and assign them to a user group
                 ArrayList myGroups = new ArrayList();
@@ -336,7 +335,7 @@ namespace XMAS
             myCommand.Transaction = transaction;
             try
             {
-                object res = myCommand.ExecuteScalar();
+                myCommand.ExecuteScalar();
 
                 // Links are replaced rather than diffed: all rows for this discussion are deleted,
                 // then the current Included list is inserted. Because both steps share the
