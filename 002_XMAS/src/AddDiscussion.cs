@@ -352,9 +352,9 @@ namespace XMAS
                 ArrayList myGroups = new ArrayList();
 
                 int currGroupID;
-                foreach (Group umSelGroup in lbxIncludedGroups.Items)
+                foreach (Group selGroup in lbxIncludedGroups.Items)
                 {
-                    currGroupID = umSelGroup.ID;
+                    currGroupID = selGroup.ID;
                     if (myGroups.Contains(currGroupID) == false)
                     {
                         myGroups.Add(currGroupID);
