@@ -376,8 +376,8 @@ namespace XMAS
             dbCommand.Parameters.Add("@isdeleted",true);
             dbCommand.Parameters.Add("@userid",u.ID);
             db.Open();
-            SqlTransaction qq = db.BeginTransaction();
-            dbCommand.Transaction = qq;
+            SqlTransaction transaction = db.BeginTransaction();
+            dbCommand.Transaction = transaction;
             try
             {
                 dbCommand.ExecuteNonQuery();
@@ -397,15 +397,15 @@ namespace XMAS
                 sql = "DELETE FROM UserGroups_Users WHERE UserID = @userid";
                 dbCommand.CommandText = sql;
                 dbCommand.ExecuteNonQuery();
-                qq.Commit();
+                transaction.Commit();
             }
 
             catch (Exception ex)
             {
                 Trace.WriteLine(ex, "EXCEPTION");
                 // Rollback also undoes the IsDeleted update made before the failing statement.
-                if (qq != null)
-                    qq.Rollback();
+                if (transaction != null)
+                    transaction.Rollback();
 
                 MessageBox.Show(this, 
                     "An error occured while deleting from the database.  Operation aborted. "+
