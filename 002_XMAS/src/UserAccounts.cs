@@ -451,7 +451,6 @@ namespace XMAS
             if (uu.ShowDialog(this) == DialogResult.OK)
             {
                 ShowUsers();
-                return;
             }
         }
 
