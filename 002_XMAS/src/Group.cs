@@ -123,8 +123,8 @@ namespace XMAS {
 				while (dr.Read()) {
 					int id = Convert.ToInt32(dr["ResourceID"]);
 					Console.WriteLine("getting resource: " + id);
-					Resource user = new Resource(id);
-					r.Add(user);
+					Resource resource = new Resource(id);
+					r.Add(resource);
 				}
 			}
 			catch (SqlException e) {
