@@ -15,7 +15,7 @@ namespace XMAS
 	/// </summary>
 	public class GroupManagementWindow : System.Windows.Forms.Form
 	{
-		private System.Windows.Forms.ColumnHeader userNameHeader;
+		private System.Windows.Forms.ColumnHeader groupNameHeader;
 		private System.Windows.Forms.ListView groupListView;
 		private System.Windows.Forms.ColumnHeader groupDescHeader;
 		/// <summary>
@@ -60,7 +60,7 @@ namespace XMAS
 		{
 			this.components = new System.ComponentModel.Container();
 			this.groupListView = new System.Windows.Forms.ListView();
-			this.userNameHeader = new System.Windows.Forms.ColumnHeader();
+			this.groupNameHeader = new System.Windows.Forms.ColumnHeader();
 			this.groupDescHeader = new System.Windows.Forms.ColumnHeader();
 			this.editButton = new System.Windows.Forms.Button();
 			this.addButton = new System.Windows.Forms.Button();
@@ -75,7 +75,7 @@ namespace XMAS
 				| System.Windows.Forms.AnchorStyles.Left) 
 				| System.Windows.Forms.AnchorStyles.Right));
 			this.groupListView.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
-																							this.userNameHeader,
+																							this.groupNameHeader,
 																							this.groupDescHeader});
 			this.groupListView.FullRowSelect = true;
 			this.groupListView.GridLines = true;
@@ -87,10 +87,10 @@ namespace XMAS
 			this.groupListView.View = System.Windows.Forms.View.Details;
 			this.groupListView.SelectedIndexChanged += new System.EventHandler(this.groupListView_SelectedIndexChanged);
 			// 
-			// userNameHeader
+			// groupNameHeader
 			// 
-			this.userNameHeader.Text = "Group Name";
-			this.userNameHeader.Width = 150;
+			this.groupNameHeader.Text = "Group Name";
+			this.groupNameHeader.Width = 150;
 			// 
 			// groupDescHeader
 			// 
