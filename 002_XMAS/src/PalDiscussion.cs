@@ -534,7 +534,7 @@ namespace XMAS
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
 			this.Text = "Discussion";
-			this.Closed += new System.EventHandler(this.PalDiscussion_Closing);
+			this.Closed += new System.EventHandler(this.PalDiscussion_Closed);
 			this.Load += new System.EventHandler(this.Form1_Load);
 			this.panel1.ResumeLayout(false);
 			this.messagePanel.ResumeLayout(false);
@@ -758,15 +758,15 @@ namespace XMAS
 
 			while( rd.Read() )
 			{
-				Posting parentPosting = new Posting( Convert.ToInt32( rd["PostingID"] ) );
+				Posting posting = new Posting( Convert.ToInt32( rd["PostingID"] ) );
 				DateTime dtDateModified = (DateTime)rd["DateModified"];
-				parentPosting.Date = dtDateModified;
+				posting.Date = dtDateModified;
 				if(rd["ReplyTo"] != System.DBNull.Value)
 				{
-					Posting tmpPosting = new Posting(Convert.ToInt32(rd["ReplyTo"]));
+					Posting parentPosting = new Posting(Convert.ToInt32(rd["ReplyTo"]));
 					// The parent is passed as a new Posting built from the ReplyTo ID, not as the
 					// Posting object already stored for it.
-					trcThreads.Add( parentPosting, dtDateModified.ToString() ,  tmpPosting );
+					trcThreads.Add( posting, dtDateModified.ToString() ,  parentPosting );
 				}
 			}
 			con.Close();
@@ -1018,7 +1018,7 @@ namespace XMAS
 			if( id > 0 )
 			{
 				PalDiscussionAddEdit aeP = new PalDiscussionAddEdit( id, 0, intDiscussionID, this );
-				aeP.Owner = (Form)this;
+				aeP.Owner = this;
 			    aeP.Show();
 			}
 		}
@@ -1034,7 +1034,7 @@ namespace XMAS
 			if( id > 0 )
 			{
 				PalDiscussionAddEdit aeP = new PalDiscussionAddEdit( 0, id, intDiscussionID, this );
-				aeP.Owner = (Form)this;
+				aeP.Owner = this;
 			    aeP.Show();
 			}
 		}
@@ -1089,7 +1089,7 @@ namespace XMAS
             disSelect.ShowDialog( this );
         }
 
-		private void PalDiscussion_Closing(object sender, System.EventArgs e)
+		private void PalDiscussion_Closed(object sender, System.EventArgs e)
 		{			
 			//close all open forms
 			foreach(Form form in this.OwnedForms)				
