@@ -3,7 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using SandBar;
+using TD.SandBar;
 
 namespace XMAS
 {
