@@ -648,7 +648,7 @@ namespace XMAS {
                 e.DrawFocusRectangle();
 
                 Graphics g = e.Graphics;
-                PointF pt = (PointF)e.Bounds.Location;
+                PointF pt = e.Bounds.Location;
 
                 // Valid clip: icon and blue title on the first line, then the parent resource
                 // title on the line below.
@@ -670,7 +670,7 @@ namespace XMAS {
                 // icon and no parent resource access.
                 Font italic = new Font(clipListBox.Font, FontStyle.Italic);
                 Graphics g = e.Graphics;
-                PointF pt = (PointF)e.Bounds.Location;
+                PointF pt = e.Bounds.Location;
                 SizeF size = e.Graphics.MeasureString("!" + getTitle(c), italic);
 
                 g.DrawString("!" + getTitle(c), italic, Brushes.Red, pt, Format);
