@@ -778,8 +778,7 @@ namespace XMAS {
             // document by emptying its outer HTML.
             foreach (HTMLAnchorElement link in clipLinks) {
                 if (i == clipListBox.SelectedIndex) {
-                    IHTMLElement ihte = link as IHTMLElement;
-                    ihte.outerHTML = "";
+                    link.outerHTML = "";
                     clipLinks.RemoveAt(i);
                     clipListBox.Items.Remove(clipListBox.Items[clipListBox.SelectedIndex]);
                     clipListBox.Invalidate();
