@@ -710,10 +710,10 @@ namespace XMAS {
         }
 
         private void clipListBox_MeasureItem(object sender, System.Windows.Forms.MeasureItemEventArgs e) {
-            object obj = this.clipListBox.Items[e.Index];
-            if (obj == null || !(obj is Clip))
+            object item = this.clipListBox.Items[e.Index];
+            if (item == null || !(item is Clip))
                 return;
-            Clip clip = obj as Clip;
+            Clip clip = item as Clip;
             SizeF sizetitle = e.Graphics.MeasureString(getTitle(clip), clipListBox.Font);
             SizeF sizeres = e.Graphics.MeasureString(clip.ParentResource.Title, clipListBox.Font);
             e.ItemHeight = (int)(sizetitle.Height + sizeres.Height) + 5;
