@@ -355,20 +355,20 @@ namespace XMAS {
                 }
             }
 
-            bool nc = true;
+            bool unchanged = true;
             if (clipLinks.Count != newClipLinks.Count)
-                nc = false;
-            if (nc) {
+                unchanged = false;
+            if (unchanged) {
                 foreach (Object l in clipLinks) {
                     if (!newClipLinks.Contains(l)) {
-                        nc = false;
+                        unchanged = false;
                         break;
                     }
 
                 }
 
             }
-            if (!nc) {
+            if (!unchanged) {
                 ClearClips();
                 clipLinks.AddRange(newClipLinks);
                 ShowClips(clips);
