@@ -105,14 +105,14 @@ namespace XMAS {
         }
 
         public void SaveAsEssay() {
-            EssayDialog ess = new EssayDialog();
+            EssayDialog dlg = new EssayDialog();
             Trace.WriteLine("Entering saveas Essay");
             // On cancel, essay and bSaved stay as they were. enterViewMode reads an essay still
             // null as a cancelled save.
-            if (DialogResult.OK == ess.ShowDialog()) {
+            if (DialogResult.OK == dlg.ShowDialog()) {
                 Trace.WriteLine("Save Dialog returned ok");
 
-                essay = ess.Essay;
+                essay = dlg.Essay;
                 string saved = essay.Text;
                 essay.Text = editor.GetDocumentSource();
                 int i = essay.Text.IndexOf('<');
