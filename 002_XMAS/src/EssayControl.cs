@@ -20,16 +20,16 @@ namespace XMAS
         private System.Windows.Forms.Label dateModLabel;
         private Essay essay;
 
-        private ActivateEventHandler ap;
+        private ActivateEventHandler activated;
         /// <summary>
         /// The Synchronized accessors lock this instance while a handler is added or removed.
         /// </summary>
         public event ActivateEventHandler Activated
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { ap += value; }
+            add { activated += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { ap -= value; }
+            remove { activated -= value; }
         }
 
         /// <summary>
@@ -135,10 +135,10 @@ namespace XMAS
 
         protected void OnActivate(EventArgs e)
         {
-            // ap is null when there are no subscribers.
-            if (ap != null)
+            // activated is null when there are no subscribers.
+            if (activated != null)
             {
-                ap(this, e);
+                activated(this, e);
             }
         }
 
