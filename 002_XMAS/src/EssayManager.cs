@@ -115,12 +115,12 @@ namespace XMAS
 		{
 			for(int j=0; j<essayEditorList.Count; j++) {
 				object[] _essayObjs = essayEditorList.ToArray();
-				EssayForm3 _essay = (EssayForm3)_essayObjs[j];
-				if(_essay.CurrentEssay == null) {
-					if(_essay.Text == name) return _essay;
+				EssayForm3 _essayForm = (EssayForm3)_essayObjs[j];
+				if(_essayForm.CurrentEssay == null) {
+					if(_essayForm.Text == name) return _essayForm;
 				}
 				else {
-					if(_essay.CurrentEssay.Title == name) return _essay;
+					if(_essayForm.CurrentEssay.Title == name) return _essayForm;
 				}
 			}
 			return null;
