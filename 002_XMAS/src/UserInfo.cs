@@ -57,15 +57,15 @@ namespace XMAS
 			{
 				db.Open();
 
-				object o = dbCommand.ExecuteScalar();
+				object result = dbCommand.ExecuteScalar();
 
-				if (o == null)
+				if (result == null)
 					return null;
 
-				string v = o.ToString();
-                if (v.Trim() == "")
-                    v = null;
-                return v;
+				string value = result.ToString();
+                if (value.Trim() == "")
+                    value = null;
+                return value;
 			}
 			catch (SqlException e)
 			{
