@@ -105,14 +105,14 @@ namespace XMAS {
         }
 
         public void SaveAsEssay() {
-            EssayDialog ess = new EssayDialog();
+            EssayDialog dlg = new EssayDialog();
             Trace.WriteLine("Entering saveas Essay");
             // On cancel, essay and bSaved stay as they were. enterViewMode reads an essay still
             // null as a cancelled save.
-            if (DialogResult.OK == ess.ShowDialog()) {
+            if (DialogResult.OK == dlg.ShowDialog()) {
                 Trace.WriteLine("Save Dialog returned ok");
 
-                essay = ess.Essay;
+                essay = dlg.Essay;
                 string saved = essay.Text;
                 essay.Text = editor.GetDocumentSource();
                 int i = essay.Text.IndexOf('<');
@@ -355,20 +355,20 @@ namespace XMAS {
                 }
             }
 
-            bool nc = true;
+            bool unchanged = true;
             if (clipLinks.Count != newClipLinks.Count)
-                nc = false;
-            if (nc) {
+                unchanged = false;
+            if (unchanged) {
                 foreach (Object l in clipLinks) {
                     if (!newClipLinks.Contains(l)) {
-                        nc = false;
+                        unchanged = false;
                         break;
                     }
 
                 }
 
             }
-            if (!nc) {
+            if (!unchanged) {
                 ClearClips();
                 clipLinks.AddRange(newClipLinks);
                 ShowClips(clips);
@@ -648,7 +648,7 @@ namespace XMAS {
                 e.DrawFocusRectangle();
 
                 Graphics g = e.Graphics;
-                PointF pt = (PointF)e.Bounds.Location;
+                PointF pt = e.Bounds.Location;
 
                 // Valid clip: icon and blue title on the first line, then the parent resource
                 // title on the line below.
@@ -670,7 +670,7 @@ namespace XMAS {
                 // icon and no parent resource access.
                 Font italic = new Font(clipListBox.Font, FontStyle.Italic);
                 Graphics g = e.Graphics;
-                PointF pt = (PointF)e.Bounds.Location;
+                PointF pt = e.Bounds.Location;
                 SizeF size = e.Graphics.MeasureString("!" + getTitle(c), italic);
 
                 g.DrawString("!" + getTitle(c), italic, Brushes.Red, pt, Format);
@@ -710,10 +710,10 @@ namespace XMAS {
         }
 
         private void clipListBox_MeasureItem(object sender, System.Windows.Forms.MeasureItemEventArgs e) {
-            object obj = this.clipListBox.Items[e.Index];
-            if (obj == null || !(obj is Clip))
+            object item = this.clipListBox.Items[e.Index];
+            if (item == null || !(item is Clip))
                 return;
-            Clip clip = obj as Clip;
+            Clip clip = item as Clip;
             SizeF sizetitle = e.Graphics.MeasureString(getTitle(clip), clipListBox.Font);
             SizeF sizeres = e.Graphics.MeasureString(clip.ParentResource.Title, clipListBox.Font);
             e.ItemHeight = (int)(sizetitle.Height + sizeres.Height) + 5;
@@ -778,8 +778,7 @@ namespace XMAS {
             // document by emptying its outer HTML.
             foreach (HTMLAnchorElement link in clipLinks) {
                 if (i == clipListBox.SelectedIndex) {
-                    IHTMLElement ihte = link as IHTMLElement;
-                    ihte.outerHTML = "";
+                    link.outerHTML = "";
                     clipLinks.RemoveAt(i);
                     clipListBox.Items.Remove(clipListBox.Items[clipListBox.SelectedIndex]);
                     clipListBox.Invalidate();
