@@ -7,4 +7,3 @@ namespace XMAS.DatabaseAPI { }
 namespace XMAS.display { }
 namespace XMAS.PersistentDBTools { }
 namespace DataProvider { }
-namespace SandBar { }
