@@ -1188,7 +1188,7 @@ namespace XMAS
 			foreach (Group g in groups)
 			{
 				if (!cmbIncludedGroupsDVD.Items.Contains(g))
-					cmbGroupNamesDVD.Items.Add((object)g);
+					cmbGroupNamesDVD.Items.Add(g);
 			}
 			cmbGroupNamesDVD.EndUpdate();
 		}
@@ -1202,7 +1202,7 @@ namespace XMAS
 			foreach (Group g in groups)
 			{
 				if (!lbxIncludedGroupsImages.Items.Contains(g))
-					cmbGroupNamesImages.Items.Add((object)g);
+					cmbGroupNamesImages.Items.Add(g);
 			}
 			cmbGroupNamesImages.EndUpdate();
 		}
@@ -1216,7 +1216,7 @@ namespace XMAS
 			foreach (Group g in groups)
 			{
 				if (!cmbIncludedGroupsText.Items.Contains(g))
-					cmbGroupNamesText.Items.Add((object)g);
+					cmbGroupNamesText.Items.Add(g);
 			}
 			cmbGroupNamesText.EndUpdate();
 		}
@@ -1976,7 +1976,7 @@ namespace XMAS
 			imageResources.Items.Clear();
 			foreach (Resource r in files)
 			{
-				imageResources.Items.Add((object)r.Title);
+				imageResources.Items.Add(r.Title);
 			}
 			imageResources.EndUpdate();
 		}
@@ -2013,8 +2013,8 @@ namespace XMAS
 				ArrayList includedGroups = loadIncludedGroups(rim.InnerResource.ID);
 				foreach (Group group in includedGroups)
 				{
-					lbxIncludedGroupsImages.Items.Add((object)group);
-					cmbGroupNamesImages.Items.Remove((object)group);
+					lbxIncludedGroupsImages.Items.Add(group);
+					cmbGroupNamesImages.Items.Remove(group);
 				}
 			}
 		}
@@ -2355,7 +2355,7 @@ namespace XMAS
 			DVDResources.Items.Clear();
 			foreach (Resource r in files)
 			{
-				DVDResources.Items.Add((object)r.Title);
+				DVDResources.Items.Add(r.Title);
 			}
 			DVDResources.EndUpdate();
 		}
@@ -2368,7 +2368,7 @@ namespace XMAS
 			textResources.Items.Clear();
 			foreach (Resource r in files)
 			{
-				textResources.Items.Add((object)r.Title);
+				textResources.Items.Add(r.Title);
 			}
 			textResources.EndUpdate();
 		}
@@ -2410,7 +2410,7 @@ namespace XMAS
 				this.tbxEditor.Text = rtext.Editor;
 				this.tbxYear.Text = rtext.Year;
 				this.tbxPublisher.Text = rtext.Publisher;
-				this.richTextBox1.Text = ((ResourceText)rtext).Text;
+				this.richTextBox1.Text = rtext.Text;
 				btnAdd.Enabled = btnSave.Enabled = deleteTxtResButton.Enabled = true;
 
 				cmbIncludedGroupsText.Items.Clear();
@@ -2420,8 +2420,8 @@ namespace XMAS
 				ArrayList includedGroups = loadIncludedGroups(rtext.InnerResource.ID);
 				foreach (Group group in includedGroups)
 				{
-					cmbIncludedGroupsText.Items.Add((object)group);
-					cmbGroupNamesText.Items.Remove((object)group);
+					cmbIncludedGroupsText.Items.Add(group);
+					cmbGroupNamesText.Items.Remove(group);
 				}
 			}
 		}
@@ -2604,8 +2604,8 @@ namespace XMAS
 			ArrayList includedGroups = loadIncludedGroups(rdvd.ParentResource.ID);
 			foreach (Group group in includedGroups)
 			{
-				cmbIncludedGroupsDVD.Items.Add((object)group);
-				cmbGroupNamesDVD.Items.Remove((object)group);
+				cmbIncludedGroupsDVD.Items.Add(group);
+				cmbGroupNamesDVD.Items.Remove(group);
 			}
 			}
 		}
