@@ -1350,7 +1350,7 @@ namespace XMAS
 			SqlCommand cmd = new SqlCommand(select, con);
 			cmd.Parameters.Add("@resID", resID);
 	
-			ArrayList resources = new ArrayList();
+			ArrayList groups = new ArrayList();
 			try
 			{
 				con.Open();
@@ -1361,7 +1361,7 @@ namespace XMAS
 
 					Group newGroup = new Group(ID);
 
-					resources.Add(newGroup);
+					groups.Add(newGroup);
 				}
 			}
 			catch(SqlException e)
@@ -1374,7 +1374,7 @@ namespace XMAS
 					con.Close();
 			}
 
-			return resources;
+			return groups;
 		}
 
 		/// <summary>
