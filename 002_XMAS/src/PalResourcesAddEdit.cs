@@ -1907,17 +1907,17 @@ namespace XMAS
 			return success;
 		}
 
-		private bool isImageURLValid(string id)
+		private bool isImageURLValid(string url)
 		{
 			// Check for uninque url
 			bool success = false;
-			if(id.Trim() == "")
+			if(url.Trim() == "")
 				return success;
 			AppSettingsReader reader = new AppSettingsReader();
 			SqlConnection con = new SqlConnection((string)(reader.GetValue("dbConn", typeof(string))));
 			string select = "SELECT ResourceID From ResourcesImage WHERE url = @url";
 			SqlCommand cmd = new SqlCommand(select, con);
-			cmd.Parameters.Add("@url", id);
+			cmd.Parameters.Add("@url", url);
 
 			try
 			{
