@@ -479,7 +479,7 @@ namespace XMAS
         {
             try
             {
-                axMSWebDVD1.PlayBackwards((double)intFastRate, true);
+                axMSWebDVD1.PlayBackwards(intFastRate, true);
             }
             catch(Exception ex)
             {
@@ -1697,8 +1697,8 @@ namespace XMAS
                     sClip.Resource = this.LoadedResource;
                     sClip.Start = startString;
                     sClip.End = endString;
-                    sClip.Title = LoadedClip != null ? LoadedClip.Title : Convert.ToString(rtbClipTitle.Text);
-                    sClip.Comment = LoadedClip != null ? LoadedClip.Comment: Convert.ToString(rtbClipInfo.Text);
+                    sClip.Title = LoadedClip != null ? LoadedClip.Title : rtbClipTitle.Text;
+                    sClip.Comment = LoadedClip != null ? LoadedClip.Comment: rtbClipInfo.Text;
                     sClip.ShowDialog(this);
                     sClip.Dispose();
                 }
@@ -2094,7 +2094,7 @@ namespace XMAS
         {
             try
             {
-                axMSWebDVD1.PlayBackwards((double)intFastRate,true);
+                axMSWebDVD1.PlayBackwards(intFastRate,true);
             }
             catch(Exception ex)
             {
@@ -2106,7 +2106,7 @@ namespace XMAS
         {
             try
             {
-                axMSWebDVD1.PlayForwards((double)intFastRate,true);
+                axMSWebDVD1.PlayForwards(intFastRate,true);
             }
             catch(Exception ex)
             {
