@@ -361,7 +361,6 @@ namespace XMAS
                 // control take its anchor distances from the new size. Later form resizes then
                 // keep it.
                 axMSWebDVD1.Anchor = AnchorStyles.Top | AnchorStyles.Left;
-                Size tempSize = axMSWebDVD1.Size;
                 // Fills the width with equal margins, e.g. 632 - 8*2 = 616 at the designer size.
                 axMSWebDVD1.Size = new Size(this.ClientSize.Width-axMSWebDVD1.Location.X*2,axMSWebDVD1.Height);
                 axMSWebDVD1.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
@@ -371,7 +370,6 @@ namespace XMAS
             else
             {
                 axMSWebDVD1.Anchor = AnchorStyles.Top | AnchorStyles.Left;
-                Size tempSize = axMSWebDVD1.Size;
                 // Leaves room for the panel and three margins, e.g. 632 - 208 - 8*3 = 400. That is
                 // the designer width, with the panel at 8 + 400 + 8 = 416.
                 axMSWebDVD1.Size = new Size(this.ClientSize.Width-pnlInfo.Width-axMSWebDVD1.Location.X*3,axMSWebDVD1.Height);
