@@ -296,10 +296,10 @@ namespace XMAS
                 ResourceDVD rd = new ResourceDVD(r);
                 if(r != LoadedResource)
                 {
-                    bool secondChance = false;
-                    // The loop ends only on a disc match (secondChance) or on Cancel. Retry goes
+                    bool discMatches = false;
+                    // The loop ends only on a disc match (discMatches) or on Cancel. Retry goes
                     // round the loop, which checks the disc once more.
-                    while(!secondChance)
+                    while(!discMatches)
                     {
                         try
                         {
@@ -320,7 +320,7 @@ namespace XMAS
                             else
                             {
                                 LoadedResource = r;
-                                secondChance = true;
+                                discMatches = true;
                                 ShowInfo(new ResourceDVD(r));
                                 EnableButtons(true);
 
