@@ -307,11 +307,11 @@ namespace XMAS
                             {
                                 // should only end up here if the DVD loaded is wrong
                                 axMSWebDVD1.Stop();
-                                DialogResult warningType = MessageBox.Show(this,"The DVD in the drive is different from the one requested. Please check that the correct DVD is in the drive, then Retry.","Error Wrong DVD",MessageBoxButtons.RetryCancel,MessageBoxIcon.Error,MessageBoxDefaultButton.Button2);
+                                DialogResult answer = MessageBox.Show(this,"The DVD in the drive is different from the one requested. Please check that the correct DVD is in the drive, then Retry.","Error Wrong DVD",MessageBoxButtons.RetryCancel,MessageBoxIcon.Error,MessageBoxDefaultButton.Button2);
                                 // Cancel on a wrong disc disables only the clip buttons and keeps
                                 // the previous LoadedResource. Cancel in the catch below clears
                                 // the resource instead.
-                                if(warningType == DialogResult.Cancel)
+                                if(answer == DialogResult.Cancel)
                                 {
                                     this.EnableButtons(false);
                                     break;
@@ -330,8 +330,8 @@ namespace XMAS
                         {
                             // Any exception while reading the disc ID lands here and asks for the
                             // disc by title. A missing disc is one such case.
-                            DialogResult warningType = MessageBox.Show(this,"Please load " + r.Title + " into the DVD drive and retry","No DVD Loaded",MessageBoxButtons.RetryCancel,MessageBoxIcon.Error,MessageBoxDefaultButton.Button2);
-                            if(warningType == DialogResult.Cancel)
+                            DialogResult answer = MessageBox.Show(this,"Please load " + r.Title + " into the DVD drive and retry","No DVD Loaded",MessageBoxButtons.RetryCancel,MessageBoxIcon.Error,MessageBoxDefaultButton.Button2);
+                            if(answer == DialogResult.Cancel)
                             {
                                 ClearLoadedResource();
                                 break;
