@@ -208,9 +208,9 @@ namespace XMAS
                 if (cache.Contains(res))
                     return;
 
-                ResourceDVD rimg = new ResourceDVD(res);
+                ResourceDVD rdvd = new ResourceDVD(res);
                 
-                cache.Add(res, rimg);
+                cache.Add(res, rdvd);
              
             }
         }
