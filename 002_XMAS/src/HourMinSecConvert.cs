@@ -16,14 +16,14 @@ namespace XMAS
 
 		public static String ConvertToHMS(double seconds)
 		{
-			int millisec,sec,min,temp;
+			int hundredths,sec,min,temp;
 			String retVal,hour,minute,second;
 			retVal = ""; second = ""; minute = ""; hour = "";
 
 			// The time is rounded to hundredths first, so a fraction that rounds up carries into the
 			// seconds. For example, 3725.5 gives 50, and the result is "01:02:05.50".
 			seconds = Math.Round(seconds, 2);
-			millisec = (int)Math.Round((seconds - Math.Floor(seconds)) * 100);
+			hundredths = (int)Math.Round((seconds - Math.Floor(seconds)) * 100);
 			if (seconds < 60)
 				sec = (int)Math.Floor(seconds);
 			else
@@ -44,10 +44,10 @@ namespace XMAS
 			else
 				minute = minute + min;
 
-			if(millisec < 10)
-				retVal = "0" + millisec;
+			if(hundredths < 10)
+				retVal = "0" + hundredths;
 			else
-				retVal = retVal + millisec;
+				retVal = retVal + hundredths;
 
 			temp = (int)Math.Floor(seconds/3600.0);
 			hour = (temp < 10 ? "0" : "") + temp;
