@@ -17,8 +17,8 @@ namespace XMAS
 		public static String ConvertToHMS(double seconds)
 		{
 			int hundredths,sec,min,temp;
-			String retVal,hour,minute,second;
-			retVal = ""; second = ""; minute = ""; hour = "";
+			String fraction,hour,minute,second;
+			fraction = ""; second = ""; minute = ""; hour = "";
 
 			// The time is rounded to hundredths first, so a fraction that rounds up carries into the
 			// seconds. For example, 3725.5 gives 50, and the result is "01:02:05.50".
@@ -45,14 +45,14 @@ namespace XMAS
 				minute = minute + min;
 
 			if(hundredths < 10)
-				retVal = "0" + hundredths;
+				fraction = "0" + hundredths;
 			else
-				retVal = retVal + hundredths;
+				fraction = fraction + hundredths;
 
 			temp = (int)Math.Floor(seconds/3600.0);
 			hour = (temp < 10 ? "0" : "") + temp;
 
-			String s = hour + ":" + minute + ":" + second + "." + retVal;
+			String s = hour + ":" + minute + ":" + second + "." + fraction;
 
 			return s;
 		}
