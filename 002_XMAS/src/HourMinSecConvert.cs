@@ -16,7 +16,7 @@ namespace XMAS
 
 		public static String ConvertToHMS(double seconds)
 		{
-			int hundredths,sec,min,temp;
+			int hundredths,sec,min,hr;
 			String fraction,hour,minute,second;
 			fraction = ""; second = ""; minute = ""; hour = "";
 
@@ -49,8 +49,8 @@ namespace XMAS
 			else
 				fraction = fraction + hundredths;
 
-			temp = (int)Math.Floor(seconds/3600.0);
-			hour = (temp < 10 ? "0" : "") + temp;
+			hr = (int)Math.Floor(seconds/3600.0);
+			hour = (hr < 10 ? "0" : "") + hr;
 
 			String s = hour + ":" + minute + ":" + second + "." + fraction;
 
