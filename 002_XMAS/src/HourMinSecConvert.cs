@@ -65,9 +65,8 @@ namespace XMAS
 		{
 			
 			char token = ':';
-			String stuff = hmss;
 			String[] values;
-			values = stuff.Split(token);
+			values = hmss.Split(token);
 			String hour = values[0];
 			String min = values[1];
 			String sec = values[2];
