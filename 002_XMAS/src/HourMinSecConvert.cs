@@ -16,14 +16,14 @@ namespace XMAS
 
 		public static String ConvertToHMS(double seconds)
 		{
-			int millisec,sec,min,temp;
-			String retVal,hour,minute,second;
-			retVal = ""; second = ""; minute = ""; hour = "";
+			int hundredths,sec,min,hr;
+			String fraction,hour,minute,second;
+			fraction = ""; second = ""; minute = ""; hour = "";
 
 			// The time is rounded to hundredths first, so a fraction that rounds up carries into the
 			// seconds. For example, 3725.5 gives 50, and the result is "01:02:05.50".
 			seconds = Math.Round(seconds, 2);
-			millisec = (int)Math.Round((seconds - Math.Floor(seconds)) * 100);
+			hundredths = (int)Math.Round((seconds - Math.Floor(seconds)) * 100);
 			if (seconds < 60)
 				sec = (int)Math.Floor(seconds);
 			else
@@ -44,15 +44,15 @@ namespace XMAS
 			else
 				minute = minute + min;
 
-			if(millisec < 10)
-				retVal = "0" + millisec;
+			if(hundredths < 10)
+				fraction = "0" + hundredths;
 			else
-				retVal = retVal + millisec;
+				fraction = fraction + hundredths;
 
-			temp = (int)Math.Floor(seconds/3600.0);
-			hour = (temp < 10 ? "0" : "") + temp;
+			hr = (int)Math.Floor(seconds/3600.0);
+			hour = (hr < 10 ? "0" : "") + hr;
 
-			String s = hour + ":" + minute + ":" + second + "." + retVal;
+			String s = hour + ":" + minute + ":" + second + "." + fraction;
 
 			return s;
 		}
@@ -65,9 +65,8 @@ namespace XMAS
 		{
 			
 			char token = ':';
-			String stuff = hmss;
 			String[] values;
-			values = stuff.Split(token);
+			values = hmss.Split(token);
 			String hour = values[0];
 			String min = values[1];
 			String sec = values[2];

@@ -296,10 +296,10 @@ namespace XMAS
                 ResourceDVD rd = new ResourceDVD(r);
                 if(r != LoadedResource)
                 {
-                    bool secondChance = false;
-                    // The loop ends only on a disc match (secondChance) or on Cancel. Retry goes
+                    bool discMatches = false;
+                    // The loop ends only on a disc match (discMatches) or on Cancel. Retry goes
                     // round the loop, which checks the disc once more.
-                    while(!secondChance)
+                    while(!discMatches)
                     {
                         try
                         {
@@ -307,11 +307,11 @@ namespace XMAS
                             {
                                 // should only end up here if the DVD loaded is wrong
                                 axMSWebDVD1.Stop();
-                                DialogResult warningType = MessageBox.Show(this,"The DVD in the drive is different from the one requested. Please check that the correct DVD is in the drive, then Retry.","Error Wrong DVD",MessageBoxButtons.RetryCancel,MessageBoxIcon.Error,MessageBoxDefaultButton.Button2);
+                                DialogResult answer = MessageBox.Show(this,"The DVD in the drive is different from the one requested. Please check that the correct DVD is in the drive, then Retry.","Error Wrong DVD",MessageBoxButtons.RetryCancel,MessageBoxIcon.Error,MessageBoxDefaultButton.Button2);
                                 // Cancel on a wrong disc disables only the clip buttons and keeps
                                 // the previous LoadedResource. Cancel in the catch below clears
                                 // the resource instead.
-                                if(warningType == DialogResult.Cancel)
+                                if(answer == DialogResult.Cancel)
                                 {
                                     this.EnableButtons(false);
                                     break;
@@ -320,7 +320,7 @@ namespace XMAS
                             else
                             {
                                 LoadedResource = r;
-                                secondChance = true;
+                                discMatches = true;
                                 ShowInfo(new ResourceDVD(r));
                                 EnableButtons(true);
 
@@ -330,8 +330,8 @@ namespace XMAS
                         {
                             // Any exception while reading the disc ID lands here and asks for the
                             // disc by title. A missing disc is one such case.
-                            DialogResult warningType = MessageBox.Show(this,"Please load " + r.Title + " into the DVD drive and retry","No DVD Loaded",MessageBoxButtons.RetryCancel,MessageBoxIcon.Error,MessageBoxDefaultButton.Button2);
-                            if(warningType == DialogResult.Cancel)
+                            DialogResult answer = MessageBox.Show(this,"Please load " + r.Title + " into the DVD drive and retry","No DVD Loaded",MessageBoxButtons.RetryCancel,MessageBoxIcon.Error,MessageBoxDefaultButton.Button2);
+                            if(answer == DialogResult.Cancel)
                             {
                                 ClearLoadedResource();
                                 break;
@@ -361,7 +361,6 @@ namespace XMAS
                 // control take its anchor distances from the new size. Later form resizes then
                 // keep it.
                 axMSWebDVD1.Anchor = AnchorStyles.Top | AnchorStyles.Left;
-                Size tempSize = axMSWebDVD1.Size;
                 // Fills the width with equal margins, e.g. 632 - 8*2 = 616 at the designer size.
                 axMSWebDVD1.Size = new Size(this.ClientSize.Width-axMSWebDVD1.Location.X*2,axMSWebDVD1.Height);
                 axMSWebDVD1.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
@@ -371,7 +370,6 @@ namespace XMAS
             else
             {
                 axMSWebDVD1.Anchor = AnchorStyles.Top | AnchorStyles.Left;
-                Size tempSize = axMSWebDVD1.Size;
                 // Leaves room for the panel and three margins, e.g. 632 - 208 - 8*3 = 400. That is
                 // the designer width, with the panel at 8 + 400 + 8 = 416.
                 axMSWebDVD1.Size = new Size(this.ClientSize.Width-pnlInfo.Width-axMSWebDVD1.Location.X*3,axMSWebDVD1.Height);
@@ -479,7 +477,7 @@ namespace XMAS
         {
             try
             {
-                axMSWebDVD1.PlayBackwards((double)intFastRate, true);
+                axMSWebDVD1.PlayBackwards(intFastRate, true);
             }
             catch(Exception ex)
             {
@@ -1697,8 +1695,8 @@ namespace XMAS
                     sClip.Resource = this.LoadedResource;
                     sClip.Start = startString;
                     sClip.End = endString;
-                    sClip.Title = LoadedClip != null ? LoadedClip.Title : Convert.ToString(rtbClipTitle.Text);
-                    sClip.Comment = LoadedClip != null ? LoadedClip.Comment: Convert.ToString(rtbClipInfo.Text);
+                    sClip.Title = LoadedClip != null ? LoadedClip.Title : rtbClipTitle.Text;
+                    sClip.Comment = LoadedClip != null ? LoadedClip.Comment: rtbClipInfo.Text;
                     sClip.ShowDialog(this);
                     sClip.Dispose();
                 }
@@ -2094,7 +2092,7 @@ namespace XMAS
         {
             try
             {
-                axMSWebDVD1.PlayBackwards((double)intFastRate,true);
+                axMSWebDVD1.PlayBackwards(intFastRate,true);
             }
             catch(Exception ex)
             {
@@ -2106,7 +2104,7 @@ namespace XMAS
         {
             try
             {
-                axMSWebDVD1.PlayForwards((double)intFastRate,true);
+                axMSWebDVD1.PlayForwards(intFastRate,true);
             }
             catch(Exception ex)
             {
